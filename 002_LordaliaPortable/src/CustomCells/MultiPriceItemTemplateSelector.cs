@@ -1,0 +1,29 @@
+using Lordalia.Portable.SqliteModel;
+using Lordalia.Portable.ViewModels;
+using Telerik.XamarinForms.DataControls;
+using Xamarin.Forms;
+
+namespace Lordalia.Portable.CustomCells
+{
+    /// <summary>
+    /// Gives the selected SKUMultiPriceLocal row its own template, matched by reference; nothing
+    /// selected means every row uses the default.
+    /// </summary>
+    public class MultiPriceItemTemplateSelector : DataTemplateSelector
+    {
+        public DataTemplate DefaultTemplate { get; set; }
+        public DataTemplate SelectedTemplate { get; set; }
+
+        protected override DataTemplate OnSelectTemplate(object item, BindableObject container)
+        {
+            // The container must be a RadListView, or the cast throws.
+            var listView = (RadListView)container;
+            var selectedItem = listView.SelectedItem as SKUMultiPriceLocal;
+            if (item == selectedItem)
+            {
+                return SelectedTemplate;
+            }
+            return DefaultTemplate;
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using FENMEDORTypes;
+
+namespace Lordalia.Portable.Delegates
+{
+	public interface IWaitableAnimation
+	{
+		/// <summary>
+		/// Handlers must match the BoolDelegate signature from FENMEDORTypes.
+		/// </summary>
+		event BoolDelegate Running;
+	}
+}

@@ -1,0 +1,11 @@
+namespace Lordalia.Portable
+{
+    #region Delegates 
+
+    /// <summary>
+    /// Handlers get only the event args, with no sender parameter.
+    /// </summary>
+    public delegate void SoftKeyboardEventHandler(SoftKeyboardEventArgs e);
+
+    #endregion 
+}
