@@ -43,7 +43,7 @@ namespace Lordalia.Portable.Controller
         /// User fields come from the stored UserInfo, and the app version is added to the
         /// particulars text.
         /// </summary>
-        public static void AuditLog(string strType, string strParticulers, FlexiDBController manager)
+        public static void AuditLog(string strType, string strParticulers, FlexiDBController manager = null)
         {
             try
             {

@@ -109,7 +109,7 @@ namespace Lordalia.Portable.Controller
                 {
                     // Checks for real internet access beyond the device's reported connection
                     // state.
-                    bool isRemoteReachable = await CrossConnectivity.Current.IsRemoteReachable("https://google.com");
+                    bool isRemoteReachable = await CrossConnectivity.Current.IsRemoteReachable(Constants.ReachabilityURL);
                     if (isRemoteReachable)
                     {
                         var httpClient = new HttpClient();

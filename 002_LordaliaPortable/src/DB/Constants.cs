@@ -1,7 +1,6 @@
 namespace Lordalia.Portable.DB
 {
     using Xamarin.Essentials;
-    using Plugin.Settings;
     public static class Constants
     {
         /// <summary>
@@ -9,6 +8,12 @@ namespace Lordalia.Portable.DB
         /// every caller.
         /// </summary>
         public static string TenantReadURL = "https://registration.example";
+        /// <summary>
+        /// The connectivity probe and the two payment gateways; a device points them elsewhere.
+        /// </summary>
+        public static string ReachabilityURL = "https://google.com";
+        public static string PaymentGatewayURL = "https://gateway.example";
+        public static string WalletGatewayURL = "https://api.wallet-host.example";
         public static string ApplicationURL = "";
         public static string DeviceInfo = string.Empty;
         public static string CognitiveServicesApiKey = "<COGNITIVE_SERVICES_API_KEY>";

@@ -1,7 +1,6 @@
 using Microsoft.WindowsAzure.MobileServices;
 using Microsoft.WindowsAzure.MobileServices.Sync;
 using Lordalia.Portable.Controller;
-using Lordalia.Portable.Service;
 using Lordalia.Portable.SqliteModel;
 using System;
 using System.Collections.Generic;

@@ -1,11 +1,6 @@
 using Lordalia.Portable.Controller;
-using Lordalia.Portable.Controller.Post_Controller;
-using Lordalia.Portable.Controller.Post_Controller.NewFlexiPos;
-using Lordalia.Portable.Controller.Providers;
 using Lordalia.Portable.Helpers;
-using Lordalia.Portable.ModelClass;
 using Lordalia.Portable.SqliteModel;
-using Lordalia.Portable.Views;
 using SQLite;
 using System;
 using System.Collections.Generic;
@@ -13,7 +8,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using Xamarin.Essentials;
 using Xamarin.Forms;
-using Lordalia.Portable.Views.Reports.Receipt;
 
 
 

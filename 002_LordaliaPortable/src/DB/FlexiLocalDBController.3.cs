@@ -10,7 +10,6 @@ using Lordalia.Portable.Interface;
 using Xamarin.Forms;
 using Lordalia.Portable.Helpers;
 using Microsoft.WindowsAzure.MobileServices;
-using Plugin.Settings;
 using Lordalia.Portable.Controller;
 using System.Data;
 

@@ -1,4 +1,4 @@
-using FENMEDORTypes;
+using static Lordalia.Portable.Delegates.FENMEDORTypes;
 
 namespace Lordalia.Portable.Delegates
 {

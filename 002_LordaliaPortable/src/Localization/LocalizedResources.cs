@@ -3,8 +3,6 @@ using System.ComponentModel;
 using System.Globalization;
 using System.Resources;
 using System.Text;
-using Plugin.Settings;
-using Lordalia.Portable.Enums;
 using Xamarin.Forms;
 
 namespace Lordalia.Portable.Localization

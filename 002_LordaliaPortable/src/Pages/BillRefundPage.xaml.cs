@@ -199,7 +199,7 @@ namespace Lordalia.Portable.Pages
                     // IsConnected alone can report a network that has no route out, so a host is
                     // also probed on port 80 with a 5000 ms timeout before the refund command
                     // runs.
-                    if (await Plugin.Connectivity.CrossConnectivity.Current.IsRemoteReachable("https://google.com", 80, 5000))
+                    if (await Plugin.Connectivity.CrossConnectivity.Current.IsRemoteReachable(Constants.ReachabilityURL, 80, 5000))
                     {
                         var selectedBill = e.Item as BillCancelModel;
                         vm.SelectedBillItem = selectedBill;

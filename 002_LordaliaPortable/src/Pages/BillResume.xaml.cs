@@ -1,8 +1,6 @@
 using Plugin.Connectivity;
-using Lordalia.Portable.Constant;
 using Lordalia.Portable.Controller;
 using Lordalia.Portable.DB;
-using Lordalia.Portable.Model;
 using Lordalia.Portable.Models;
 using Lordalia.Portable.SqliteModel;
 using Lordalia.Portable.ViewModels;

@@ -1,9 +1,6 @@
 using Plugin.Connectivity;
-using Plugin.Settings;
 using Lordalia.Portable.Controller;
 using Lordalia.Portable.DB;
-using Lordalia.Portable.Enums;
-using Lordalia.Portable.RestAPI;
 using Lordalia.Portable.SqliteModel;
 using Lordalia.Portable.ViewModels;
 using Rg.Plugins.Popup.Services;

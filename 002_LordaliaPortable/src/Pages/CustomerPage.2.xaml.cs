@@ -1,8 +1,7 @@
-using Plugin.Multilingual;
 using Lordalia.Portable.Behaviours;
-using Lordalia.Portable.NotSerailizedModel;
-using Lordalia.Portable.Service;
-using Lordalia.Portable.ViewModel;
+using Lordalia.Portable.Interface;
+using Lordalia.Portable.Localization;
+using Lordalia.Portable.ViewModels;
 using Rg.Plugins.Popup.Animations;
 using Rg.Plugins.Popup.Extensions;
 using Rg.Plugins.Popup.Services;
@@ -18,7 +17,6 @@ using RP = Xamarin.Forms.PlatformConfiguration.WindowsSpecific;
 
 namespace Lordalia.Portable.Pages
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class CustomerPage : Rg.Plugins.Popup.Pages.PopupPage
     {
         #region Controls
@@ -126,17 +124,6 @@ namespace Lordalia.Portable.Pages
         }
         #endregion
         #region ClosePopUp
-        public async void ClosePopUp(object sender, EventArgs e)
-        {
-            try
-            {
-                await Navigation.PopPopupAsync();
-            }
-            catch (System.Exception ex)
-            {
-                DependencyService.Get<ToastMessage>().LongAlert("Something went wrong");
-            }
-        }
         #endregion
         #region EmailValidation
         /// <summary>

@@ -10,7 +10,6 @@ using Lordalia.Portable.Helpers;
 
 namespace Lordalia.Portable.Pages
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class CustomerPage : PopupPage
     {
         /// <summary>
@@ -173,16 +172,6 @@ namespace Lordalia.Portable.Pages
         }
 
 
-
-        public CustomerPage()
-        {
-            InitializeComponent();
-        }
-
-        protected override bool OnBackButtonPressed()
-        {
-            return false;
-        }
 
 
 

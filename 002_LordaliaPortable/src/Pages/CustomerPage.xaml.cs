@@ -1,8 +1,6 @@
-using Plugin.Multilingual;
 using Lordalia.Portable.Behaviours;
 using Lordalia.Portable.Controller;
 using Lordalia.Portable.DB;
-using Lordalia.Portable.Helper;
 using Lordalia.Portable.Models;
 using Lordalia.Portable.ViewModels;
 using Rg.Plugins.Popup.Services;
@@ -13,7 +11,6 @@ using Telerik.XamarinForms.Input;
 using Telerik.XamarinForms.Primitives;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using static Lordalia.Portable.ViewModels.CustomerViewModel;
 
 namespace Lordalia.Portable.Pages
 {

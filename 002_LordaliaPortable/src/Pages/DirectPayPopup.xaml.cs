@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Lordalia.Portable.Controller;
-using Lordalia.Global;
 using Lordalia.Portable.DB;
 using Rg.Plugins.Popup.Pages;
 using System.ComponentModel;

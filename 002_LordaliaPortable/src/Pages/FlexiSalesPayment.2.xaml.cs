@@ -1,4 +1,5 @@
 using Lordalia.Portable.Helpers;
+using Lordalia.Portable.Renderer;
 
 using Xamarin.Forms;
 

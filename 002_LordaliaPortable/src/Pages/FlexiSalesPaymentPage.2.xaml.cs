@@ -1,17 +1,10 @@
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using Plugin.Settings;
 using Lordalia.Portable.Controller;
-using Lordalia.Portable.DataModel;
 using Lordalia.Portable.DB;
-using Lordalia.Portable.Events;
-using Lordalia.Portable.Helper;
-using Lordalia.Portable.Model;
 using Lordalia.Portable.Pages;
-using Lordalia.Portable.Request;
 using Lordalia.Portable.Response;
 using Lordalia.Portable.SqliteModel;
-using Lordalia.Portable.Utility;
 using Lordalia.Portable.ViewModels;
 using System;
 using System.Collections.Generic;
@@ -31,32 +24,6 @@ namespace Lordalia.Portable.Pages
         /// </summary>
         public static string MerchantTransactionId = string.Empty;
         private static Random random = new Random();
-
-        public FlexiSalesPaymentPage()
-        {
-            InitializeComponent();
-        }
-
-        /// <summary>
-        /// The method is async void, so any exception not caught here would escape to the UI
-        /// thread. The catch writes it to the audit log instead.
-        /// </summary>
-        protected override async void OnAppearing()
-        {
-            base.OnAppearing();
-
-            try
-            {
-                (this.BindingContext as FlexiSalesPaymentModel).CurrencyType = App.CurrencyType;
-                // Focus goes to the cash-received field so the cashier can type straight away when
-                // the page opens.
-                this.txtCashRec.Focus();
-            }
-            catch (Exception ex)
-            {
-                AuditController.AuditLog("Exception at Lordalia Payments", "Exception at FlexiSalesPaymentPage OnAppearing Method with error :" + ex.Message);
-            }
-        }
 
         /// <summary>
         /// A tap selects one payment mode: it shows the matching panel, hides the others and
@@ -279,38 +246,6 @@ namespace Lordalia.Portable.Pages
             catch (Exception ex)
             {
                 AuditController.AuditLog("Exception at Lordalia Payments", "Exception at  FlexiPaymentPage PaymentListItem_ItemTapped  Event  with error :" + ex.Message);
-            }
-        }
-
-        /// <summary>
-        /// A card type has been picked from the card sub list, so it becomes the selected payment
-        /// mode.
-        /// </summary>
-        private async void Card_ItemTapped(object sender, Telerik.XamarinForms.DataControls.ListView.ItemTapEventArgs e)
-        {
-            try
-            {
-                var viewModel = this.BindingContext as FlexiSalesPaymentModel;
-
-                // Picking a card type shows its sub panel and hides the cash, wallet and voucher
-                // sub panels. The credit panel is left as it was.
-                viewModel.CardDIVVisiblesableSub = Boolean.Parse("True");
-                viewModel.CashDIVVisiblesable = !viewModel.CardDIVVisiblesableSub;
-                viewModel.WalletDIVVisiblesable = !viewModel.CardDIVVisiblesableSub;
-                viewModel.VoucherDIVVisiblesableSub = !viewModel.CardDIVVisiblesableSub;
-                // The card amount is reset to the full remaining total, which discards any partial
-                // amount typed before.
-                viewModel.CardAmount = viewModel.TotalEnterValue;
-                // The card number is cleared each time a card type is picked, so a number entered
-                // for another card type is not submitted with this one.
-                viewModel.CardNo = string.Empty;
-                var varData = e.Item as PaymentModeResponse;
-                viewModel.SelectedPaymentModeResponse = varData;
-                viewModel.CardPaymentText = varData.Name + " Payment";
-            }
-            catch (Exception ex)
-            {
-                AuditController.AuditLog("Exception at Lordalia Payments", "Exception at  FlexiPaymentPage Card_ItemTapped  Event  with error :" + ex.Message);
             }
         }
 

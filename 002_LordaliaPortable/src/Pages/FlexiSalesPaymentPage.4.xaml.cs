@@ -1,18 +1,13 @@
 using System;
 
-using Lordalia.BusinessObjects;
-using Lordalia.Utilities;
 using Telerik.XamarinForms.DataControls.ListView;
 using Lordalia.Portable.Interface;
-using Telerik.XamarinForms.DataControls.ListView.ItemGeneration;
 using Lordalia.Portable.CustomCells;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using System.Linq.Expressions;
 using System.Runtime.CompilerServices;
-using Plugin.Settings.Abstractions;
 
-using Plugin.Settings;
 using Lordalia.Portable.Helpers;
 using System.Net.Http;
 using Telerik.XamarinForms.Input;
@@ -38,7 +33,6 @@ using Newtonsoft.Json;
 #endif
 namespace Lordalia.Portable.Pages
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FlexiSalesPaymentPage : ContentPage
     {
         private static readonly Color AccentColor = Color.FromHex("#8ABB2B");

@@ -1,15 +1,8 @@
 using Newtonsoft.Json;
-using Lordalia.Portable.CommonModels;
 using Lordalia.Portable.Controller;
 using Lordalia.Portable.DB;
-using Lordalia.Portable.Model;
 using Lordalia.Portable.Models;
-using Lordalia.Portable.Models.Flexi_Payment_ResModels;
-using Lordalia.Portable.Payment;
-using Lordalia.Portable.Request;
 using Lordalia.Portable.Response;
-using Lordalia.Portable.Service;
-using Lordalia.Portable.Shared;
 using Lordalia.Portable.SqliteModel;
 using Lordalia.Portable.ViewModels;
 using Rg.Plugins.Popup.Extensions;
@@ -29,7 +22,6 @@ using ZXing.Rendering;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Plugin.Connectivity;
-using Lordalia.Portable.EN;
 
 namespace Lordalia.Portable.Pages
 {
@@ -776,7 +768,7 @@ namespace Lordalia.Portable.Pages
                         {
                             // The reachability test has a 5000 ms timeout. A connected device that
                             // cannot reach the host gets the bad-connectivity alert.
-                            if (await CrossConnectivity.Current.IsRemoteReachable("https://google.com", 80, 5000))
+                            if (await CrossConnectivity.Current.IsRemoteReachable(Constants.ReachabilityURL, 80, 5000))
 
                             {
 
@@ -791,7 +783,7 @@ namespace Lordalia.Portable.Pages
                                     PMV.RequestButtonEnableDisable = false;
 
 
-                                    var TokeApiUri = "https://gateway.example/PAYGW/api/GetToken?loccode=Test_Store_ID_1&CorporateID=CUST000000";
+                                    var TokeApiUri = Constants.PaymentGatewayURL + "/PAYGW/api/GetToken?loccode=Test_Store_ID_1&CorporateID=CUST000000";
 
                                     HttpClient clientTokenAPI = new HttpClient();
 
@@ -815,7 +807,7 @@ namespace Lordalia.Portable.Pages
                                         string PhoneNo = txtCustomerWalletPhoneNo.Text;
 
                                         var AmazonPayUrl =
-                                               "https://gateway.example/PAYGW/api/AmazonPay?cashierMobileNo=9000000000&storeId=Test_Store_ID_1&storeIdType=MERCHANT_STORE_ID&merchantId&customerIdType=PHONE_NUMBER&customerIdValue=" + PhoneNo +
+                                               Constants.PaymentGatewayURL + "/PAYGW/api/AmazonPay?cashierMobileNo=9000000000&storeId=Test_Store_ID_1&storeIdType=MERCHANT_STORE_ID&merchantId&customerIdType=PHONE_NUMBER&customerIdValue=" + PhoneNo +
                                                 "&signatureMethod=HmacSHA384&signatureVersion=4&accessKeyId&amount=1&currencyCode=INR" +
                                                 "&merchantTransactionId=" + MerchantTransactionId + "&Token=" + TokenDataClass.Token + "&TokenFile=" + TokenDataClass.TokenFile + "&CorporateId=CUST000000" +
                                                 "&PosNo=2&ServiceType=FP&ApiType=P&datetimes=" + DateTime.Now.ToString("dd/MMM/yyy hh:mm:ss tt");
@@ -907,7 +899,7 @@ namespace Lordalia.Portable.Pages
                 PMV.ProcessText = "Checking Internet Available Or not";
                 if (CrossConnectivity.Current.IsConnected)
                 {
-                    if (await CrossConnectivity.Current.IsRemoteReachable("https://google.com", 80, 5000))
+                    if (await CrossConnectivity.Current.IsRemoteReachable(Constants.ReachabilityURL, 80, 5000))
 
                     {
 
@@ -919,7 +911,7 @@ namespace Lordalia.Portable.Pages
                             PMV.VerifyButtonEnableDisable = false;
 
 
-                            var TokeApiUri = "https://gateway.example/PAYGW/api/GetToken?loccode=Test_Store_ID_1&CorporateID=CUST000000";
+                            var TokeApiUri = Constants.PaymentGatewayURL + "/PAYGW/api/GetToken?loccode=Test_Store_ID_1&CorporateID=CUST000000";
 
                             HttpClient clientTokenAPI = new HttpClient();
 
@@ -934,7 +926,7 @@ namespace Lordalia.Portable.Pages
                                 string PhoneNo = txtCustomerWalletPhoneNo.Text;
 
 
-                                var AmazonPayUrl = "https://gateway.example/PAYGW/api/AmazonPay?" +
+                                var AmazonPayUrl = Constants.PaymentGatewayURL + "/PAYGW/api/AmazonPay?" +
                                         "transactionIdType=MERCHANT_TXN_ID&transactionId=" + MerchantTransactionId +
                                         "&merchantId&signatureMethod=HmacSHA384&signatureVersion=4&accessKeyId&storeId=Test_Store_ID_1" +
                                         "&storeIdType=MERCHANT_STORE_ID&Token=" + TokenDataClass.Token +

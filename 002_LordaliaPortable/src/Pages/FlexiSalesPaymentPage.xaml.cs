@@ -6,11 +6,8 @@ using System.Threading.Tasks;
 using Plugin.Connectivity;
 using Lordalia.Portable.Controller;
 using Lordalia.Portable.DB;
-using Lordalia.Portable.Model;
-using Lordalia.Portable.ModelLocal;
 using Lordalia.Portable.Response;
 using Lordalia.Portable.SqliteModel;
-using Lordalia.Portable.Utility;
 using Lordalia.Portable.ViewModels;
 using Rg.Plugins.Popup.Services;
 using Telerik.XamarinForms.DataControls.ListView;
@@ -408,44 +405,8 @@ namespace Lordalia.Portable.Pages
         }
 
         /// <summary>
-        /// Shows the wallet sub-panel. Its flag is set true first and the other panels are set to
-        /// its negation, so only this panel stays visible. The full entered total is prefilled as
-        /// the wallet amount.
-        /// </summary>
-        private async void Wallet_ItemTapped(object sender, ItemTapEventArgs e)
-        {
-            try
-            {
-                AuditController.AuditLog("Lordalia Payment", "Wallet Item Tapped");
-
-                var viewModel = BindingContext as FlexiSalesPaymentModel;
-
-                viewModel.WalletDIVVisiblesableSub = true;
-                var total = viewModel.TotalEnterValue;
-                viewModel.CashDIVVisiblesable = !viewModel.WalletDIVVisiblesableSub;
-                viewModel.DepositCardDIVVisibleSable = !viewModel.WalletDIVVisiblesableSub;
-                viewModel.CreditCustDIVVisiblesable = !viewModel.WalletDIVVisiblesableSub;
-                viewModel.CardDIVVisiblesableSub = !viewModel.WalletDIVVisiblesableSub;
-                viewModel.IslHouseDIVVisiblesableSub = !viewModel.WalletDIVVisiblesableSub;
-                viewModel.VoucherDIVVisiblesableSub = !viewModel.WalletDIVVisiblesableSub;
-
-                viewModel.WalletCardAmount = total;
-
-                PaymentModeResponse update = e.Item as PaymentModeResponse;
-                viewModel.SelectedPaymentModeResponse = update;
-                viewModel.CardPaymentText = update.Name + " Payment";
-                txtWalletAmount.IsVisible = false;
-            }
-            catch (Exception ex)
-            {
-
-                AuditController.AuditLog("Exception at Lordalia Payments", "Exception at  FlexiPaymentPage Wallet_ItemTapped  Event  with error :" + ex.Message);
-            }
-        }
-
-        /// <summary>
-        /// Card selection works like the wallet handler. It prefills VoucherCardAmount with the
-        /// total and clears VoucherCardNo.
+        /// Card selection works like the wallet handler. It prefills CardAmount with the total
+        /// and clears CardNo.
         /// </summary>
         private async void Card_ItemTapped(object sender, ItemTapEventArgs e)
         {
@@ -464,8 +425,8 @@ namespace Lordalia.Portable.Pages
                 viewModel.IslHouseDIVVisiblesableSub = !viewModel.CardDIVVisiblesableSub;
                 viewModel.DepositCardDIVVisibleSable = !viewModel.CardDIVVisiblesableSub;
 
-                viewModel.VoucherCardAmount = total;
-                viewModel.VoucherCardNo = string.Empty;
+                viewModel.CardAmount = total;
+                viewModel.CardNo = string.Empty;
 
                 PaymentModeResponse update = e.Item as PaymentModeResponse;
                 viewModel.SelectedPaymentModeResponse = update;

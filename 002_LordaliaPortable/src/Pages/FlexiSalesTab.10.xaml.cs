@@ -1,5 +1,4 @@
 using Lordalia.Portable.CustomCells;
-using Lordalia.Portable.DataModel;
 using Rg.Plugins.Popup.Extensions;
 using System.Timers;
 using Telerik.XamarinForms.DataControls.ListView;
@@ -9,7 +8,6 @@ using Xamarin.Forms.Xaml;
 
 namespace Lordalia.Portable.Pages
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FlexiSalesTab : ContentPage
     {
         private static readonly Color CategoryGreen = Color.FromHex("#8ABB2B");

@@ -15,11 +15,6 @@ namespace Lordalia.Portable.Pages
 		/// </summary>
 		private static readonly Color DepartmentSelectedBorderBackground = Color.FromRgb (100, 102, 105);
 
-		public FlexiSalesTab ()
-		{
-			InitializeComponent ();
-		}
-
 		private static double GetDepartmentCellWidth ()
 		{
 			if (Device.Idiom == TargetIdiom.Desktop)

@@ -2,8 +2,6 @@ using System;
 using Rg.Plugins.Popup.Pages;
 using Xamarin.Forms;
 using Lordalia.Portable.Models;
-using Lordalia.Portable.ViewModel;
-using Plugin.Multilingual;
 using Lordalia.Portable.Helpers;
 using ZXing.Net.Mobile.Forms;
 using Telerik.XamarinForms.DataControls.ListView;
@@ -15,21 +13,15 @@ using System.Net.Http;
 using Newtonsoft.Json.Linq;
 using System.Net.Http.Headers;
 using Plugin.Connectivity;
-using ZXing.Mobile;
 using Lordalia.Portable.Behaviours;
-using Lordalia.Portable.Popups;
 using Xamarin.Forms.Internals;
 using Telerik.XamarinForms.Primitives;
-using Telerik.XamarinForms.DataControls.ListView.Commands;
-using Plugin.Settings.Abstractions;
-using Plugin.Settings;
 using Telerik.XamarinForms.Input;
 
 
 
 namespace Lordalia.Portable.Pages
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FlexiSalesTab : ContentPage
     {
         /// <summary>

@@ -1,4 +1,5 @@
 #pragma warning disable 1591
+using Xamarin.Forms;
 namespace Lordalia.Portable.Pages {
     
     

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
-using Xamarin.KeyboardHelper;
 using Xamarin.Forms.Xaml;
 using Telerik.XamarinForms.Input;
 using FFImageLoading.Cache;
@@ -14,7 +13,6 @@ using FFImageLoading.Forms;
 
 namespace Lordalia.Portable.Pages
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FlexiSalesTab : ContentPage
     {
         /// <summary>

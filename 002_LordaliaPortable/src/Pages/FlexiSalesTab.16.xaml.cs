@@ -11,7 +11,6 @@ using Telerik.XamarinForms.Input;
 
 namespace Lordalia.Portable.Pages
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class FlexiSalesTab : ContentPage
 	{
 		private DataTemplate CreateMenuItemTemplate()

@@ -1,29 +1,16 @@
 using System;
-using Lordalia.Mobile.BO.Model;
 using Lordalia.Portable.Controller;
-using Lordalia.BO;
-using Lordalia.DA;
-using Lordalia.Utilities.MiscUtilities;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using DaisyXM.Utilities.Printer;
 using Telerik.XamarinForms.DataControls.ListView;
 using Newtonsoft.Json;
-using ePOSOne.Application;
-using ePOSOne.ImageLoaderService;
 using System.Web;
 using Lordalia.Portable.Pages;
 using Lordalia.Portable.DB;
 using SQLite;
-using ePOSOne.consoleProcess;
-using Lordalia.Resource;
-using Lordalia.Utilities.ExceptionLogging;
-using static Lordalia.Utilities.MiscUtilities.Enums;
-using Lordalia.Portable.Converter;
 
 namespace Lordalia.Portable.Pages
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FlexiSalesTab : ContentPage
     {
         /// <summary>

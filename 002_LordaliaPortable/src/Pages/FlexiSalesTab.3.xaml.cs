@@ -5,30 +5,20 @@ using Newtonsoft.Json;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
-using Telerik.XamarinForms.DataControlsRuntime;
 using Rg.Plugins.Popup.Services;
 using ZXing.Net.Mobile.Forms;
 using FFImageLoading;
 using System.Collections.Generic;
 using Rg.Plugins.Popup.Pages;
 using Lordalia.Portable.DB;
-using LordaliaFlexiPrint;
-using LordaliaFlexiPrint.Models;
 using Lordalia.Portable.Controller;
-using FlexiMobile.PrintService.Models;
-using Lordalia.PluTwist;
-using Lordalia.SPADE.Implementation;
-using Plugin.Settings;
-using Plugin.Settings.Abstractions;
 using Lordalia.Portable.ViewModels;
 using System.Security.Cryptography;
 using Lordalia.Portable.Models;
-using LordaliaFlexiPrint.Core;
 using Lordalia.Portable.Pages.BillCancellation;
 using System.ComponentModel.Design.Serialization;
 namespace Lordalia.Portable.Pages
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FlexiSalesTab : ContentPage
     {
       

@@ -1,8 +1,6 @@
 using Lordalia.Portable.Controller;
 using Lordalia.Portable.DB;
-using Lordalia.Portable.Resources.FlexiPopupPage;
 using Lordalia.Portable.SqliteModel;
-using Lordalia.Portable.Utilities;
 using Lordalia.Portable.ViewModels;
 using Rg.Plugins.Popup.Extensions;
 using System;
@@ -10,8 +8,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading.Tasks;
-using Telerik.XamarinForms.DataControlsPrimitives;
-using Telerik.XamarinForms.InputPrimitives;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

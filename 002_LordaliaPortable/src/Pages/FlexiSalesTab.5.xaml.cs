@@ -1,6 +1,5 @@
 using Lordalia.Portable.Controller;
 using Lordalia.Portable.DB;
-using Lordalia.Portable.RestRequests;
 using Lordalia.Portable.SqliteModel;
 using Lordalia.Portable.ViewModels;
 using Rg.Plugins.Popup.Services;
@@ -18,7 +17,6 @@ namespace Lordalia.Portable.Pages
     /// Page Of FlexiSalesTab.xaml
     /// </summary>
     /// <seealso cref="Xamarin.Forms.ContentPage" />
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FlexiSalesTab : ContentPage
     {
         #region lstSelected Items Promos, Your Cart

@@ -13,7 +13,6 @@ using System.Net.Http.Headers;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using static Lordalia.Portable.Models.ZebraClass;
 namespace Lordalia.Portable.Pages
 {
     public partial class FlexiSalesTab : ContentPage

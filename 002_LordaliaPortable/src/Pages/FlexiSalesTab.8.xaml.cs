@@ -1,7 +1,6 @@
 using Lordalia.Portable;
 using Lordalia.Portable.Controller;
 using Lordalia.Portable.DB;
-using Lordalia.Portable.HelperClasses;
 using Lordalia.Portable.Interface;
 using Lordalia.Portable.Models;
 using Lordalia.Portable.ViewModels;

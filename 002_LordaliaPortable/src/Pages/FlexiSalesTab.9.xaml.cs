@@ -6,8 +6,6 @@ using Xamarin.Forms;
 
 namespace Lordalia.Portable.Pages
 {
-	[global::Xamarin.Forms.Xaml.XamlFilePathAttribute("Pages\\FlexiSalesTab.xaml")]
-	[global::Xamarin.Forms.Xaml.XamlCompilationAttribute(global::Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
 	public partial class FlexiSalesTab : global::Xamarin.Forms.ContentPage
 	{
 		
@@ -275,30 +273,6 @@ namespace Lordalia.Portable.Pages
                 Portable.Controller.AuditController.AuditLog("Exception at Lordalia Sales", "Exception at Scan_text Method   with error Msg" + ex.Message);
             }
 
-        }
-
-        /// <summary>
-        /// for adding customer
-        /// </summary>
-        /// <param name="sender"></param>
-        /// <param name="e"></param>
-
-        async void AddCustomer_Tapped(object sender, EventArgs e)
-        {
-            try
-            {
-                var VM = this.BindingContext as ViewModels.FlexiSalesMainNewModel;
-                VM.AddCustomerenabled = false;
-                // Only an audit entry is written here, and the button is enabled again right after
-                // it was disabled.
-                Portable.Controller.AuditController.AuditLog("Lordalia Sale", "Opening customer page popup");
-                VM.AddCustomerenabled = true;
-
-            }
-            catch (Exception ex)
-            {
-                Portable.Controller.AuditController.AuditLog("Exception at Lordalia Sales", "Exception at AddCustomer_Tapped Method   with error Msg" + ex.Message);
-            }
         }
 
         async private void OpenOrclosescanDrawer(string arg)

@@ -1,12 +1,10 @@
 using Lordalia.Portable.Controller;
 using Lordalia.Portable.DB;
-using Lordalia.Portable.Pages.Accidental;
 using Lordalia.Portable.Services;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using Telerik.XamarinForms.DataControls.ListView;
-using Telerik.XamarinForms.DataFormExtended;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using System.IO;
@@ -16,13 +14,9 @@ using Lordalia.Portable.ViewModels;
 using ZXing.Net.Mobile.Forms;
 using Lordalia.Portable.SqliteModel;
 using static ZXing.Net.Mobile.Forms.ZXingScannerPage;
-using Lordalia.Services;
 using Lordalia.Portable.Helpers;
 using Telerik.XamarinForms.Input;
-using Lordalia.Models;
 using Rg.Plugins.Popup.Services;
-using Plugin.Multilingual;
-using static Telerik.XamarinForms.DataControls.ListViewItemLayout;
 
 namespace Lordalia.Portable.Pages
 {
@@ -165,7 +159,7 @@ namespace Lordalia.Portable.Pages
                     Device.BeginInvokeOnMainThread(async () =>
                     {
                         await Navigation.PopModalAsync();
-                        Scan_text(result.Text);
+                        Scan_Text(result.Text);
                         scanEntry.Focus();
                     });
                 };

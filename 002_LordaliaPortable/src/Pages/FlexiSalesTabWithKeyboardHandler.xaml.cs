@@ -1,27 +1,9 @@
-using Lordalia.Portable.CommonMethods;
 using Lordalia.Portable.Controller;
 using Lordalia.Portable.DB;
-using Lordalia.Portable.Flexibase;
 using Lordalia.Portable.Interface;
 using Lordalia.Portable.Models;
 using Lordalia.Portable.Pages;
 using Lordalia.Portable.Pages.BillCancellation;
-using Lordalia.Portable.Pages.BillReprint;
-using Lordalia.Portable.Pages.BillResume;
-using Lordalia.Portable.Pages.CloudBridgePages;
-using Lordalia.Portable.Pages.EOD;
-using Lordalia.Portable.Pages.Exceptions;
-using Lordalia.Portable.Pages.FlySaleTab;
-using Lordalia.Portable.Pages.HoldBill;
-using Lordalia.Portable.Pages.KotReservations;
-using Lordalia.Portable.Pages.ReceiptExpireAmendModel;
-using Lordalia.Portable.Pages.ReprintReminder;
-using Lordalia.Portable.Pages.Return;
-using Lordalia.Portable.Pages.TableSettlement;
-using Lordalia.Portable.Pages.Tables.FloorTypes;
-using Lordalia.Portable.Pages.Tables.TablesBlock;
-using Lordalia.Portable.Pages.TokenIssue;
-using Lordalia.Portable.PopUp;
 using Lordalia.Portable.ViewModels;
 using Rg.Plugins.Popup.Extensions;
 using Rg.Plugins.Popup.Services;
@@ -508,7 +490,7 @@ namespace Lordalia.Portable.Pages
                                 if (Plugin.Connectivity.CrossConnectivity.Current.IsConnected)
                                 {
                                     //Checking whether internet is accessible or not
-                                    var isRemoteReachable = await Plugin.Connectivity.CrossConnectivity.Current.IsRemoteReachable("https://google.com", 80, 5000);
+                                    var isRemoteReachable = await Plugin.Connectivity.CrossConnectivity.Current.IsRemoteReachable(Constants.ReachabilityURL, 80, 5000);
                                     if (isRemoteReachable)
                                     {
                                         AuditController.AuditLog("Lordalia Sale", "Navigating to Credit Receipt");

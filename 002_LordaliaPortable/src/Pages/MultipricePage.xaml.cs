@@ -1,12 +1,8 @@
-using Lordalia.Portable.ApiConsumerController;
 using Lordalia.Portable.Controller;
 using Lordalia.Portable.DB;
 using Lordalia.Portable.Localization;
 using Lordalia.Portable.Models;
-using Lordalia.Portable.openapi;
-using Lordalia.Portable.PostModel;
 using Lordalia.Portable.SqliteModel;
-using Lordalia.Portable.Utils;
 using Lordalia.Portable.ViewModels;
 using System;
 using System.Collections.Generic;

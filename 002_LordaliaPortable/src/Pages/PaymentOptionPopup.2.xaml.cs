@@ -8,7 +8,6 @@ using Rg.Plugins.Popup.Pages;
 
 namespace Lordalia.Portable.Pages
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class PaymentOptionPopup : PopupPage
     {
         public static string MerchantTransactionId = string.Empty;

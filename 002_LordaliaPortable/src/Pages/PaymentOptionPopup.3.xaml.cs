@@ -10,7 +10,6 @@ using Xamarin.Forms.Xaml;
 
 namespace Lordalia.Portable.Pages
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class PaymentOptionPopup : PopupPage
     {
         private DataTemplate CreatePaymentOptionTemplate()

@@ -8,7 +8,6 @@ using System.Net.Http.Headers;
 using System.Security.Cryptography;
 
 using Newtonsoft.Json;
-using ZXing.Mobile;
 using ZXing.Net.Mobile.Forms;
 using SQLite;
 using ZXing.Common;
@@ -28,9 +27,7 @@ using Plugin.Media.Abstractions;
 using Microsoft.Azure.CognitiveServices.Vision.CustomVision.Prediction;
 using Microsoft.Azure.CognitiveServices.Vision.CustomVision.Training;
 using Microsoft.CognitiveServices.Speech;
-using Microsoft.CognitiveServices.Speech.Audio;
 using Plugin.Connectivity;
-using Plugin.Settings;
 using Plugin.Permissions;
 
 using FFImageLoading;
@@ -41,7 +38,6 @@ using Microsoft.WindowsAzure.MobileServices;
 
 using Lordalia.Portable.ViewModels;
 using Lordalia.Portable.Response;
-using Lordalia.Portable.Request;
 using Lordalia.Portable.DB;
 using Xamarin.Essentials;
 
@@ -123,7 +119,7 @@ namespace Lordalia.Portable.Pages
                 vm.ButtonVerifyBool = false;
 
 
-                var url = "https://api.wallet-host.example/RDEEP/api/GetToken?loccode=Test_Store_ID_1&CorporateID=CUST000050";
+                var url = Constants.WalletGatewayURL + "/RDEEP/api/GetToken?loccode=Test_Store_ID_1&CorporateID=CUST000050";
 
                 var client = new HttpClient();
                 var response = await client.GetAsync(new Uri(url), HttpCompletionOption.ResponseHeadersRead).ConfigureAwait(false);
@@ -138,7 +134,7 @@ namespace Lordalia.Portable.Pages
 
                     var Datetimes = DateTime.Now.ToString("dd/MMM/yyy hh:mm:ss tt");
 
-                    var url2 = "https://api.wallet-host.example/RDEEP/api/AmazonPay?transactionIdType=MERCHANT_TXN_ID&transactionId="+ MerchantTransactionId +"&merchantId&signatureMethod=HmacSHA384&signatureVersion=4&accessKeyId&storeId=Test_Store_ID_1&storeIdType=MERCHANT_STORE_ID&Token="+TokenResult.Token+"&TokenFile="+TokenResult.TokenFile+"&CorporateId=CUST000050&PosNo=2&ServiceType=FP&ApiType=CS&PhoneNo="+phoneNo+"&datetimes="+Datetimes+"";
+                    var url2 = Constants.WalletGatewayURL + "/RDEEP/api/AmazonPay?transactionIdType=MERCHANT_TXN_ID&transactionId="+ MerchantTransactionId +"&merchantId&signatureMethod=HmacSHA384&signatureVersion=4&accessKeyId&storeId=Test_Store_ID_1&storeIdType=MERCHANT_STORE_ID&Token="+TokenResult.Token+"&TokenFile="+TokenResult.TokenFile+"&CorporateId=CUST000050&PosNo=2&ServiceType=FP&ApiType=CS&PhoneNo="+phoneNo+"&datetimes="+Datetimes+"";
                     var response2 = await client.GetAsync(new Uri(url2), HttpCompletionOption.ResponseHeadersRead).ConfigureAwait(false);
 
                     var Result2 = response2.Content.ReadAsStringAsync().Result;
@@ -182,7 +178,7 @@ namespace Lordalia.Portable.Pages
                 vm.ButtonVerifyBool = true;
                 vm.ButtonCancelBool = false;
 
-                var url = "https://api.wallet-host.example/RDEEP/api/GetToken?loccode=Test_Store_ID_1&CorporateID=CUST000050";
+                var url = Constants.WalletGatewayURL + "/RDEEP/api/GetToken?loccode=Test_Store_ID_1&CorporateID=CUST000050";
 
                 var client = new HttpClient();
                 var response = await client.GetAsync(new Uri(url), HttpCompletionOption.ResponseHeadersRead).ConfigureAwait(false);
@@ -201,7 +197,7 @@ namespace Lordalia.Portable.Pages
 
                     var Datetimes = DateTime.Now.ToString("dd/MMM/yyy hh:mm:ss tt");
 
-                    var url2 = "https://api.wallet-host.example/RDEEP/api/AmazonPay?cashierMobileNo=9000000001&storeId=Test_Store_ID_1&storeIdType=MERCHANT_STORE_ID&merchantId&customerIdType=PHONE_NUMBER&customerIdValue="+phoneNo+"&signatureMethod=HmacSHA384&signatureVersion=4&accessKeyId&amount=1&currencyCode=INR&merchantTransactionId="+ MechantTranId +"&Token="+TokenResult.Token+"&TokenFile="+TokenResult.TokenFile+"&CorporateId=CUST000050&PosNo=2&ServiceType=FP&ApiType=P&datetimes="+Datetimes+"";
+                    var url2 = Constants.WalletGatewayURL + "/RDEEP/api/AmazonPay?cashierMobileNo=9000000001&storeId=Test_Store_ID_1&storeIdType=MERCHANT_STORE_ID&merchantId&customerIdType=PHONE_NUMBER&customerIdValue="+phoneNo+"&signatureMethod=HmacSHA384&signatureVersion=4&accessKeyId&amount=1&currencyCode=INR&merchantTransactionId="+ MechantTranId +"&Token="+TokenResult.Token+"&TokenFile="+TokenResult.TokenFile+"&CorporateId=CUST000050&PosNo=2&ServiceType=FP&ApiType=P&datetimes="+Datetimes+"";
                     var response2 = await client.GetAsync(new Uri(url2), HttpCompletionOption.ResponseHeadersRead).ConfigureAwait(false);
 
                     var Result2 = response2.Content.ReadAsStringAsync().Result;

@@ -4,14 +4,12 @@ using FFImageLoading.Transformations;
 using Lordalia.Portable.Pages;
 using Rg.Plugins.Popup.Extensions;
 using Telerik.XamarinForms.DataControls.ListView;
-using Telerik.XamarinForms.DataControls.ListView.Commands;
 using Telerik.XamarinForms.Primitives;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace Lordalia.Portable.Pages
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class PaymentOptionPopup : Rg.Plugins.Popup.Pages.PopupPage
     {
         /// <summary>

@@ -1,4 +1,3 @@
-using Lordalia.Portable.Utilities;
 using Rg.Plugins.Popup.Services;
 using System;
 using Xamarin.Forms;

@@ -1,8 +1,6 @@
 using Rg.Plugins.Popup.Pages;
 using System;
-using Lordalia.Portable.Custom;
 using Lordalia.Portable.CustomCells;
-using Lordalia.Portable.GlobalResources;
 using Lordalia.Portable.Models;
 using Lordalia.Portable.ViewModels;
 using Lordalia.Portable.Services;
@@ -12,12 +10,9 @@ using Telerik.XamarinForms.DataControls.ListView;
 using Telerik.XamarinForms.Primitives;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using static Lordalia.Portable.GlobalResources.GlobalVariables;
-using static Lordalia.Portable.enums.GlobalEnums;
 
 namespace Lordalia.Portable.Pages
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class PaymentSummary : PopupPage
 	{
 		static readonly Color AccentColor = Color.FromHex("#8ABB2B");

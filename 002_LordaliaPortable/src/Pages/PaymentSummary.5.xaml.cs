@@ -1,13 +1,9 @@
 using System.Net.Http;
-using Plugin.Settings;
 using Lordalia.Portable.CustomCells;
-using Lordalia.Portable.Messages;
-using Lordalia.Portable.SQLite;
 using Telerik.XamarinForms.Input;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using ZXing.Net.Mobile.Core;
 
 namespace Lordalia.Portable.Pages
 {
@@ -15,7 +11,6 @@ namespace Lordalia.Portable.Pages
     /// <summary>
     /// This page displays the payment summary
     /// </summary>
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class PaymentSummary : Rg.Plugins.Popup.Pages.PopupPage
     {
         /// <summary>

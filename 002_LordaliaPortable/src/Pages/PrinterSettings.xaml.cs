@@ -2,14 +2,12 @@ using Lordalia.Portable.DB;
 using Lordalia.Portable.ViewModels;
 using Lordalia.Portable.Models;
 using Lordalia.Portable.Interface;
-using Plugin.Multilingual;
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Rg.Plugins.Popup.Pages;
 using Rg.Plugins.Popup.Animations;
 using Rg.Plugins.Popup.Services;
-using Lordalia.Portable.GlobalResources;
 
 
 namespace Lordalia.Portable.Pages

@@ -10,15 +10,10 @@ using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 using Xamarin.Forms.Xaml;
 
-using Lordalia.Global;
 using Lordalia.Portable.CustomCells;
 using Lordalia.Portable.Helpers;
 using Lordalia.Portable.ViewModels;
-using static Lordalia.Portable.CustomCells.FlexibleTableCell_Part;
-using Lordalia.Portable.Translations;
-using Lordalia.Global.Managers;
 using Lordalia.Portable.Controller;
-using Lordalia.Portable.GlobalObjects;
 using Lordalia.Portable.DB;
 
 namespace Lordalia.Portable.Pages

@@ -1,5 +1,4 @@
 using Lordalia.Portable.Behaviours;
-using Lordalia.Portable.ConfigApp.Utilities;
 using System;
 using System.Threading.Tasks;
 using Xamarin.Forms;

@@ -6,7 +6,6 @@ using Rg.Plugins.Popup.Pages;
 using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Lordalia.Portable.BaseClasses;
 using Lordalia.Portable.ViewModels;
 using Lordalia.Portable.Controller;
 using Lordalia.Portable.DB;

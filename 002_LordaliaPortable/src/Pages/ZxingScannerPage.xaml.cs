@@ -1,6 +1,4 @@
 using System;
-using Plugin.Settings;
-using Lordalia.Portable.Enums;
 using Lordalia.Portable.Localization;
 using Xamarin.Forms;
 

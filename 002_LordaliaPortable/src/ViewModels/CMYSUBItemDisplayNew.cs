@@ -6,7 +6,7 @@ namespace Lordalia.Portable.ViewModels
     /// Bindable sub-item row. Every setter raises PropertyChanged only when the value actually
     /// differs, so re-assigning the same value never triggers a screen refresh.
     /// </summary>
-    public class CMYSUBItemDisplayNew : ViewModelBase
+    public class CMYSUBItemDisplay : ViewModelBase
     {
         string mainSKUCode;
         string subSKUCode;
@@ -397,5 +397,7 @@ namespace Lordalia.Portable.ViewModels
                 }
             }
         }
+        string eanCode;
+        public string EanCode { get { return eanCode; } set { if (eanCode != value) { eanCode = value; OnPropertyChanged(nameof(EanCode)); } } }
     }
 }

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.ObjectModel;
 using System.Linq;
-using TelerikCommand = Telerik.XamarinForms.Input.Command;
-using Lordalia.Portable.Model;
 using System.Collections.Generic;
 using System.Collections;
 using Lordalia.Portable.DB;

@@ -1,10 +1,7 @@
 using FFImageLoading.Transformations;
 using Lordalia.Portable.DB;
 using Lordalia.Portable.Models;
-using Lordalia.Portable.Pages.POSNew.MasterPopUp;
-using Lordalia.Portable.Pages.POSNew.PrintBill;
 using Lordalia.Portable.SqliteModel;
-using Lordalia.Portable.Utility;
 using Rg.Plugins.Popup.Services;
 using System;
 using Xamarin.Essentials;

@@ -2,7 +2,6 @@ using Newtonsoft.Json;
 using Lordalia.Portable.Controller;
 using Lordalia.Portable.DB;
 using Lordalia.Portable.SqliteModel;
-using Lordalia.Portable.Views;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -1,7 +1,5 @@
 using Newtonsoft.Json;
 using Plugin.Connectivity;
-using Plugin.Multilingual;
-using Lordalia.Helpers;
 using Lordalia.Portable.Controller;
 using Lordalia.Portable.DB;
 using Lordalia.Portable.Pages;
@@ -583,7 +581,7 @@ namespace Lordalia.Portable.ViewModels
                         {
                             ProcessText = "Verifying Mobile Data";
                             if (await CrossConnectivity.Current
-                                                  .IsRemoteReachable("https://google.com",
+                                                  .IsRemoteReachable(Constants.ReachabilityURL,
                                                           port: 80, msTimeout: 5000))
                             {
                                 if (string.IsNullOrEmpty(UserName) || string.IsNullOrEmpty(Password))

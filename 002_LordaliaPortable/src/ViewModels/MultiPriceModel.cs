@@ -1,5 +1,4 @@
 using System.Runtime.CompilerServices;
-using Lordalia.Portable.helpers;
 namespace Lordalia.Portable.ViewModels
 {
     /// <summary>

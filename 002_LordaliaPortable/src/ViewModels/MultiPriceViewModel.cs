@@ -4,7 +4,6 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using Lordalia.Portable.Controller;
 using Lordalia.Portable.DB;
-using Lordalia.Portable.helpers;
 using Lordalia.Portable.Helpers;
 using Lordalia.Portable.SqliteModel;
 using Xamarin.Forms;

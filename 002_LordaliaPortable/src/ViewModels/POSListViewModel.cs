@@ -2,13 +2,11 @@ using Newtonsoft.Json;
 using Plugin.Connectivity;
 using Plugin.Permissions;
 using Plugin.Permissions.Abstractions;
-using Plugin.Settings;
 using Lordalia.Portable.Controller;
 using Lordalia.Portable.DB;
 using Lordalia.Portable.Interface;
 using Lordalia.Portable.Pages;
 using Lordalia.Portable.SqliteModel;
-using Lordalia.Portable.Views;
 using Rg.Plugins.Popup.Services;
 using System;
 using System.Collections.Generic;
@@ -342,7 +340,7 @@ namespace Lordalia.Portable.ViewModels
                 {
                     // Reachability is probed against a public host on port 80 with a 5000 ms
                     // timeout before posting.
-                    if (await CrossConnectivity.Current.IsRemoteReachable("https://google.com", 80, 5000))
+                    if (await CrossConnectivity.Current.IsRemoteReachable(Constants.ReachabilityURL, 80, 5000))
                     {
                         var result = "";
                         try

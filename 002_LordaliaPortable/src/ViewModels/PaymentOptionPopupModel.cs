@@ -751,9 +751,9 @@ namespace Lordalia.Portable.ViewModels
                         {
                             ProcessText = "Checking Mobile Data";
                             // Two checks must pass before the API is called: the device must
-                            // report a connection, and a probe to google.com on port 80 must
+                            // report a connection, and a probe to Constants.ReachabilityURL on port 80 must
                             // answer within 5000 ms.
-                            if (await CrossConnectivity.Current.IsRemoteReachable("https://google.com", 80, 5000))
+                            if (await CrossConnectivity.Current.IsRemoteReachable(Constants.ReachabilityURL, 80, 5000))
                             {
 
                                 // This is called before the Url is built from

@@ -1,4 +1,3 @@
-using Plugin.Multilingual;
 using Lordalia.Portable.Controller;
 using Lordalia.Portable.DB;
 using Lordalia.Portable.Pages;

@@ -1,6 +1,4 @@
 using Newtonsoft.Json;
-using Plugin.Multilingual;
-using Plugin.Settings.Abstractions;
 using Lordalia.Portable.DB;
 using Lordalia.Portable.SqliteModel;
 using System;

@@ -1,8 +1,6 @@
 using Lordalia.Portable.Controller;
 using Lordalia.Portable.DB;
 using Lordalia.Portable.SqliteModel;
-using Lordalia.Portable.Utilities;
-using Lordalia.Portable.Utilities.Common;
 using Lordalia.Portable.ViewModels;
 using Rg.Plugins.Popup.Pages;
 using Rg.Plugins.Popup.Services;

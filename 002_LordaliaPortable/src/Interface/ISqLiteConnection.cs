@@ -1,0 +1,15 @@
+using SQLite;
+
+namespace Lordalia.Portable.Interface
+{
+    /// <summary>
+    /// The platform's SQLite database file (SQLite_Android on Android).
+    /// </summary>
+    public interface ISqLiteConnection
+    {
+        SQLiteConnection GetConnection();
+        SQLiteAsyncConnection GetAsyncConnection();
+        void DeleteDatabase();
+        void CloseConnection();
+    }
+}

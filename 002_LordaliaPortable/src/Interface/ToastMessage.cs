@@ -1,0 +1,7 @@
+namespace Lordalia.Portable.Interface
+{
+    public interface ToastMessage
+    {
+        void LongAlert(string message);
+    }
+}

@@ -1,0 +1,13 @@
+using SQLite;
+
+namespace Lordalia.Portable.SqliteModel
+{
+    /// <summary>
+    /// Store data row downloaded with the masters.
+    /// </summary>
+    public class StoreDataLocal
+    {
+        [PrimaryKey]
+        public string Id { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Lordalia.Portable.ViewModels
+{
+    /// <summary>
+    /// A category of the item list.
+    /// </summary>
+    public class Categorie
+    {
+    }
+}
