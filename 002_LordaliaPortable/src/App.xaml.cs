@@ -14,6 +14,10 @@ namespace Lordalia.Portable
         public static string CurrencyType = "";
         public static string CurrencyCode = "";
         public static string LocalDBPath = "";
+        /// <summary>
+        /// The signed-in user's store (location code).
+        /// </summary>
+        public static string StoreId => FlexiLocalDBController.UserInfo?.LocCode;
         public App()
         {
             InitializeComponent();

@@ -33,31 +33,31 @@ namespace Lordalia.Android.Renderers
             LinearGradient linearGradient;
             switch (Mode)
             {
-                case GradientColorStackMode.LEFTTORIGHT:
+                case GradientColorStackMode.ToRight:
                     // Coordinates run from (x0, y0) to (x1, y1) in view pixels. With null
                     // positions the colors are spaced evenly. For example, three colors over Width
                     // 300 sit at x = 0, 150 and 300.
                     linearGradient = new LinearGradient(0, 0, Width, 0, gradient_colors, null, Shader.TileMode.Mirror);
                     break;
-                case GradientColorStackMode.RIGHTTOLEFT:
+                case GradientColorStackMode.ToLeft:
                     linearGradient = new LinearGradient(Width, 0, 0, 0, gradient_colors, null, Shader.TileMode.Mirror);
                     break;
-                case GradientColorStackMode.BOTTOMTOP:
+                case GradientColorStackMode.ToTop:
                     linearGradient = new LinearGradient(0, Height, 0, 0, gradient_colors, null, Shader.TileMode.Mirror);
                     break;
-                case GradientColorStackMode.TOPBOTTOM:
+                case GradientColorStackMode.ToBottom:
                     linearGradient = new LinearGradient(0, 0, 0, Height, gradient_colors, null, Shader.TileMode.Mirror);
                     break;
-                case GradientColorStackMode.BOTTOMTOPDIAGONALLEFT:
+                case GradientColorStackMode.ToTopLeft:
                     linearGradient = new LinearGradient(Width, Height, 0, 0, gradient_colors, null, Shader.TileMode.Mirror);
                     break;
-                case GradientColorStackMode.BOTTOMTOPDIAGONALRIGHT:
+                case GradientColorStackMode.ToTopRight:
                     linearGradient = new LinearGradient(0, Height, Width, 0, gradient_colors, null, Shader.TileMode.Mirror);
                     break;
-                case GradientColorStackMode.TOPBOTTOMDIAGONALRIGHT:
+                case GradientColorStackMode.ToBottomLeft:
                     linearGradient = new LinearGradient(Width, 0, 0, Height, gradient_colors, null, Shader.TileMode.Mirror);
                     break;
-                case GradientColorStackMode.TOPBOTTOMDIAGONALLEFT:
+                case GradientColorStackMode.ToBottomRight:
                     linearGradient = new LinearGradient(0, 0, Width, Height, gradient_colors, null, Shader.TileMode.Mirror);
                     break;
                 // Any unlisted mode falls back to left to right.

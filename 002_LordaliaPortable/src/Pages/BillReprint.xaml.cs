@@ -80,7 +80,7 @@ namespace Lordalia.Portable.Pages
                 {
                     BillNo = varBill.BillNo.ToString(),
                     BillDate = varBill.BillDate.ToString(),
-                    NettTotal = varBill.NettTotal.Value,
+                    NettTotal = varBill.NettTotal,
                     UserName = FlexiLocalDBController.UserInfo.UserName,
                     FontAsm = "\uF02F",
                 }).ToList();

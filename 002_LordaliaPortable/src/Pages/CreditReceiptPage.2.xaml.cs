@@ -408,6 +408,17 @@ namespace Lordalia.Portable.Pages
         }
 
         /// <summary>
+        /// customer row of the list
+        /// </summary>
+        TextCell LoadCustomerTemplate()
+        {
+            var cell = new TextCell();
+            cell.SetBinding(TextCell.TextProperty, "MobileNo");
+            cell.SetBinding(TextCell.DetailProperty, "FirstName");
+            return cell;
+        }
+
+        /// <summary>
         /// Tap change event
         /// </summary>
         /// <param name="sender"></param>

@@ -83,7 +83,7 @@ namespace Lordalia.Portable.Pages
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="args"></param>
-        public void Entry_TextChanged1(object sender, Telerik.XamarinForms.Input.TextChangedEventArgs args)
+        public void Entry_TextChanged1(object sender, TextChangedEventArgs args)
         {
             // The sender is cast to Entry, so a RadEntry sender gives null and nothing happens;
             // the handler only acts on Entry-derived controls.
@@ -107,7 +107,7 @@ namespace Lordalia.Portable.Pages
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="args"></param>
-        public void Entry_TextChanged(object sender, Telerik.XamarinForms.Input.TextChangedEventArgs args)
+        public void Entry_TextChanged(object sender, TextChangedEventArgs args)
         {
             var entry = (sender as Entry);
             if (entry != null && entry.Text != null)

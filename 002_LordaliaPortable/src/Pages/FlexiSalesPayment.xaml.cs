@@ -27,6 +27,7 @@ namespace Lordalia.Portable.Pages
             {
                 Model = model;
                 InitializeComponent();
+                lstPayment.ItemTemplate = CreatePaymentItemTemplate();
                 // The model is bound only after InitializeComponent has built the XAML elements.
                 this.BindingContext = Model;
 

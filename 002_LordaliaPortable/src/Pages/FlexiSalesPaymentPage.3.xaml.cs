@@ -27,8 +27,12 @@ namespace Lordalia.Portable.Pages
 
         private void Init()
         {
-
-
+            // The lists of the page take their rows from the builders of the .4 and .6 pieces.
+            lstPaymentMode.ItemTemplate = CreateIconCellTemplate();
+            lstCard.ItemTemplate = CreateImageCellTemplate();
+            lstWallet.ItemTemplate = CreateImageCellTemplate();
+            lstVoucher.ItemTemplate = CreateImageCellTemplate();
+            lstTender.ItemTemplate = CreatePaymentItemTemplate();
             return;
 
         }

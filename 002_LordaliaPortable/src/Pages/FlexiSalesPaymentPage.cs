@@ -113,8 +113,8 @@ namespace Lordalia.Portable.Pages
                             // The row capped at the balance is added only inside the popup
                             // callback. If the popup is dismissed without running the callback,
                             // the earlier row of this mode stays removed and nothing replaces it.
-                            await pv.PopupChangeMethodAsync(Title = "Invalid Amount",
-                                       Message = "The Amount You Cannot Exceed The Balance Amount",
+                            await pv.PopupChangeMethodAsync(Title: "Invalid Amount",
+                                       Message: "The Amount You Cannot Exceed The Balance Amount",
                                       a =>
                                       {
 
@@ -271,8 +271,8 @@ namespace Lordalia.Portable.Pages
 
                     }
                     PMV.OnPropertyChanged("btnWalletCardSave_Clicked");
-                    await pv.PopupChangeMethodAsync(Title = "InvalidAmount",
-                               Message = "TheAmountYouExceedsTheBalanceAmount",
+                    await pv.PopupChangeMethodAsync(Title: "InvalidAmount",
+                               Message: "TheAmountYouExceedsTheBalanceAmount",
                               a =>
                               {
 
@@ -402,8 +402,8 @@ namespace Lordalia.Portable.Pages
                     }
 
                     PMV.OnPropertyChanged("btnCardSave_Clicked");
-                    await pv.PopupChangeMethodAsync(Title = "Invalid Amount",
-                               Message = "The Amount You Cannot Exceed The Balance Amount",
+                    await pv.PopupChangeMethodAsync(Title: "Invalid Amount",
+                               Message: "The Amount You Cannot Exceed The Balance Amount",
                               a =>
                               {
 

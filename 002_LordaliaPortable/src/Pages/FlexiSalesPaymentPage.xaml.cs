@@ -323,6 +323,7 @@ namespace Lordalia.Portable.Pages
             {
                 Model = model;
                 InitializeComponent();
+                Init();
                 // The binding context is set after InitializeComponent so the XAML bindings
                 // resolve against the model.
                 this.BindingContext = Model;
@@ -655,7 +656,7 @@ namespace Lordalia.Portable.Pages
             {
                 AuditController.AuditLog("Lordalia Payment", "Attempting to delete Payment item from list ");
 
-                Page popup = pv.ClearMethod("Delete Confirmation Required", "Are you sure? Do you want to delete", "Ok", "Return");
+                var popup = pv.ClearMethod("Delete Confirmation Required", "Are you sure? Do you want to delete", "Ok", "Return");
                 Popup_View popupView = new Popup_View(popup);
                 bool Popup_Result = await popupView.Show();
                 if (Popup_Result)

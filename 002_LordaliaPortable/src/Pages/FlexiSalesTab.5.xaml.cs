@@ -35,7 +35,7 @@ namespace Lordalia.Portable.Pages
             // This runs before the try, so an empty bill list or a null Qty throws to the caller
             // instead of being logged. The unit price is the first bill line's Price divided by
             // its Qty, e.g. Price 10.00 and Qty 4 give 2.50.
-            price = Convert.ToDecimal(varBT.FirstOrDefault().Price / varBT.FirstOrDefault().Qty.Value);
+            price = Convert.ToDecimal(varBT.FirstOrDefault().Price / (decimal)varBT.FirstOrDefault().Qty.Value);
             // Rounding to two places happens here, so the line total below uses the rounded price.
             // For example, 2.50 × ItemCount 3 gives 7.50.
             item.ItemPrice = price.ToString("0.00");

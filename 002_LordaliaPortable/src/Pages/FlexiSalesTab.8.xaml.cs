@@ -20,7 +20,7 @@ namespace Lordalia.Portable.Pages
                 // without asking.
                 if (vm.ItemsSelected.Count() == 0)
                 {
-                    await App.Instance.Current.MainPage.Navigation.PushModalAsync(new Add_Or_Update_Customer(new FlexiSalesMainNewModel()));
+                    await Application.Current.MainPage.Navigation.PushModalAsync(new Add_Or_Update_Customer(new FlexiSalesMainNewModel()));
                 }
                 else
                 {
@@ -29,7 +29,7 @@ namespace Lordalia.Portable.Pages
                     Popup_View v = new Popup_View(pv.ClearMethod("Alert!", "This will Clear Your Selection Of Items, Are you sure do you want to add customer?", "YES", "NO"));
                     if (await v.Show())
                     {
-                        await App.Instance.Current.MainPage.Navigation.PushModalAsync(new Add_Or_Update_Customer(new FlexiSalesMainNewModel()));
+                        await Application.Current.MainPage.Navigation.PushModalAsync(new Add_Or_Update_Customer(new FlexiSalesMainNewModel()));
                     }
                 }
         }

@@ -1171,11 +1171,11 @@ namespace Lordalia.Portable.Pages
                         decimal Sum = 0;
                         ((FlexiSalesMainNewModel)BindingContext).BillRefundEnable = true;
                         ((FlexiSalesMainNewModel)BindingContext).ItemsSelected = new ObservableCollection<CartItem>();
-                        ((FlexiSalesMainNewModel)BindingContext).BillRefundBillNo = Convert.ToInt32(arg);
+                        ((FlexiSalesMainNewModel)BindingContext).BillRefundBillNo = arg;
                         // The master row is looked up by location, POS and bill number. If it is
                         // missing, the next line throws, and the catch logs the error.
-                        var mpsmast = FlexiLocalDBController.Instance.GetBillMastWithBillNo(FlexiLocalDBController.UserInfo.LocCode, Convert.ToInt32(FlexiLocalDBController.UserInfo.POSNo), ((FlexiSalesMainNewModel)BindingContext).BillRefundBillNo);
-                        ((FlexiSalesMainNewModel)BindingContext).SelectedCustomer = FlexiLocalDBController.Instance.GellAllCustomerListObserveCollection().Where(a => a.CusCode == mpsmast.CusCode).FirstOrDefault();
+                        var mpsmast = FlexiLocalDBController.Instance.GetBillMastWithBillNo(FlexiLocalDBController.UserInfo.LocCode, Convert.ToInt32(FlexiLocalDBController.UserInfo.POSNo), Convert.ToInt32(((FlexiSalesMainNewModel)BindingContext).BillRefundBillNo));
+                        ((FlexiSalesMainNewModel)BindingContext).SelectedCustomer = FlexiLocalDBController.Instance.GellAllCustomerListObserveCollection().Where(a => a.CustCode == mpsmast.CusCode).FirstOrDefault();
                         ((FlexiSalesMainNewModel)BindingContext).SelectedBillNo = mpsmast.Counter + Convert.ToString(mpsmast.BillPrefix) + Convert.ToString(mpsmast.BillNo);
                         ((FlexiSalesMainNewModel)BindingContext).BoolItemAvailbleVisble = true;
                         ((FlexiSalesMainNewModel)BindingContext).BillCancelEnable = true;

@@ -57,6 +57,9 @@ namespace Lordalia.Portable.Pages
                 manager = FlexiDBController.DefaultManager;
                 Model = model;
                 InitializeComponent();
+                paymentTypeList.ItemTemplate = CreatePaymentOptionTemplate();
+                voucherTypeList.ItemTemplate = CreatePaymentOptionTemplate();
+                walletList.ItemTemplate = CreateWalletItemTemplate();
 
                 BindingContext = Model;
                 CloseWhenBackgroundIsClicked = false;

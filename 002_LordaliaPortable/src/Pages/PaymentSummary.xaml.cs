@@ -34,6 +34,14 @@ namespace Lordalia.Portable.Pages
         }
 
         Popup_ViewModel pv = new Popup_ViewModel();
+        // The resource templates TemplateA and TemplateB of PaymentSummary.xaml, which no list of the
+        // page shows, name these taps; they have nothing to do here.
+        void OnTapMoodItemSizeButton(object sender, EventArgs e) { }
+        void OnTapMoodSizeButton(object sender, EventArgs e) { }
+        void OnTapGratitudeItemSizeButton(object sender, EventArgs e) { }
+        void OnTapGratitudeSizeButton(object sender, EventArgs e) { }
+        void OnTapSpiritualSizeButton(object sender, EventArgs e) { }
+
         async void ClosePopUp(object sender, EventArgs e)
         {
             AuditController.AuditLog("Payment Summary", $"Closed Payment Summary popup  ", manager);

@@ -41,7 +41,7 @@ namespace Lordalia.Portable.SqliteModel
         public decimal MdiscountAmount { get; set; }
         public decimal InvLvlDiscAmountPrecentage { get; set; }
         public decimal PromoDiscvalue { get; set; }
-        public decimal RoundOffAmount { get; set; }
+        public decimal? RoundOffAmount { get; set; }
         public string UpdateMaster { get; set; }
     }
 }

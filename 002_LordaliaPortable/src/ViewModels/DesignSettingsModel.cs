@@ -101,6 +101,10 @@ namespace Lordalia.Portable.ViewModels
             }
         }
 
+        bool buttonEnDB, reprintButtonVisibility;
+        public bool ButtonEnDB { get { return buttonEnDB; } set { buttonEnDB = value; OnPropertyChanged("ButtonEnDB"); } }
+        public bool ReprintButtonVisibility { get { return reprintButtonVisibility; } set { reprintButtonVisibility = value; OnPropertyChanged("ReprintButtonVisibility"); } }
+
         #endregion Fields
 
         #region Constructor
@@ -115,6 +119,8 @@ namespace Lordalia.Portable.ViewModels
             Design2BG = true;
             BackgroundColorD1 = "#444444";
             BackgroundColorD2 = "#444444";
+            ButtonEnDB = true;
+            ReprintButtonVisibility = true;
 
             Design1Command = new Command(async () =>
             {

@@ -195,6 +195,11 @@ namespace Lordalia.Portable.ViewModels
                 }
             }
         }
+        /// <summary>
+        /// The popup's entry grid and change field are bound to these; both stay on.
+        /// </summary>
+        public bool NetworkBluetoothPrinterEnabled { get; set; } = true;
+        public bool NetworkPrinterEnable { get; set; } = true;
         #endregion
 
         #region Constructor

@@ -144,6 +144,10 @@ namespace Lordalia.Portable.ViewModels
             }
         }
 
+        /// <summary>
+        /// The Back button is bound to this; it stays enabled.
+        /// </summary>
+        public bool ButtonEnDB { get; set; } = true;
         #region Bill Transactions Field
         /// <summary>
         /// BillTransactionList

@@ -857,5 +857,45 @@ namespace Lordalia.Portable.ViewModels
                 });
             }
         }
+
+        /// <summary>
+        /// Button 3's command, like Button2Command: it pops the topmost popup.
+        /// </summary>
+        public Command Button3Command
+        {
+            get
+            {
+                return new Command(async () =>
+                {
+                    try
+                    {
+                        await PopupNavigation.Instance.PopAsync();
+                    }
+                    catch (Exception ex)
+                    { }
+                });
+            }
+        }
+
+        /// <summary>
+        /// Shows an alert whose one button (button 1) closes it and then runs onClosed, so the
+        /// caller's change is made only once the cashier has read the alert.
+        /// </summary>
+        public async System.Threading.Tasks.Task PopupChangeMethodAsync(string Title, string Message, Action<bool> onClosed)
+        {
+            try
+            {
+                Popup_ViewModel ch = new Popup_ViewModel();
+                ch.HeadText = Title;
+                ch.contenttext = Message;
+                ch.HeadColor = "#9dc353";
+                ch.IsBtxt1Visible = true;
+                ch.BtnText1 = "Ok";
+                onClosed(await new Popup_View(ch).Show());
+            }
+            catch (Exception ex)
+            {
+            }
+        }
     }
 }

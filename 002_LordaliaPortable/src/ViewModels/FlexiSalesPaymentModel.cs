@@ -1,0 +1,495 @@
+using Newtonsoft.Json;
+using Plugin.Connectivity;
+using Lordalia.Portable.Controller;
+using Lordalia.Portable.DB;
+using Lordalia.Portable.Pages;
+using Lordalia.Portable.Response;
+using Lordalia.Portable.SqliteModel;
+using Rg.Plugins.Popup.Services;
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
+using System.Net.Http;
+using Xamarin.Forms;
+
+namespace Lordalia.Portable.ViewModels
+{
+    /// <summary>
+    /// The bill being paid: its total, the tender lines entered against it (BillTransactionList) and
+    /// what is still owed. The payment pages and the direct tender of the sales screen build it.
+    /// </summary>
+    public class FlexiSalesPaymentModel : ViewModelBase
+    {
+        private Popup_ViewModel pv = new Popup_ViewModel();
+        private ObservableCollection<CartItem> paymentItems = new ObservableCollection<CartItem>();
+        private ObservableCollection<CartItem> voidItems = new ObservableCollection<CartItem>();
+        private List<PromoData> schemesPromoData = new List<PromoData>();
+        /// <summary>
+        /// The cart total before any discount of this page.
+        /// </summary>
+        private decimal totalAmount;
+
+        #region Totals
+        decimal sum;
+        public decimal Sum { get { return sum; } set { if (sum != value) { sum = value; OnPropertyChanged("Sum"); OnPropertyChanged("TenderTotalAmount"); } } }
+        public decimal TenderTotalAmount { get { return Sum; } }
+        decimal balanceAmount;
+        public decimal BalanceAmount { get { return balanceAmount; } set { if (balanceAmount != value) { balanceAmount = value; OnPropertyChanged("BalanceAmount"); } } }
+        decimal totalEnterValue;
+        public decimal TotalEnterValue { get { return totalEnterValue; } set { if (totalEnterValue != value) { totalEnterValue = value; OnPropertyChanged("TotalEnterValue"); } } }
+        decimal tenderChangeAmount;
+        public decimal TenderChangeAmount { get { return tenderChangeAmount; } set { if (tenderChangeAmount != value) { tenderChangeAmount = value; OnPropertyChanged("TenderChangeAmount"); } } }
+        decimal changeBalance;
+        public decimal ChangeBalance { get { return changeBalance; } set { if (changeBalance != value) { changeBalance = value; OnPropertyChanged("ChangeBalance"); } } }
+        decimal cashAmount;
+        public decimal CashAmount { get { return cashAmount; } set { if (cashAmount != value) { cashAmount = value; OnPropertyChanged("CashAmount"); } } }
+        decimal cashReceived;
+        public decimal CashReceived { get { return cashReceived; } set { if (cashReceived != value) { cashReceived = value; OnPropertyChanged("CashReceived"); } } }
+        decimal cardAmount;
+        public decimal CardAmount { get { return cardAmount; } set { if (cardAmount != value) { cardAmount = value; OnPropertyChanged("CardAmount"); } } }
+        decimal visaCardAmount;
+        public decimal VisaCardAmount { get { return visaCardAmount; } set { if (visaCardAmount != value) { visaCardAmount = value; OnPropertyChanged("VisaCardAmount"); } } }
+        decimal walletAmount;
+        public decimal WalletAmount { get { return walletAmount; } set { if (walletAmount != value) { walletAmount = value; OnPropertyChanged("WalletAmount"); } } }
+        decimal walletCardAmount;
+        public decimal WalletCardAmount { get { return walletCardAmount; } set { if (walletCardAmount != value) { walletCardAmount = value; OnPropertyChanged("WalletCardAmount"); } } }
+        decimal voucherCardAmount;
+        public decimal VoucherCardAmount { get { return voucherCardAmount; } set { if (voucherCardAmount != value) { voucherCardAmount = value; OnPropertyChanged("VoucherCardAmount"); } } }
+        decimal creditCustBalance;
+        public decimal CreditCustBalance { get { return creditCustBalance; } set { if (creditCustBalance != value) { creditCustBalance = value; OnPropertyChanged("CreditCustBalance"); } } }
+        decimal discountApplyText;
+        public decimal DiscountApplyText { get { return discountApplyText; } set { if (discountApplyText != value) { discountApplyText = value; OnPropertyChanged("DiscountApplyText"); } } }
+        #endregion
+
+        #region Texts
+        string currencyType;
+        public string CurrencyType { get { return currencyType; } set { if (currencyType != value) { currencyType = value; OnPropertyChanged("CurrencyType"); } } }
+        string cardNo;
+        public string CardNo { get { return cardNo; } set { if (cardNo != value) { cardNo = value; OnPropertyChanged("CardNo"); } } }
+        string visaCardNo;
+        public string VisaCardNo { get { return visaCardNo; } set { if (visaCardNo != value) { visaCardNo = value; OnPropertyChanged("VisaCardNo"); } } }
+        string voucherCardNo;
+        public string VoucherCardNo { get { return voucherCardNo; } set { if (voucherCardNo != value) { voucherCardNo = value; OnPropertyChanged("VoucherCardNo"); } } }
+        string cardPaymentText;
+        public string CardPaymentText { get { return cardPaymentText; } set { if (cardPaymentText != value) { cardPaymentText = value; OnPropertyChanged("CardPaymentText"); } } }
+        string customerWalletPhoneNo;
+        public string CustomerWalletPhoneNo { get { return customerWalletPhoneNo; } set { if (customerWalletPhoneNo != value) { customerWalletPhoneNo = value; OnPropertyChanged("CustomerWalletPhoneNo"); } } }
+        string walletOTP;
+        public string WalletOTP { get { return walletOTP; } set { if (walletOTP != value) { walletOTP = value; OnPropertyChanged("WalletOTP"); } } }
+        string processText;
+        public string ProcessText { get { return processText; } set { if (processText != value) { processText = value; OnPropertyChanged("ProcessText"); } } }
+        string creditCustMobileNo;
+        public string CreditCustMobileNo { get { return creditCustMobileNo; } set { if (creditCustMobileNo != value) { creditCustMobileNo = value; OnPropertyChanged("CreditCustMobileNo"); } } }
+        string creditCustName;
+        public string CreditCustName { get { return creditCustName; } set { if (creditCustName != value) { creditCustName = value; OnPropertyChanged("CreditCustName"); } } }
+        string creditCustCustomerName;
+        public string CreditCustCustomerName { get { return creditCustCustomerName; } set { if (creditCustCustomerName != value) { creditCustCustomerName = value; OnPropertyChanged("CreditCustCustomerName"); } } }
+        #endregion
+
+        #region Panels and buttons
+        bool cashDIVVisiblesable;
+        public bool CashDIVVisiblesable { get { return cashDIVVisiblesable; } set { if (cashDIVVisiblesable != value) { cashDIVVisiblesable = value; OnPropertyChanged("CashDIVVisiblesable"); } } }
+        bool cardDIVVisiblesable;
+        public bool CardDIVVisiblesable { get { return cardDIVVisiblesable; } set { if (cardDIVVisiblesable != value) { cardDIVVisiblesable = value; OnPropertyChanged("CardDIVVisiblesable"); } } }
+        bool cardDIVVisiblesableSub;
+        public bool CardDIVVisiblesableSub { get { return cardDIVVisiblesableSub; } set { if (cardDIVVisiblesableSub != value) { cardDIVVisiblesableSub = value; OnPropertyChanged("CardDIVVisiblesableSub"); } } }
+        bool walletDIVVisiblesable;
+        public bool WalletDIVVisiblesable { get { return walletDIVVisiblesable; } set { if (walletDIVVisiblesable != value) { walletDIVVisiblesable = value; OnPropertyChanged("WalletDIVVisiblesable"); } } }
+        bool walletSubDivVisibleDisable;
+        public bool WalletSubDivVisibleDisable { get { return walletSubDivVisibleDisable; } set { if (walletSubDivVisibleDisable != value) { walletSubDivVisibleDisable = value; OnPropertyChanged("WalletSubDivVisibleDisable"); } } }
+        bool voucherDIVVisiblesable;
+        public bool VoucherDIVVisiblesable { get { return voucherDIVVisiblesable; } set { if (voucherDIVVisiblesable != value) { voucherDIVVisiblesable = value; OnPropertyChanged("VoucherDIVVisiblesable"); } } }
+        bool voucherDIVVisiblesableSub;
+        public bool VoucherDIVVisiblesableSub { get { return voucherDIVVisiblesableSub; } set { if (voucherDIVVisiblesableSub != value) { voucherDIVVisiblesableSub = value; OnPropertyChanged("VoucherDIVVisiblesableSub"); } } }
+        bool creditCustDIVVisiblesable;
+        public bool CreditCustDIVVisiblesable { get { return creditCustDIVVisiblesable; } set { if (creditCustDIVVisiblesable != value) { creditCustDIVVisiblesable = value; OnPropertyChanged("CreditCustDIVVisiblesable"); } } }
+        bool depositCardDIVVisibleSable;
+        public bool DepositCardDIVVisibleSable { get { return depositCardDIVVisibleSable; } set { if (depositCardDIVVisibleSable != value) { depositCardDIVVisibleSable = value; OnPropertyChanged("DepositCardDIVVisibleSable"); } } }
+        bool islHouseDIVVisiblesableSub;
+        public bool IslHouseDIVVisiblesableSub { get { return islHouseDIVVisiblesableSub; } set { if (islHouseDIVVisiblesableSub != value) { islHouseDIVVisiblesableSub = value; OnPropertyChanged("IslHouseDIVVisiblesableSub"); } } }
+        bool paymentTypesVisible = true;
+        public bool PaymentTypesVisible { get { return paymentTypesVisible; } set { if (paymentTypesVisible != value) { paymentTypesVisible = value; OnPropertyChanged("PaymentTypesVisible"); } } }
+        bool changeAmountVisible;
+        public bool ChangeAmountVisible { get { return changeAmountVisible; } set { if (changeAmountVisible != value) { changeAmountVisible = value; OnPropertyChanged("ChangeAmountVisible"); } } }
+        bool discountGridVisibility;
+        public bool DiscountGridVisibility { get { return discountGridVisibility; } set { if (discountGridVisibility != value) { discountGridVisibility = value; OnPropertyChanged("DiscountGridVisibility"); } } }
+        bool schemeButtonVisibility;
+        public bool SchemeButtonVisibility { get { return schemeButtonVisibility; } set { if (schemeButtonVisibility != value) { schemeButtonVisibility = value; OnPropertyChanged("SchemeButtonVisibility"); } } }
+        bool walletCardButtonVisibility;
+        public bool WalletCardButtonVisibility { get { return walletCardButtonVisibility; } set { if (walletCardButtonVisibility != value) { walletCardButtonVisibility = value; OnPropertyChanged("WalletCardButtonVisibility"); } } }
+        bool walletPayGatewayCardButtonVisibility;
+        public bool WalletPayGatewayCardButtonVisibility { get { return walletPayGatewayCardButtonVisibility; } set { if (walletPayGatewayCardButtonVisibility != value) { walletPayGatewayCardButtonVisibility = value; OnPropertyChanged("WalletPayGatewayCardButtonVisibility"); } } }
+        bool percentageRadio = true;
+        public bool PercentageRadio { get { return percentageRadio; } set { if (percentageRadio != value) { percentageRadio = value; OnPropertyChanged("PercentageRadio"); } } }
+        bool percentageCircle;
+        public bool PercentageCircle { get { return percentageCircle; } set { if (percentageCircle != value) { percentageCircle = value; OnPropertyChanged("PercentageCircle"); } } }
+        bool valueRadio;
+        public bool ValueRadio { get { return valueRadio; } set { if (valueRadio != value) { valueRadio = value; OnPropertyChanged("ValueRadio"); } } }
+        bool valueCircle = true;
+        public bool ValueCircle { get { return valueCircle; } set { if (valueCircle != value) { valueCircle = value; OnPropertyChanged("ValueCircle"); } } }
+        /// <summary>
+        /// True: DiscountApplyText is a percentage of the bill; false: an amount.
+        /// </summary>
+        bool isDiscountofPercentageorValue = true;
+        public bool IsDiscountofPercentageorValue { get { return isDiscountofPercentageorValue; } set { if (isDiscountofPercentageorValue != value) { isDiscountofPercentageorValue = value; OnPropertyChanged("IsDiscountofPercentageorValue"); } } }
+        bool discountButtonEnable = true;
+        public bool DiscountButtonEnable { get { return discountButtonEnable; } set { if (discountButtonEnable != value) { discountButtonEnable = value; OnPropertyChanged("DiscountButtonEnable"); } } }
+        /// <summary>
+        /// False while a tender is being completed; the key shortcuts then only ask to wait.
+        /// </summary>
+        bool tenderisiblesable = true;
+        public bool Tenderisiblesable { get { return tenderisiblesable; } set { if (tenderisiblesable != value) { tenderisiblesable = value; OnPropertyChanged("Tenderisiblesable"); } } }
+        bool paymentListEnable = true;
+        public bool PaymentListEnable { get { return paymentListEnable; } set { if (paymentListEnable != value) { paymentListEnable = value; OnPropertyChanged("PaymentListEnable"); } } }
+        bool cardButtonEnableDisable;
+        public bool CardButtonEnableDisable { get { return cardButtonEnableDisable; } set { if (cardButtonEnableDisable != value) { cardButtonEnableDisable = value; OnPropertyChanged("CardButtonEnableDisable"); } } }
+        bool voucherButtonEnableDisable;
+        public bool VoucherButtonEnableDisable { get { return voucherButtonEnableDisable; } set { if (voucherButtonEnableDisable != value) { voucherButtonEnableDisable = value; OnPropertyChanged("VoucherButtonEnableDisable"); } } }
+        bool creditCashButtonEnableDisable;
+        public bool CreditCashButtonEnableDisable { get { return creditCashButtonEnableDisable; } set { if (creditCashButtonEnableDisable != value) { creditCashButtonEnableDisable = value; OnPropertyChanged("CreditCashButtonEnableDisable"); } } }
+        bool getCreditCustDetailsBtnEnableDisable = true;
+        public bool GetCreditCustDetailsBtnEnableDisable { get { return getCreditCustDetailsBtnEnableDisable; } set { if (getCreditCustDetailsBtnEnableDisable != value) { getCreditCustDetailsBtnEnableDisable = value; OnPropertyChanged("GetCreditCustDetailsBtnEnableDisable"); } } }
+        bool walletCardButtonEnableDisable;
+        public bool WalletCardButtonEnableDisable { get { return walletCardButtonEnableDisable; } set { if (walletCardButtonEnableDisable != value) { walletCardButtonEnableDisable = value; OnPropertyChanged("WalletCardButtonEnableDisable"); } } }
+        bool requestButtonEnableDisable = true;
+        public bool RequestButtonEnableDisable { get { return requestButtonEnableDisable; } set { if (requestButtonEnableDisable != value) { requestButtonEnableDisable = value; OnPropertyChanged("RequestButtonEnableDisable"); } } }
+        bool verifyButtonEnableDisable = true;
+        public bool VerifyButtonEnableDisable { get { return verifyButtonEnableDisable; } set { if (verifyButtonEnableDisable != value) { verifyButtonEnableDisable = value; OnPropertyChanged("VerifyButtonEnableDisable"); } } }
+        bool walletCancelButtonEnableDisable = true;
+        public bool WalletCancelButtonEnableDisable { get { return walletCancelButtonEnableDisable; } set { if (walletCancelButtonEnableDisable != value) { walletCancelButtonEnableDisable = value; OnPropertyChanged("WalletCancelButtonEnableDisable"); } } }
+        bool salesSummeryEnableDisable = true;
+        public bool SalesSummeryEnableDisable { get { return salesSummeryEnableDisable; } set { if (salesSummeryEnableDisable != value) { salesSummeryEnableDisable = value; OnPropertyChanged("SalesSummeryEnableDisable"); } } }
+        bool swipeEnabled;
+        public bool SwipeEnabled { get { return swipeEnabled; } set { if (swipeEnabled != value) { swipeEnabled = value; OnPropertyChanged("SwipeEnabled"); } } }
+        bool runSpinner;
+        public bool RunSpinner { get { return runSpinner; } set { runSpinner = value; OnPropertyChanged("RunSpinner"); } }
+        #endregion
+
+        #region Lists and selections
+        public ObservableCollection<BillTransaction> BillTransactionList { get; } = new ObservableCollection<BillTransaction>();
+        /// <summary>
+        /// One row per payment group (Cash, Card, Credit, Voucher, Wallet): Name and PayGroup are the
+        /// group, the other fields those of its first payment mode.
+        /// </summary>
+        ObservableCollection<PaymentModeResponse> paymentTyeList = new ObservableCollection<PaymentModeResponse>();
+        public ObservableCollection<PaymentModeResponse> PaymentTyeList { get { return paymentTyeList; } set { paymentTyeList = value; OnPropertyChanged("PaymentTyeList"); } }
+        ObservableCollection<PaymentModeResponse> paymentTyeListFilterCard = new ObservableCollection<PaymentModeResponse>();
+        public ObservableCollection<PaymentModeResponse> PaymentTyeListFilterCard { get { return paymentTyeListFilterCard; } set { paymentTyeListFilterCard = value; OnPropertyChanged("PaymentTyeListFilterCard"); } }
+        ObservableCollection<PaymentModeResponse> paymentTyeListFilterVoucher = new ObservableCollection<PaymentModeResponse>();
+        public ObservableCollection<PaymentModeResponse> PaymentTyeListFilterVoucher { get { return paymentTyeListFilterVoucher; } set { paymentTyeListFilterVoucher = value; OnPropertyChanged("PaymentTyeListFilterVoucher"); } }
+        ObservableCollection<PaymentModeResponse> paymentTyeListFilterWallet = new ObservableCollection<PaymentModeResponse>();
+        public ObservableCollection<PaymentModeResponse> PaymentTyeListFilterWallet { get { return paymentTyeListFilterWallet; } set { paymentTyeListFilterWallet = value; OnPropertyChanged("PaymentTyeListFilterWallet"); } }
+        PaymentModeResponse selectedPaymentModeResponse;
+        public PaymentModeResponse SelectedPaymentModeResponse { get { return selectedPaymentModeResponse; } set { selectedPaymentModeResponse = value; OnPropertyChanged("SelectedPaymentModeResponse"); } }
+        CustomerMasterLocal selectedCustomer;
+        public CustomerMasterLocal SelectedCustomer { get { return selectedCustomer; } set { selectedCustomer = value; OnPropertyChanged("SelectedCustomer"); } }
+        #endregion
+
+        #region Commands
+        public Command TenderCommand { get; set; }
+        public Command CashCommandDroid { get; set; }
+        public Command DiscountApplyCommand { get; set; }
+        public Command LotApplyCommand { get; set; }
+        public Command BackCommand { get; set; }
+        public Command CancelCommand { get; set; }
+        public Command LoadItemsCommand { get; set; }
+        public Command ItemsListVisbleCommand { get; set; }
+        public Command SchemesViewCommand { get; set; }
+        #endregion
+
+        #region Constructors
+        /// <summary>
+        /// A model with no bill, used for its receipt formatters.
+        /// </summary>
+        public FlexiSalesPaymentModel()
+        {
+            CurrencyType = App.CurrencyType;
+            TenderCommand = new Command(() =>
+            {
+                try
+                {
+                    GroupWiseData();
+                    // [pay]: when the tender lines cover Sum: BillMast/BillTran/BillPay rows under the POS
+                    // counter's next bill number (UpdateTransactionPOSCounter, CheckBillNoExist), UpdateMaster
+                    // "N", SOD credit amount for a credit line, KOT per kitchen section, the receipt
+                    // (InvoicePrinter, [print]), "ClearSelectedItemsNew", and the page closed.
+                }
+                catch (Exception ex)
+                {
+                    AuditController.AuditLog("Lordalia Payment", "Exception at TenderCommand with error : " + ex.Message);
+                }
+            });
+            CashCommandDroid = new Command((object arg) =>
+            {
+                try
+                {
+                    var row = arg as PaymentModeResponse;
+                    if (BalanceAmount <= 0)
+                    {
+                        pv.PopupAlertMethod("Invalid", "Balance amount 0", "Return");
+                        return;
+                    }
+                    var mode = FlexiLocalDBController.PaymentModesList.Where(a => a.Code == row.Code).FirstOrDefault();
+                    decimal amount = Convert.ToDecimal(row.PaymentTypeTotal);
+                    if (amount > 0)
+                    {
+                        AddTender(mode, amount, "0");
+                        row.PaymentTypeTotal = "0";
+                    }
+                }
+                catch (Exception ex)
+                {
+                    AuditController.AuditLog("Lordalia Payment", "Exception at CashCommandDroid with error : " + ex.Message);
+                }
+            });
+            DiscountApplyCommand = new Command(() =>
+            {
+                decimal discount = IsDiscountofPercentageorValue ? Math.Round(totalAmount * DiscountApplyText / 100, 2) : DiscountApplyText;
+                if (discount < 0 || discount > totalAmount)
+                {
+                    pv.PopupAlertMethod("Invalid", "You entered wrong data", "Return");
+                    return;
+                }
+                Sum = totalAmount - discount;
+                GroupWiseData();
+                // [pay]: the discount spread over the cart lines for the saved BillTran rows.
+            });
+            // [pay]: lot promotions (FlexiLocalDBController.promoLotList) applied to the bill.
+            LotApplyCommand = new Command(() => { });
+            BackCommand = new Command(async () =>
+            {
+                MessagingCenter.Unsubscribe<string, PaymentDetails>(this, "PopupPaymentMode");
+                await Application.Current.MainPage.Navigation.PopModalAsync();
+            });
+            // Cancel drops the tender lines entered so far; Back leaves the page.
+            CancelCommand = new Command(() =>
+            {
+                BillTransactionList.Clear();
+                GroupWiseData();
+            });
+            LoadItemsCommand = new Command(LoadPaymentModes);
+            ItemsListVisbleCommand = new Command(async () => await PopupNavigation.Instance.PushAsync(new PaymentItemsPopup(new PaymentItemsModel(paymentItems))));
+            SchemesViewCommand = new Command(async () => await PopupNavigation.Instance.PushAsync(new SchemesViewPopup(new SchemesPopupViewModel(schemesPromoData))));
+        }
+
+        /// <summary>
+        /// Only the sender of the "GotoCardCenter" message; strSource names who sent it.
+        /// </summary>
+        public FlexiSalesPaymentModel(string strSource) : this()
+        {
+        }
+
+        /// <summary>
+        /// The bill of the sales screen: strTotal is its total, lstSelectedItems its lines,
+        /// lstVoidItems the lines voided on it.
+        /// </summary>
+        public FlexiSalesPaymentModel(string strTotal, ObservableCollection<CartItem> lstSelectedItems, ObservableCollection<CartItem> lstVoidItems, CustomerMasterLocal selecteCustomer) : this()
+        {
+            try
+            {
+                paymentItems = lstSelectedItems;
+                voidItems = lstVoidItems;
+                SelectedCustomer = selecteCustomer;
+                totalAmount = Convert.ToDecimal(strTotal);
+                Sum = totalAmount;
+                LoadPaymentModes();
+                foreach (var item in lstSelectedItems.Where(a => !string.IsNullOrWhiteSpace(a.ItemPromoType)))
+                {
+                    schemesPromoData.Add(new PromoData { Description = item.LongTitle, Qty = item.ItemCount.ToString(), Promo = item.ItemPromoType, DiscAmount = item.PromoPrice });
+                }
+                SchemeButtonVisibility = schemesPromoData.Count > 0;
+                GroupWiseData();
+                // The payment option popup sends each tender it takes (card, wallet, credit, voucher).
+                MessagingCenter.Subscribe<string, PaymentDetails>(this, "PopupPaymentMode", (sender, details) =>
+                {
+                    try
+                    {
+                        var mode = FlexiLocalDBController.PaymentModesList.Where(a => a.Code.ToLower() == details.PaymentCode.ToLower()).FirstOrDefault();
+                        if (!string.IsNullOrWhiteSpace(details.CustomerCode))
+                        {
+                            CreditCustMobileNo = details.PhoneNo;
+                        }
+                        AddTender(mode, Convert.ToDecimal(details.Amount), string.IsNullOrWhiteSpace(details.CardNo) ? "0" : details.CardNo);
+                    }
+                    catch (Exception ex)
+                    {
+                        AuditController.AuditLog("Lordalia Payment", "Exception at PopupPaymentMode with error : " + ex.Message);
+                    }
+                });
+            }
+            catch (Exception ex)
+            {
+                AuditController.AuditLog("Lordalia Payment", "Exception at FlexiSalesPaymentModel constructor with error : " + ex.Message);
+            }
+        }
+        #endregion
+
+        #region Tender lines
+        /// <summary>
+        /// Fills the payment group list and the card, voucher and wallet lists from the POS's
+        /// payment modes.
+        /// </summary>
+        private void LoadPaymentModes()
+        {
+            var modes = FlexiLocalDBController.PaymentModesList.ToList();
+            PaymentTyeList = new ObservableCollection<PaymentModeResponse>(modes.GroupBy(a => a.PayGroup).Select(g => ToResponse(g.First(), g.Key)));
+            PaymentTyeListFilterCard = new ObservableCollection<PaymentModeResponse>(modes.Where(a => a.PayGroup.ToLower() == "card").Select(a => ToResponse(a, a.Name)));
+            PaymentTyeListFilterVoucher = new ObservableCollection<PaymentModeResponse>(modes.Where(a => a.PayGroup.ToLower() == "voucher").Select(a => ToResponse(a, a.Name)));
+            PaymentTyeListFilterWallet = new ObservableCollection<PaymentModeResponse>(modes.Where(a => a.PayGroup.ToLower() == "wallet").Select(a => ToResponse(a, a.Name)));
+        }
+
+        private static PaymentModeResponse ToResponse(PaymentModeLocal mode, string strName)
+        {
+            return new PaymentModeResponse { Code = mode.Code, Name = strName, PayGroup = mode.PayGroup, CurrCode = mode.CurrCode, LocCode = mode.LocCode, FontIcon = mode.FontIcon, ImageUrl = mode.ImageUrl, ColorCode = mode.ColorCode, CurrencyType = App.CurrencyType, PaymentTypeTotal = "0" };
+        }
+
+        /// <summary>
+        /// Adds a tender line, one per payment mode: an earlier line of the mode is taken into the
+        /// new one. What the line pays beyond the amount still owed is its change.
+        /// </summary>
+        private void AddTender(PaymentModeLocal mode, decimal amount, string strCardNo)
+        {
+            var existing = BillTransactionList.Where(a => a.BillType.ToLower() == mode.Code.ToLower()).FirstOrDefault();
+            if (existing != null)
+            {
+                amount = amount + Convert.ToDecimal(existing.Amount);
+                BillTransactionList.Remove(existing);
+            }
+            decimal due = Sum - BillTransactionList.Sum(a => Convert.ToDecimal(a.Amount));
+            BillTransactionList.Add(new BillTransaction
+            {
+                BillType = mode.Code,
+                BillName = mode.Name,
+                CurrencyCode = mode.CurrCode,
+                CurrencyType = App.CurrencyType,
+                CardNo = strCardNo,
+                DeleteFontIcon = "\uF014",
+                Amount = amount.ToString(),
+                TenderChange = amount > due ? (amount - due).ToString() : "0"
+            });
+            GroupWiseData();
+        }
+
+        /// <summary>
+        /// Totals the tender lines: what is still owed (BalanceAmount, also the amount the next
+        /// tender starts from) and the change when they pay more than Sum.
+        /// </summary>
+        public void GroupWiseData()
+        {
+            decimal paid = BillTransactionList.Sum(a => Convert.ToDecimal(a.Amount));
+            BalanceAmount = Sum > paid ? Sum - paid : 0;
+            TotalEnterValue = BalanceAmount;
+            TenderChangeAmount = paid > Sum ? paid - Sum : 0;
+            ChangeAmountVisible = TenderChangeAmount > 0;
+            PaymentListEnable = BalanceAmount > 0;
+        }
+
+        /// <summary>
+        /// The page handlers call this after adding a tender line: the other lines then leave a new
+        /// balance, which is totalled again.
+        /// </summary>
+        public void ChangeOtherItemsColor(BillTransaction item)
+        {
+            GroupWiseData();
+        }
+
+        /// <summary>
+        /// The tapped payment mode becomes the selected one.
+        /// </summary>
+        public void ChangePaymentItemColor(PaymentModeResponse item)
+        {
+            SelectedPaymentModeResponse = item;
+        }
+
+        public void OnDelete(BillTransaction item)
+        {
+            BillTransactionList.Remove(item);
+            GroupWiseData();
+        }
+
+        /// <summary>
+        /// Looks up the credit customer of CreditCustMobileNo on the server: name and available
+        /// credit balance.
+        /// </summary>
+        public async void GetCreditCustomerDetails()
+        {
+            try
+            {
+                CreditCashButtonEnableDisable = false;
+                if (string.IsNullOrEmpty(CreditCustMobileNo) || CreditCustMobileNo.Length < 10)
+                {
+                    pv.PopupAlertMethod("Info", "Please Enter 10 Digit Valid Mobile Number.", "Return");
+                    return;
+                }
+                if (!CrossConnectivity.Current.IsConnected || !await CrossConnectivity.Current.IsRemoteReachable(Constants.ReachabilityURL, 80, 5000))
+                {
+                    pv.PopupAlertMethod("Network Error", "You don't have internet connection", "OK");
+                    return;
+                }
+                FlexiLocalDBController.Instance.GetTenantAPIURLInfo();
+                HttpResponseMessage response = await new HttpClient().GetAsync(new Uri(Constants.ApplicationURL + "/api/CustomerAPI/Get?zumo-api-version=2.0.0&MobileNo=" + CreditCustMobileNo));
+                string outputMessage = JsonConvert.DeserializeObject<string>(await response.Content.ReadAsStringAsync());
+                CustomerDetails customer = JsonConvert.DeserializeObject<List<CustomerDetails>>(outputMessage).FirstOrDefault();
+                if (customer == null)
+                {
+                    pv.PopupAlertMethod("Info", "Please Enter Valid Mobile Number.", "Return");
+                    return;
+                }
+                CreditCustName = customer.FirstName;
+                CreditCustBalance = customer.AvailableBalance;
+                CreditCashButtonEnableDisable = true;
+                GetCreditCustDetailsBtnEnableDisable = false;
+            }
+            catch (Exception ex)
+            {
+                AuditController.AuditLog("Lordalia Payment", "Exception at GetCreditCustomerDetails with error : " + ex.Message);
+            }
+        }
+        #endregion
+
+        #region Receipt
+        // [print]: GST values of the lines for the receipt.
+        public void CalculateCGSTVal(ObservableCollection<CartItem> lstItems)
+        {
+        }
+
+        /// <summary>
+        /// The receipt's header, payment and footer text; objBillMast receives the receipt format
+        /// (FormatId) that the FormatN printers then fill in.
+        /// </summary>
+        public string InvoicePrinter(TransactionPOSCounterLocal objPos, PrintBillContentMast objBillMast, StoreFranchisee objStore, BillMast objBillMaster, List<BillTran> lstBillTran, List<BillPay> lstBillPay, List<BillTransaction> lstTransactions, decimal decDiscount, decimal decSaved, int intColumns)
+        {
+            // [print]: the receipt text by the POS's print settings.
+            return string.Empty;
+        }
+
+        public string Format1Column30Printer(string strBillContent, ObservableCollection<CartItem> lstItems) { return FormatItems(strBillContent, lstItems, 1, 30); }
+        public string Format1Column40Printer(string strBillContent, ObservableCollection<CartItem> lstItems) { return FormatItems(strBillContent, lstItems, 1, 40); }
+        public string Format2Column30Printer(string strBillContent, ObservableCollection<CartItem> lstItems) { return FormatItems(strBillContent, lstItems, 2, 30); }
+        public string Format2Column40Printer(string strBillContent, ObservableCollection<CartItem> lstItems) { return FormatItems(strBillContent, lstItems, 2, 40); }
+        public string Format3Column30Printer(string strBillContent, ObservableCollection<CartItem> lstItems) { return FormatItems(strBillContent, lstItems, 3, 30); }
+        public string Format3Column40Printer(string strBillContent, ObservableCollection<CartItem> lstItems) { return FormatItems(strBillContent, lstItems, 3, 40); }
+        public string Format4Column30Printer(string strBillContent, ObservableCollection<CartItem> lstItems) { return FormatItems(strBillContent, lstItems, 4, 30); }
+        public string Format4Column40Printer(string strBillContent, ObservableCollection<CartItem> lstItems) { return FormatItems(strBillContent, lstItems, 4, 40); }
+        public string Format5Column30Printer(string strBillContent, ObservableCollection<CartItem> lstItems) { return FormatItems(strBillContent, lstItems, 5, 30); }
+        public string Format5Column40Printer(string strBillContent, ObservableCollection<CartItem> lstItems) { return FormatItems(strBillContent, lstItems, 5, 40); }
+        public string Format6Column30Printer(string strBillContent, ObservableCollection<CartItem> lstItems) { return FormatItems(strBillContent, lstItems, 6, 30); }
+        public string Format6Column40Printer(string strBillContent, ObservableCollection<CartItem> lstItems) { return FormatItems(strBillContent, lstItems, 6, 40); }
+        public string SchemeFormat1Column30Printer(string strBillContent, List<PromoData> lstSchemes) { return FormatSchemes(strBillContent, lstSchemes, 30); }
+        public string SchemeFormat1Column40Printer(string strBillContent, List<PromoData> lstSchemes) { return FormatSchemes(strBillContent, lstSchemes, 40); }
+
+        private string FormatItems(string strBillContent, ObservableCollection<CartItem> lstItems, int intFormat, int intColumns)
+        {
+            // [print]: the item lines of receipt format intFormat in intColumns columns.
+            return strBillContent;
+        }
+
+        private string FormatSchemes(string strBillContent, List<PromoData> lstSchemes, int intColumns)
+        {
+            // [print]: the scheme section of the receipt in intColumns columns.
+            return strBillContent;
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,14 @@
+namespace Lordalia.Portable.ViewModels
+{
+    /// <summary>
+    /// Product search popup (ItemSearchPopup): its busy and button states.
+    /// </summary>
+    public class ItemSearchViewModel : ViewModelBase
+    {
+        bool runSpinnerED;
+        bool buttonEnDB = true;
+
+        public bool RunSpinnerED { get { return runSpinnerED; } set { runSpinnerED = value; OnPropertyChanged("RunSpinnerED"); } }
+        public bool ButtonEnDB { get { return buttonEnDB; } set { buttonEnDB = value; OnPropertyChanged("ButtonEnDB"); } }
+    }
+}
