@@ -290,7 +290,9 @@ namespace Lordalia.Emulator
                 foreach (var field in type.GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly))
                     if (field.GetCustomAttribute<GeneratedCodeAttribute>() != null && field.GetValue(page) is Element named && !names.ContainsKey(named))
                         names[named] = field.Name;
-            return Visible(page).Where(e => names.ContainsKey(e) || e.StyleId != null).Select(e => (names.TryGetValue(e, out var n) ? n : e.StyleId, e));
+            // A button with no name is known by its text, as a person sees it (spaces become '_').
+            return Visible(page).Where(e => names.ContainsKey(e) || e.StyleId != null || e is Button b && !string.IsNullOrEmpty(b.Text))
+                .Select(e => (names.TryGetValue(e, out var n) ? n : e.StyleId ?? ((Button)e).Text.Trim().Replace(' ', '_'), e));
         }
 
         static IEnumerable<Element> Visible(Element parent)
