@@ -2,6 +2,7 @@ using Newtonsoft.Json;
 using Plugin.Connectivity;
 using Lordalia.Portable.Controller;
 using Lordalia.Portable.DB;
+using Lordalia.Portable.Helpers;
 using Lordalia.Portable.Pages;
 using Lordalia.Portable.Response;
 using Lordalia.Portable.SqliteModel;
@@ -11,6 +12,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Net.Http;
+using System.Text;
 using Xamarin.Forms;
 
 namespace Lordalia.Portable.ViewModels
@@ -213,7 +215,7 @@ namespace Lordalia.Portable.ViewModels
                     // [pay]: when the tender lines cover Sum: BillMast/BillTran/BillPay rows under the POS
                     // counter's next bill number (UpdateTransactionPOSCounter, CheckBillNoExist), UpdateMaster
                     // "N", SOD credit amount for a credit line, KOT per kitchen section, the receipt
-                    // (InvoicePrinter, [print]), "ClearSelectedItemsNew", and the page closed.
+                    // (InvoicePrinter and the FormatN printers), "ClearSelectedItemsNew", and the page closed.
                 }
                 catch (Exception ex)
                 {
@@ -449,19 +451,110 @@ namespace Lordalia.Portable.ViewModels
         #endregion
 
         #region Receipt
-        // [print]: GST values of the lines for the receipt.
+        /// <summary>
+        /// Each bill line with its CGST and SGST rates and its taxable value (the line amount
+        /// without the GST it includes); CalculateCGSTVal fills it for the item formatters.
+        /// </summary>
+        private List<(CartItem Item, decimal CGSTPer, decimal SGSTPer, decimal Taxable)> gstLines = new List<(CartItem Item, decimal CGSTPer, decimal SGSTPer, decimal Taxable)>();
+
+        /// <summary>
+        /// The GST of the lines from their SKUs' CGST and SGST rates; line amounts include it.
+        /// </summary>
         public void CalculateCGSTVal(ObservableCollection<CartItem> lstItems)
         {
+            gstLines.Clear();
+            foreach (var item in lstItems)
+            {
+                var sku = FlexiLocalDBController.Instance.GetSingleSKUFull(item.SkuCode);
+                decimal cgstPer = string.IsNullOrWhiteSpace(sku?.CGSTPerc) ? 0 : Convert.ToDecimal(sku.CGSTPerc);
+                decimal sgstPer = string.IsNullOrWhiteSpace(sku?.SGSTPerc) ? 0 : Convert.ToDecimal(sku.SGSTPerc);
+                gstLines.Add((item, cgstPer, sgstPer, Math.Round(item.SelectedItemPrice * 100 / (100 + cgstPer + sgstPer), 2)));
+            }
         }
 
         /// <summary>
-        /// The receipt's header, payment and footer text; objBillMast receives the receipt format
-        /// (FormatId) that the FormatN printers then fill in.
+        /// The receipt's header, bill details, totals, payments, footer and bill barcode in
+        /// intColumns columns. The line "items :1" marks where the FormatN printers put the item
+        /// lines, "scheme :1" (bills with promotion lines) where the scheme printers put the
+        /// schemes. objBillMast receives the receipt format: the POS's bill template.
         /// </summary>
         public string InvoicePrinter(TransactionPOSCounterLocal objPos, PrintBillContentMast objBillMast, StoreFranchisee objStore, BillMast objBillMaster, List<BillTran> lstBillTran, List<BillPay> lstBillPay, List<BillTransaction> lstTransactions, decimal decDiscount, decimal decSaved, int intColumns)
         {
-            // [print]: the receipt text by the POS's print settings.
-            return string.Empty;
+            objBillMast.FormatId = objPos.BillTemplate;
+            var obja = new PrinterAlignments();
+            int intHalf = intColumns / 2;
+            int intWidth = intColumns / 4;
+            string strRule = new string('-', intColumns) + Environment.NewLine;
+            var sb = new StringBuilder();
+            sb.Append(obja.AlignCentre(FlexiLocalDBController.tenantInfo.CompanyName, intColumns) + Environment.NewLine);
+            sb.Append(obja.AlignCentre(FlexiLocalDBController.UserInfo.LocName, intColumns) + Environment.NewLine);
+            foreach (var address in new[] { FlexiLocalDBController.UserInfo.Address1, FlexiLocalDBController.UserInfo.Address2, FlexiLocalDBController.UserInfo.Address3 }.Where(a => !string.IsNullOrWhiteSpace(a)))
+            {
+                sb.Append(obja.AlignCentre(address, intColumns) + Environment.NewLine);
+            }
+            if (objStore != null)
+            {
+                sb.Append(obja.AlignCentre("GSTIN : " + objStore.GSTNo, intColumns) + Environment.NewLine);
+                if (!string.IsNullOrWhiteSpace(objStore.FLNo))
+                {
+                    sb.Append(obja.AlignCentre("FL No : " + objStore.FLNo, intColumns) + Environment.NewLine);
+                }
+            }
+            sb.Append(obja.AlignCentre("Tax Invoice", intColumns) + Environment.NewLine);
+            sb.Append(strRule);
+            sb.Append(Row(intColumns, intHalf, "Bill No : " + objBillMaster.BillNo, "POS : " + objPos.PosNo));
+            sb.Append(Row(intColumns, intHalf, "Date : " + objBillMaster.BillDate?.ToString("dd-MM-yyyy HH:mm")));
+            sb.Append(Row(intColumns, intHalf, "User : " + objBillMaster.UserId));
+            if (SelectedCustomer != null)
+            {
+                sb.Append(Row(intColumns, intHalf, "Customer : " + SelectedCustomer.FirstName, "Ph : " + SelectedCustomer.MobileNo));
+            }
+            sb.Append(strRule);
+            sb.Append("items :1" + Environment.NewLine);
+            sb.Append(strRule);
+            sb.Append(Row(intColumns, intWidth, "Gross Total", objBillMaster.GrossTotal.ToString("0.00")));
+            if (objBillMaster.MdiscountAmount + decDiscount != 0)
+            {
+                sb.Append(Row(intColumns, intWidth, "Discount", (objBillMaster.MdiscountAmount + decDiscount).ToString("0.00")));
+            }
+            if ((objBillMaster.RoundOffAmount ?? 0) != 0)
+            {
+                sb.Append(Row(intColumns, intWidth, "Round Off", objBillMaster.RoundOffAmount.Value.ToString("0.00")));
+            }
+            sb.Append(Row(intColumns, intWidth, "Net Total", objBillMaster.NettTotal.ToString("0.00")));
+            sb.Append(strRule);
+            foreach (var tender in lstTransactions)
+            {
+                sb.Append(Row(intColumns, intWidth, tender.BillName, Convert.ToDecimal(tender.Amount).ToString("0.00")));
+                if (!string.IsNullOrWhiteSpace(tender.CardNo) && tender.CardNo != "0")
+                {
+                    sb.Append(Row(intColumns, intWidth, "  Card No : " + tender.CardNo));
+                }
+            }
+            decimal decChange = lstTransactions.Sum(a => Convert.ToDecimal(a.TenderChange));
+            if (decChange > 0)
+            {
+                sb.Append(Row(intColumns, intWidth, "Change", decChange.ToString("0.00")));
+            }
+            sb.Append(strRule);
+            if (decSaved > 0)
+            {
+                sb.Append(obja.AlignCentre("You saved " + decSaved.ToString("0.00") + " on MRP", intColumns) + Environment.NewLine);
+            }
+            if (lstBillTran.Any(a => (a.PromoCondition ?? "").ToLower() == "y"))
+            {
+                sb.Append("scheme :1" + Environment.NewLine);
+            }
+            sb.Append(obja.AlignCentre("Thank You", intColumns) + Environment.NewLine);
+            // The bill barcode as the bill lists' scanners read it and the USB print's reportInfo
+            // has it: the bill number's length, then day, month, POS and bill number in 12 digits;
+            // GS H 2 prints it under the bars, GS k 73 as a Code 128 barcode.
+            string strBarcode = objBillMaster.BillNo.ToString().Length + obja.AlignRightWithchar(DateTime.Now.ToString("ddMM") + objPos.PosNo + objBillMaster.BillNo, 12, "0");
+            sb.Append(Convert.ToChar(29) + "H" + Convert.ToChar(2) + Convert.ToChar(29) + "k" + Convert.ToChar(73) + Convert.ToChar(strBarcode.Length + 2) + "{B" + strBarcode + Environment.NewLine);
+            sb.Append(Environment.NewLine + Environment.NewLine + Environment.NewLine + Environment.NewLine);
+            // ESC m: the paper cut, as on the kitchen tickets.
+            sb.Append(Convert.ToChar(27) + "m");
+            return sb.ToString();
         }
 
         public string Format1Column30Printer(string strBillContent, ObservableCollection<CartItem> lstItems) { return FormatItems(strBillContent, lstItems, 1, 30); }
@@ -479,16 +572,95 @@ namespace Lordalia.Portable.ViewModels
         public string SchemeFormat1Column30Printer(string strBillContent, List<PromoData> lstSchemes) { return FormatSchemes(strBillContent, lstSchemes, 30); }
         public string SchemeFormat1Column40Printer(string strBillContent, List<PromoData> lstSchemes) { return FormatSchemes(strBillContent, lstSchemes, 40); }
 
+        /// <summary>
+        /// Puts the item lines of receipt format intFormat, then the GST summary, in place of the
+        /// "items :1" line. Format 1: name and amount, "qty x rate" below; 2: name, qty, amount
+        /// on one line; 3: name, then qty, rate, amount; 4: name, then MRP, rate, qty, amount;
+        /// 5: name, then qty, rate, GST %, amount; 6: qty, name, amount. Combo sub-items follow
+        /// their line.
+        /// </summary>
         private string FormatItems(string strBillContent, ObservableCollection<CartItem> lstItems, int intFormat, int intColumns)
         {
-            // [print]: the item lines of receipt format intFormat in intColumns columns.
-            return strBillContent;
+            var obja = new PrinterAlignments();
+            int intWidth = intColumns / 4;
+            var sb = new StringBuilder();
+            switch (intFormat)
+            {
+                case 1: sb.Append(Row(intColumns, intWidth, "Item", "Amount")); break;
+                case 2: sb.Append(Row(intColumns, intWidth, "Item", "Qty", "Amount")); break;
+                case 3: sb.Append(Row(intColumns, intWidth, "Item") + Row(intColumns, intWidth, "", "Qty", "Rate", "Amount")); break;
+                case 4: sb.Append(Row(intColumns, intWidth, "Item") + Row(intColumns, intWidth, "", "MRP", "Rate", "Qty", "Amount")); break;
+                case 5: sb.Append(Row(intColumns, intWidth, "Item") + Row(intColumns, intWidth, "", "Qty", "Rate", "GST %", "Amount")); break;
+                default: sb.Append(Row(intColumns, intWidth, obja.AlignLeft("Qty", 6) + "Item", "Amount")); break;
+            }
+            sb.Append(new string('-', intColumns) + Environment.NewLine);
+            foreach (var item in lstItems)
+            {
+                string qty = item.ItemCount.ToString("0.###");
+                string rate = Convert.ToDecimal(item.ItemPrice).ToString("0.00");
+                string amount = item.SelectedItemPrice.ToString("0.00");
+                switch (intFormat)
+                {
+                    case 1: sb.Append(Row(intColumns, intWidth, item.LongDesc, amount) + "  " + qty + " x " + rate + Environment.NewLine); break;
+                    case 2: sb.Append(Row(intColumns, intWidth, item.LongDesc, qty, amount)); break;
+                    case 3: sb.Append(Row(intColumns, intWidth, item.LongDesc) + Row(intColumns, intWidth, "", qty, rate, amount)); break;
+                    case 4: sb.Append(Row(intColumns, intWidth, item.LongDesc) + Row(intColumns, intWidth, "", Convert.ToDecimal(item.MRP).ToString("0.00"), rate, qty, amount)); break;
+                    case 5: sb.Append(Row(intColumns, intWidth, item.LongDesc) + Row(intColumns, intWidth, "", qty, rate, gstLines.Where(a => a.Item == item).Sum(a => a.CGSTPer + a.SGSTPer).ToString("0.##"), amount)); break;
+                    default: sb.Append(Row(intColumns, intWidth, obja.AlignLeft(qty, 6) + item.LongDesc, amount)); break;
+                }
+                foreach (var sub in item.SubItemList ?? new ObservableCollection<CMYSUBItemDisplay>())
+                {
+                    sb.Append(Row(intColumns, intWidth, "  + " + sub.Title + " x " + sub.Qty.ToString("0.###")));
+                }
+            }
+            if (gstLines.Count > 0)
+            {
+                sb.Append(new string('-', intColumns) + Environment.NewLine);
+                sb.Append(Row(intColumns, intWidth, "GST %", "Taxable", "CGST", "SGST"));
+                foreach (var rate in gstLines.GroupBy(a => a.CGSTPer + a.SGSTPer).OrderBy(a => a.Key))
+                {
+                    sb.Append(Row(intColumns, intWidth, rate.Key.ToString("0.##"), rate.Sum(a => a.Taxable).ToString("0.00"),
+                        Math.Round(rate.Sum(a => a.Taxable * a.CGSTPer / 100), 2).ToString("0.00"), Math.Round(rate.Sum(a => a.Taxable * a.SGSTPer / 100), 2).ToString("0.00")));
+                }
+            }
+            return strBillContent.Replace("items :1" + Environment.NewLine, sb.ToString());
         }
 
+        /// <summary>
+        /// Puts the schemes of the bill (offer, quantity and amount saved per promotion line) in
+        /// place of the "scheme :1" line; with none, the line goes.
+        /// </summary>
         private string FormatSchemes(string strBillContent, List<PromoData> lstSchemes, int intColumns)
         {
-            // [print]: the scheme section of the receipt in intColumns columns.
-            return strBillContent;
+            int intWidth = intColumns / 4;
+            var sb = new StringBuilder();
+            if (lstSchemes.Count > 0)
+            {
+                sb.Append(new PrinterAlignments().AlignCentre("Schemes", intColumns) + Environment.NewLine);
+                sb.Append(Row(intColumns, intWidth, "Offer", "Qty", "Saved"));
+                foreach (var scheme in lstSchemes)
+                {
+                    sb.Append(Row(intColumns, intWidth, scheme.Description));
+                    sb.Append(Row(intColumns, intWidth, "  " + scheme.Promo, scheme.Qty, scheme.DiscAmount));
+                }
+                sb.Append(new string('-', intColumns) + Environment.NewLine);
+            }
+            return strBillContent.Replace("scheme :1" + Environment.NewLine, sb.ToString());
+        }
+
+        /// <summary>
+        /// One receipt line: the first text left-aligned in what the others leave of intColumns,
+        /// each other text right-aligned in intWidth columns.
+        /// </summary>
+        private static string Row(int intColumns, int intWidth, params string[] texts)
+        {
+            var obja = new PrinterAlignments();
+            var row = new StringBuilder(obja.AlignLeft(texts[0], intColumns - intWidth * (texts.Length - 1)));
+            foreach (var text in texts.Skip(1))
+            {
+                row.Append(obja.AlignRight(text, intWidth));
+            }
+            return row.ToString().TrimEnd() + Environment.NewLine;
         }
         #endregion
     }
