@@ -64,7 +64,8 @@ namespace Lordalia.Emulator
 
         public Task<Stream> GetStreamAsync(Uri uri, CancellationToken cancellationToken) => http.GetStreamAsync(uri, cancellationToken);
 
-        public IIsolatedStorageFile GetUserStoreForApplication() => throw new NotSupportedException("The device keeps no image cache.");
+        // The app's own storage (UriImageSource's image cache): the data folder.
+        public IIsolatedStorageFile GetUserStoreForApplication() => new AppStorage(Environment.GetEnvironmentVariable("LORDALIA_DATA"));
 
         public void OpenUriAction(Uri uri) => Console.WriteLine("OPEN " + uri);
 
@@ -82,6 +83,28 @@ namespace Lordalia.Emulator
 
         // Nothing is measured natively here.
         public SizeRequest GetNativeSize(VisualElement view, double widthConstraint, double heightConstraint) => new SizeRequest(Size.Zero);
+    }
+
+    // Android's per-app isolated storage, as files under one folder.
+    sealed class AppStorage : IIsolatedStorageFile
+    {
+        readonly string root;
+
+        public AppStorage(string root) { this.root = root; }
+
+        string Full(string path) => Path.Combine(root, path);
+
+        public Task CreateDirectoryAsync(string path) => Task.FromResult(Directory.CreateDirectory(Full(path)));
+
+        public Task<bool> GetDirectoryExistsAsync(string path) => Task.FromResult(Directory.Exists(Full(path)));
+
+        public Task<bool> GetFileExistsAsync(string path) => Task.FromResult(File.Exists(Full(path)));
+
+        public Task<DateTimeOffset> GetLastWriteTimeAsync(string path) => Task.FromResult(new DateTimeOffset(File.GetLastWriteTime(Full(path))));
+
+        public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access) => Task.FromResult<Stream>(File.Open(Full(path), mode, access));
+
+        public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access, FileShare share) => Task.FromResult<Stream>(File.Open(Full(path), mode, access, share));
     }
 
     // Animation frames every 16 ms on the main thread.

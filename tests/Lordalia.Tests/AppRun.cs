@@ -1,10 +1,19 @@
 using System;
+using System.Collections;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
+using System.Runtime.CompilerServices;
 using Lordalia.Emulator;
+using Lordalia.Portable.DB;
+using Lordalia.Portable.SqliteModel;
+using Lordalia.Portable.ViewModels;
 using Lordalia.Server;
 using Microsoft.AspNetCore.Builder;
+using Rg.Plugins.Popup.Services;
+using Xamarin.Forms;
 
 namespace Lordalia.Tests
 {
@@ -13,7 +22,8 @@ namespace Lordalia.Tests
     public sealed class AppRun : IDisposable
     {
         public readonly WebApplication Server;
-        public readonly AndroidDevice Device;
+        public readonly string Url;
+        public AndroidDevice Device;
         public readonly string Data = Path.Combine(Path.GetTempPath(), "lordalia-" + Guid.NewGuid().ToString("N"));
         public string Screen;
 
@@ -21,12 +31,39 @@ namespace Lordalia.Tests
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
-            var url = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port;
+            Url = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port;
             listener.Stop();
-            Server = ServerHost.Build(url);
+            Server = ServerHost.Build(Url);
             Server.StartAsync().GetAwaiter().GetResult();
-            Device = new AndroidDevice { ServerUrl = url, DataFolder = Data, PrinterPort = 0 };
+            Start();
+        }
+
+        // Switches the device on, with the app's static state as a new process has it: the tests run one
+        // after another in one process, where the app's and Xamarin.Forms' statics outlive a run.
+        void Start()
+        {
+            typeof(FlexiLocalDBController).GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+            FlexiLocalDBController.UserInfo = new LoginResponseLocal();
+            FlexiLocalDBController.TransactionPOS = new TransactionPOSCounterLocal();
+            LoginViewModel.objSKuDate = null;
+            Constants.ApplicationURL = "";
+            ((IDictionary)typeof(MessagingCenter).GetField("_subscriptions", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(MessagingCenter.Instance)).Clear();
+            Device = new AndroidDevice { ServerUrl = Url, DataFolder = Data, PrinterPort = 0 };
             Screen = Device.Start();
+            // The Azure client is made on first use, after the app has set ApplicationURL to the tenant's back-end
+            // (every run here is the seed's retail tenant), in the data folder the device has just set.
+            RuntimeHelpers.RunClassConstructor(typeof(FlexiDBController).TypeHandle);
+            var applicationUrl = Constants.ApplicationURL;
+            Constants.ApplicationURL = Url + "/T1001";
+            typeof(FlexiDBController).GetField("defaultInstance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, Activator.CreateInstance(typeof(FlexiDBController), true));
+            Constants.ApplicationURL = applicationUrl;
+        }
+
+        // Switches the device off and on again on the same data folder.
+        public void Restart()
+        {
+            Device.Stop();
+            Start();
         }
 
         // Runs each command in turn; returns (and keeps) what the screen printed.
@@ -37,6 +74,9 @@ namespace Lordalia.Tests
                 Screen += Device.Execute(c);
             return Screen;
         }
+
+        // The message of the app's alert popup on top (its text label has no name, so the screen does not list it).
+        public string Alert => (PopupNavigation.Instance.PopupStack.LastOrDefault()?.BindingContext as Popup_ViewModel)?.ContentText;
 
         public void Dispose()
         {

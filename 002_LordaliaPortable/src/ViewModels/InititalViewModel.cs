@@ -88,10 +88,9 @@ namespace Lordalia.Portable.ViewModels
                 await Run(LoginViewModel.GeneratePromoData);
             });
 
-            BillsDownloadCommand = new Command(() =>
+            BillsDownloadCommand = new Command(async () =>
             {
-                // [login]: the bill download (E7) is LoginViewModel.DownloadBills, an instance method whose constructor resets the sales screen's messages.
-                ProccessLabelText = "";
+                await Run(dbManager => LoginViewModel.DownloadBills(FlexiLocalDBController.UserInfo.LocCode, FlexiLocalDBController.UserInfo.POSNo));
             });
 
             NavigateToFlexiSale = new Command(async () =>

@@ -1293,7 +1293,7 @@ namespace Lordalia.Portable.ViewModels
                 return false;
             }
         }
-        public async Task<bool> DownloadBills(string strLocCode, string strPos)
+        public static async Task<bool> DownloadBills(string strLocCode, string strPos)
         {
             if (CrossConnectivity.Current.IsConnected)
             {
