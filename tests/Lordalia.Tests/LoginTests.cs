@@ -6,7 +6,7 @@ namespace Lordalia.Tests
     public class LoginTests
     {
         // A registered device (POS 1 of the seed's retail store) with the seed's cashier logged in.
-        static AppRun LoggedIn()
+        internal static AppRun LoggedIn()
         {
             var run = new AppRun();
             run.Do(RegisterTests.ToPosList);
