@@ -209,6 +209,11 @@ namespace Lordalia.Emulator
                 list.NotifyRowTapped(index, null);
                 return;
             }
+            if (element is Picker picker)
+            {
+                picker.SelectedIndex = index;
+                return;
+            }
             // Other item lists: as their platform part would, tell the list which item was tapped, or select it.
             var type = element.GetType();
             var notify = type.GetMethod("NotifyItemTapped", new[] { typeof(object) });

@@ -26,9 +26,12 @@ namespace Lordalia.Tests
         public AndroidDevice Device;
         public readonly string Data = Path.Combine(Path.GetTempPath(), "lordalia-" + Guid.NewGuid().ToString("N"));
         public string Screen;
+        readonly string tenant;
 
-        public AppRun()
+        // tenant: the seed's tenant the device is registered with (T1001 retail, T2001 food and beverage).
+        public AppRun(string tenant = "T1001")
         {
+            this.tenant = tenant;
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
             Url = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port;
@@ -51,10 +54,10 @@ namespace Lordalia.Tests
             Device = new AndroidDevice { ServerUrl = Url, DataFolder = Data, PrinterPort = 0 };
             Screen = Device.Start();
             // The Azure client is made on first use, after the app has set ApplicationURL to the tenant's back-end
-            // (every run here is the seed's retail tenant), in the data folder the device has just set.
+            // (the run's tenant), in the data folder the device has just set.
             RuntimeHelpers.RunClassConstructor(typeof(FlexiDBController).TypeHandle);
             var applicationUrl = Constants.ApplicationURL;
-            Constants.ApplicationURL = Url + "/T1001";
+            Constants.ApplicationURL = Url + "/" + tenant;
             typeof(FlexiDBController).GetField("defaultInstance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, Activator.CreateInstance(typeof(FlexiDBController), true));
             Constants.ApplicationURL = applicationUrl;
         }

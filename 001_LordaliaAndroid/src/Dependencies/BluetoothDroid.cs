@@ -19,6 +19,10 @@ namespace Lordalia.Android.Dependencies
         private BufferedWriter outReader;
         private Activity activity;
         private BluetoothDevice device;
+        public System.Collections.Generic.List<string> PairedDevices()
+        {
+            return adapter == null ? new System.Collections.Generic.List<string>() : adapter.BondedDevices.Select(d => d.Name).ToList();
+        }
         public string Bluetooth(string pStrNomBluetooth, string pStrTextoImprimir)
         {
             try

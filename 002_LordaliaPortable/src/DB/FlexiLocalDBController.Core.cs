@@ -243,6 +243,22 @@ namespace Lordalia.Portable.DB
         }
 
         /// <summary>
+        /// The SKU's price rows (multi-price) that are not deleted.
+        /// </summary>
+        public List<SKUMultiPriceLocal> GetSkuMultiPriceList(string strSkuCode)
+        {
+            return HoldQuery<SKUMultiPriceLocal>("select * from SKUMultiPriceLocal where lower(SkuCode) = lower(?) and Deleted = 0", strSkuCode);
+        }
+
+        /// <summary>
+        /// The SKU's batches at this location that are not deleted.
+        /// </summary>
+        public List<SKU_batchLocal> GetSkuBatchList(string strLocCode, string strSkuCode)
+        {
+            return HoldQuery<SKU_batchLocal>("select * from SKU_batchLocal where LocCode = ? and lower(SKuCode) = lower(?) and Deleted = 0", strLocCode, strSkuCode);
+        }
+
+        /// <summary>
         /// The sale lines of this POS's bill as cart lines for a refund: voided lines and combo
         /// sub-item lines are left out, quantities and prices are the billed ones.
         /// </summary>

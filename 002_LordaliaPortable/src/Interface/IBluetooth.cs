@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace Lordalia.Portable.Interface
 {
     /// <summary>
@@ -6,5 +8,10 @@ namespace Lordalia.Portable.Interface
     public interface IBluetooth
     {
         string Bluetooth(string printerName, string text);
+
+        /// <summary>
+        /// The names of the paired Bluetooth devices.
+        /// </summary>
+        List<string> PairedDevices();
     }
 }

@@ -147,8 +147,9 @@ namespace Lordalia.Portable.Pages
                     {
                         if (!emailValidator.validate(val))
                         {
-                            // Clearing EmailId raises PropertyChanged again with a null value,
-                            // which the empty check above stops, so the handler does not loop.
+                            // Clearing EmailId runs this handler once more while the entry still
+                            // holds the text (so the toast shows twice); EmailId, already null, then
+                            // raises nothing, so the handler does not loop.
                             vm.EmailId = null;
                             DependencyService.Get<ToastMessage>().LongAlert("InValid Email ID");
                         }
@@ -335,6 +336,7 @@ namespace Lordalia.Portable.Pages
             };
             btnMoreFields.SetBinding(Button.TextProperty, "MoreLesstext");
             btnMoreFields.SetBinding(Button.CommandProperty, "MoreCommand");
+            btnMoreFields.Clicked += MoreClick;
             btnMoreFields.SetValue(RadButton.BorderThicknessProperty, new Thickness(4));
             moreButtonGrid.Children.Add(btnMoreFields, 0, 0);
             formGrid.Children.Add(moreButtonGrid, 1, 7);
@@ -502,6 +504,7 @@ namespace Lordalia.Portable.Pages
         private static void SetUpEntry(RadEntry entry, string watermark, string bindingPath, double mobileHeight, double uwpHeight, int maxLength, bool numeric = false)
         {
             entry.WatermarkText = watermark;
+            entry.StyleId = bindingPath;
             if (numeric)
                 entry.Keyboard = Keyboard.Numeric;
             entry.SetBinding(RadEntry.TextProperty, bindingPath);

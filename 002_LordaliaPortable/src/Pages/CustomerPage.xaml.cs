@@ -26,6 +26,7 @@ namespace Lordalia.Portable.Pages
 
                 // The view model is also the binding source for the XAML controls.
                 this.BindingContext = Model;
+                Model.PropertyChanged += PropertyChangedLostFocus;
 
                 AuditController.AuditLog("Customer", "Loaded customer page popup ");//Audit Log
 

@@ -207,7 +207,8 @@ namespace Lordalia.Portable.Pages
         //Description: LstPayment_ItemTapped Event
         private void LstPayment_ItemTapped(System.Object sender, ItemTappedEventArgs e)
         {
-
+            // The tapped payment mode's row shows below the list.
+            (this.BindingContext as FlexiSalesPaymentModel).ChangePaymentItemColor((PaymentModeResponse)e.Item);
         }
 
         //Method:  DiscountApplyText_Focused

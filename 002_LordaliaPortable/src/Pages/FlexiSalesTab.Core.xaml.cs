@@ -26,9 +26,27 @@ namespace Lordalia.Portable.Pages
                 radListViewCategory.ItemTemplateSelector = new ItemTemplateSelectorCategory { DefaultTemplate = CreateCategoryItemTemplate(), SelectedTemplate = CreateSelectedCategoryItemTemplate() };
                 radListViewDepartment.ItemTemplateSelector = new ItemTemplateSelectorDepartment { DefaultTemplate = CreateDepartmentItemTemplate(), SelectedTemplate = CreateSelectedDepartmentItemTemplate() };
                 lstMenu.ItemTemplate = CreateMenuItemTemplate();
+                radListViewCategory.ItemsSource = FlexiLocalDBController.Instance.GetCategory().Select(a => new Categorie { CategoryName = a }).ToList();
             }
             OnAppearingSale(BindingContext as FlexiSalesMainNewModel);
         }
+
+        // A category tile lists its departments, a department tile its items (CartViewModel); an
+        // item tapped there is added (OnSelectednItemTappedTelerik).
+        void RadListViewCategory_ItemTapped(object sender, ItemTapEventArgs e)
+        {
+            var category = (Categorie)e.Item;
+            radListViewDepartment.ItemsSource = FlexiLocalDBController.Instance.GetDepartments().Where(a => a.CategoryName == category.CategoryName).ToList();
+        }
+
+        void RadListViewDepartment_ItemTapped(object sender, ItemTapEventArgs e)
+        {
+            var department = (Department)e.Item;
+            lstFulleItems.ItemsSource = new CartViewModel(department.CategoryName, department.DepartmentName).Items;
+        }
+
+        // The camera scanner (ZXing) hands its code to Scan_Text.
+        void ScannerImg_Tapped(object sender, EventArgs e) => OpenScanner();
 
         void Menu_Tapped(object sender, EventArgs e)
         {

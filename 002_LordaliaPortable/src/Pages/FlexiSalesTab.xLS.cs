@@ -47,8 +47,7 @@ namespace Lordalia.Portable.Pages
                 }
                 vm = this.BindingContext as FlexiSalesMainNewModel;
                 // Windows hands the code to the view model as ScannedText; other platforms use
-                // SearchedText. Each property drives its own lookup, so the two are not
-                // interchangeable.
+                // SearchedText. Either setter looks the code up and adds the item.
                 if (Device.OS == TargetPlatform.Windows)
                 {
                     if (!string.IsNullOrEmpty(strText))

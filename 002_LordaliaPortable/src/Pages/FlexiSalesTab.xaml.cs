@@ -1023,6 +1023,13 @@ namespace Lordalia.Portable.Pages
 
                     }
                 });
+                // A product picked in the item search (F4) is added as a typed code is; only the
+                // newest sales page takes it, so one pick adds one line.
+                MessagingCenter.Unsubscribe<string, SKUDetailsLocal>("LORDALIA", "SendPopSearchProduct");
+                MessagingCenter.Subscribe<string, SKUDetailsLocal>("LORDALIA", "SendPopSearchProduct", (sender, arg) =>
+                {
+                    ((FlexiSalesMainNewModel)BindingContext).SearchedText = arg.SkuCode;
+                });
                 // Passes a scanned code from the iOS scanner into the bound text. The handler has
                 // no try/catch, so a null arg throws inside the MessagingCenter callback.
                 MessagingCenter.Subscribe<string, string>("LORDALIA", "ScannedItemFromIOS", (sender, arg) =>

@@ -5,5 +5,6 @@ namespace Lordalia.Portable.ViewModels
     /// </summary>
     public class Categorie
     {
+        public string CategoryName { get; set; }
     }
 }

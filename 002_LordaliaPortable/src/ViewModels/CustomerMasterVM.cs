@@ -17,7 +17,9 @@ namespace Lordalia.Portable.ViewModels
         public string _charactersValue = "20";
 
         public string MobileNo { get { return mobileNo; } set { mobileNo = value; OnPropertyChanged("MobileNo"); } }
-        public string EmailId { get { return emailId; } set { emailId = value; OnPropertyChanged("EmailId"); } }
+        // An unchanged value raises nothing, so CustomerPage's e-mail check, which clears EmailId from its
+        // PropertyChanged while the entry still holds the bad text, ends.
+        public string EmailId { get { return emailId; } set { if (emailId != value) { emailId = value; OnPropertyChanged("EmailId"); } } }
         public string FirstName { get { return firstName; } set { firstName = value; OnPropertyChanged("FirstName"); } }
         public string LastName { get { return lastName; } set { lastName = value; OnPropertyChanged("LastName"); } }
         public string CardNo { get { return cardNo; } set { cardNo = value; OnPropertyChanged("CardNo"); } }

@@ -1,5 +1,6 @@
 using Lordalia.Portable.Controller;
 using Lordalia.Portable.DB;
+using Lordalia.Portable.Interface;
 using Lordalia.Portable.SqliteModel;
 using Rg.Plugins.Popup.Services;
 using System;
@@ -28,12 +29,23 @@ namespace Lordalia.Portable.ViewModels
             {
                 try
                 {
+                    // The mobile number is the customer's code; the payment takes 10 to 12 digits.
+                    if (string.IsNullOrEmpty(MobileNo) || MobileNo.Length < 10 || MobileNo.Length > 12)
+                    {
+                        DependencyService.Get<ToastMessage>().LongAlert("Invalid Phone Number");
+                        return;
+                    }
                     BoolCreateButtoon = false;
                     RunSpinnerED = !BoolCreateButtoon;
-                    // [customer]: the customer code and the checks of the fields; the server's copy
-                    // (FlexiDBController.CustomerMasterTaskAsync).
                     CustomerMasterLocal customer = new CustomerMasterLocal { CustCode = MobileNo, FirstName = FirstName, LastName = LastName, MobileNo = MobileNo, EmailId = EmailId, LocCode = FlexiLocalDBController.UserInfo.LocCode };
                     await FlexiLocalDBController.Instance.UpdateCustomerListUpdateAsync(new List<CustomerMasterLocal> { customer });
+                    // The server's copy goes up with the next pull of the customer table (masters download).
+                    await FlexiDBController.DefaultManager.CustomerMasterTaskAsync(new CustomerMaster
+                    {
+                        TenantId = FlexiLocalDBController.UserInfo.TenantID, Cust_Code = MobileNo, LocCode = customer.LocCode, CardNo = CardNo, Cust_SurName = LastName, Cust_Name = FirstName,
+                        DateOfBirth = DOB.ToString("yyyy-MM-dd"), Address1 = Address1, Address2 = Address2, City = City, State = State, Country = Country, PostCode = PostalCode,
+                        MobileNumber = MobileNo, ContactNo2 = ContactNo2, ContactNo3 = ContactNo3, Email = EmailId, CustomerActivate = BoolCustomerActive, ModifiedDate = DateTime.Now
+                    });
                     AuditController.AuditLog("Customer", "Created customer " + MobileNo);
                     if (strMode == "sales")
                     {

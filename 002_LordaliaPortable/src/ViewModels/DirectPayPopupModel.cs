@@ -255,14 +255,12 @@ namespace Lordalia.Portable.ViewModels
                              // Change is stored with two decimals when positive and as "0"
                              // otherwise.
                              billTransaction.TenderChange = ChangeBalance > 0 ? ChangeBalance.ToString("0.00") : "0"; ;
-                             // The cash row is added before the amount check, so if the check
-                             // fails the row stays in the inner model's list.
-                             VM.BillTransactionList.Add(billTransaction);
-                             VM.TenderChangeAmount = ChangeBalance;
                              // Only a cash amount that covers the total completes the sale and
                              // closes every popup.
                              if (CashReceived >= TotalAmount)
                              {
+                                 VM.BillTransactionList.Add(billTransaction);
+                                 VM.TenderChangeAmount = ChangeBalance;
                                  VM.TenderCommand.Execute(null);
                                  await PopupNavigation.Instance.PopAllAsync(true);
 

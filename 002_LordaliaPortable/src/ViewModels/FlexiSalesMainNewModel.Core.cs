@@ -1,7 +1,13 @@
+using Lordalia.Portable.Controller;
 using Lordalia.Portable.DB;
+using Lordalia.Portable.Pages;
 using Lordalia.Portable.SqliteModel;
 using Plugin.Media.Abstractions;
+using Rg.Plugins.Popup.Services;
+using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Linq;
 using Xamarin.Forms;
 
 namespace Lordalia.Portable.ViewModels
@@ -26,6 +32,7 @@ namespace Lordalia.Portable.ViewModels
         class NumberKey { public string Number { get; set; } }
 
         CustomerMasterLocal selectedCustomer;
+        SKUDetailsLocal selectedDataItem;
         string scannedText, searchedText, sumString, displayItemPriceAtBottom, displayItemNameAtBottom, displayItemIndividualQty, custMobileNo, customerFontIconColor, selectedBillNo;
         decimal totalSum;
         bool boolMainListVisible, boolNumberButtonVisible, boolSelectedMainListVisible, boolItemAvailbleVisble, boolItemAvailbleInVisble, boolMainGrid;
@@ -71,12 +78,12 @@ namespace Lordalia.Portable.ViewModels
         public CartItem StaticCartItem { get { return staticCartItem; } set { staticCartItem = value; OnPropertyChanged(nameof(StaticCartItem)); } }
         public CustomerMasterLocal SelectedCustomer { get { return selectedCustomer; } set { selectedCustomer = value; OnPropertyChanged(nameof(SelectedCustomer)); } }
 
-        // [sale]: a code set here (scan on UWP/iOS, camera) and in SearchedText (scan on Android,
-        // search icon, photo) is looked up in the local SKUs and sent as a cart line.
-        public string ScannedText { get { return scannedText; } set { scannedText = value; OnPropertyChanged(nameof(ScannedText)); } }
-        public string SearchedText { get { return searchedText; } set { searchedText = value; OnPropertyChanged(nameof(SearchedText)); } }
-        // [sale]: an item picked from the item grid is added to the cart.
-        public SKUDetailsLocal SelectedDataItem { get; set; }
+        // A code set here (scan on UWP/iOS, camera) and in SearchedText (scan on Android, search
+        // icon, item search, photo) is looked up in the local SKUs and sent as a cart line.
+        public string ScannedText { get { return scannedText; } set { scannedText = value; OnPropertyChanged(nameof(ScannedText)); SearchItem(value); } }
+        public string SearchedText { get { return searchedText; } set { searchedText = value; OnPropertyChanged(nameof(SearchedText)); SearchItem(value); } }
+        // An item picked from the item grid is added to the cart.
+        public SKUDetailsLocal SelectedDataItem { get { return selectedDataItem; } set { selectedDataItem = value; if (value != null) SendItem(value, 0); } }
         public bool NonBarcodeWeighnItem { get; set; }
         public bool Scannerentryunfocus { get; set; }
         public string DesignType { get; set; }
@@ -134,5 +141,108 @@ namespace Lordalia.Portable.ViewModels
 
         public ObservableCollection<BillTransaction> BillTransactionList { get; set; }
         public ObservableCollection<ResumeBillViewModel.BillResumeModel> ResumeBillList { get; set; }
+
+        /// <summary>
+        /// Looks a scanned or typed code up in the local SKUs, by SKU code or EAN. With barcode
+        /// weighing on, a code not found as it is is read as the item's code (its first
+        /// BarcodeWeighnLength characters) followed by the weight in grams.
+        /// </summary>
+        void SearchItem(string strCode)
+        {
+            if (string.IsNullOrWhiteSpace(strCode))
+                return;
+            try
+            {
+                strCode = strCode.Trim();
+                decimal weight = 0;
+                var sku = FindSKU(strCode);
+                int intLength = FlexiLocalDBController.UserInfo.BarcodeWeighnLength;
+                if (sku == null && FlexiLocalDBController.UserInfo.BarcodeWeign && intLength > 0 && strCode.Length > intLength)
+                {
+                    sku = FindSKU(strCode.Substring(0, intLength));
+                    weight = Convert.ToDecimal(strCode.Substring(intLength)) / 1000;
+                }
+                AuditController.AuditLog("Lordalia Sale", "Searched Item " + strCode + (sku == null ? " not found" : ""));
+                if (sku == null)
+                {
+                    pv.PopupAlertMethod("Oops", "Item not available", "Return");
+                    return;
+                }
+                NonBarcodeWeighnItem = false;
+                SendItem(sku, weight);
+            }
+            catch (Exception ex)
+            {
+                AuditController.AuditLog("Exception Lordalia Sales", "Exception at SearchItem with error :" + ex.Message);
+            }
+        }
+
+        SKUDetailsLocal FindSKU(string strCode)
+        {
+            return FlexiLocalDBController.Instance.GetSingleSKUFull(strCode) ?? FlexiLocalDBController.SKUDetailsLocalListItems.FirstOrDefault(a => a.EanCode == strCode);
+        }
+
+        /// <summary>
+        /// Sends the SKU to the cart. An item with several prices asks for the price first
+        /// (MultipricePage), one with batches for the batch (SkuBatchPage); each answer is taken
+        /// once.
+        /// </summary>
+        void SendItem(SKUDetailsLocal sku, decimal weight, SKUMultiPriceLocal price = null)
+        {
+            if (price == null)
+            {
+                var prices = FlexiLocalDBController.Instance.GetSkuMultiPriceList(sku.SkuCode);
+                if (prices.Count > 1)
+                {
+                    MessagingCenter.Unsubscribe<string, SKUMultiPriceLocal>("LORDALIA", "SendPriceData");
+                    MessagingCenter.Subscribe<string, SKUMultiPriceLocal>("LORDALIA", "SendPriceData", async (sender, arg) =>
+                    {
+                        MessagingCenter.Unsubscribe<string, SKUMultiPriceLocal>("LORDALIA", "SendPriceData");
+                        await PopupNavigation.Instance.PopAsync();
+                        SendItem(sku, weight, arg);
+                    });
+                    PopupNavigation.Instance.PushAsync(new MultipricePage(new MultiPriceViewModel(prices)));
+                    return;
+                }
+                price = prices.FirstOrDefault() ?? new SKUMultiPriceLocal { Id = sku.MultiPriceId ?? "", SalePrice = sku.SalePriceItem, MRP = sku.MRPItem };
+            }
+            var batches = sku.BatchFlag ? FlexiLocalDBController.Instance.GetSkuBatchList(FlexiLocalDBController.UserInfo.LocCode, sku.SkuCode) : new List<SKU_batchLocal>();
+            if (batches.Count > 0)
+            {
+                MessagingCenter.Unsubscribe<string, SKU_batchLocal>("LORDALIA", "SendBatchData");
+                MessagingCenter.Subscribe<string, SKU_batchLocal>("LORDALIA", "SendBatchData", async (sender, arg) =>
+                {
+                    MessagingCenter.Unsubscribe<string, SKU_batchLocal>("LORDALIA", "SendBatchData");
+                    await PopupNavigation.Instance.PopAsync();
+                    SendLine(sku, weight, price, arg.BatchNo);
+                });
+                PopupNavigation.Instance.PushAsync(new SkuBatchPage(new SkuBatchViewModel(batches)));
+                return;
+            }
+            SendLine(sku, weight, price, "");
+        }
+
+        /// <summary>
+        /// A decimal-quantity item with no weight from its barcode is weighed first
+        /// (WeighnKeyboardPopup, fed by the scale) and goes in as "SendDecimalItem"; any other line
+        /// as "SendListNew" ("SendListNewRefund" while refunding).
+        /// </summary>
+        void SendLine(SKUDetailsLocal sku, decimal weight, SKUMultiPriceLocal price, string strBatchNo)
+        {
+            var item = new CartItem(sku.SkuLongName, price.SalePrice.ToString(), weight > 0 ? weight : 1, sku.SkuLongName, sku.ImagePath, sku.SkuCode.ToLower(), sku.EanCode, new ObservableCollection<CMYSUBItemDisplay>(), false, ItemsSelected.Count + 1, price.Id ?? "", strBatchNo);
+            item.ShortTitle = item.ShortDesc = sku.SkuShortName;
+            item.LongTitle = sku.SkuLongName;
+            item.MRP = price.MRP.ToString();
+            item.BatchFlag = sku.BatchFlag;
+            item.QOH = Convert.ToString(sku.QOH);
+            item.ItemFontColor = "#000000";
+            item.PromoItemColor = "#646669";
+            if (weight == 0 && FlexiLocalDBController.Instance.GetSingleSKUFullAlloqDecimal(sku.SkuCode))
+            {
+                PopupNavigation.Instance.PushAsync(new WeighnKeyboardPopup(new WeighnKeyboardModel { ItemName = item.Header, StaticCartItem = item, IsDotEnable = true }));
+                return;
+            }
+            MessagingCenter.Send("LORDALIA", BillRefundEnable ? "SendListNewRefund" : "SendListNew", item);
+        }
     }
 }

@@ -431,7 +431,9 @@ namespace Lordalia.Portable.ViewModels
                 {
                     RefundButtonEnableDisable = false;
                 }
-
+                // The open cart is kept as the "crash" snapshot, which the sales screen resumes if
+                // the app stopped mid-sale.
+                StoreHoldType(ItemsSelected);
 
             }
             catch (Exception ex)
@@ -488,7 +490,7 @@ namespace Lordalia.Portable.ViewModels
             }
         }
         /// <summary>
-        /// Builds a crash snapshot of one cart line as a main record plus its add-on records.
+        /// Stores a crash snapshot of one cart line as a main record plus its add-on records.
         /// </summary>
         public void InsertHold(CartItem lstBillItem)
         {
@@ -558,15 +560,14 @@ namespace Lordalia.Portable.ViewModels
                             }
                         }
                     }
-
-                
+                    FlexiLocalDBController.Instance.InsertHoldResumeLocal(holdResumeMainLocals, holdResumeSubLocals);
             }
             catch (Exception ex)
             {
             }
         }
         /// <summary>
-        /// Builds snapshot records for the whole cart. Every line shares one link value, so the
+        /// Stores snapshot records for the whole cart. Every line shares one link value, so the
         /// cart is grouped as a single crash hold.
         /// </summary>
         public void StoreHoldType(ObservableCollection<CartItem> lstBillItems)
@@ -638,7 +639,9 @@ namespace Lordalia.Portable.ViewModels
                     }
 
                 }
-                
+                // The new snapshot replaces the previous one.
+                FlexiLocalDBController.Instance.DeleteCrashed(holdType);
+                FlexiLocalDBController.Instance.InsertHoldResumeLocal(holdResumeMainLocals, holdResumeSubLocals);
             }
             catch (Exception ex)
             {
@@ -676,7 +679,7 @@ namespace Lordalia.Portable.ViewModels
                 objStorage.openRate = objSubItem.OpenRate;
                 objStorage.cMYSelectFont = objSubItem.CMYSelectFont;
                 objStorage.groupCode = objSubItem.GroupCode;
-                objStorage.EanCode = objStorage.EanCode;
+                objStorage.EanCode = objSubItem.EanCode;
 
                 return objStorage;
             }

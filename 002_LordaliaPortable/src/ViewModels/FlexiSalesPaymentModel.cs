@@ -13,6 +13,8 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Net.Http;
 using System.Text;
+using System.Threading.Tasks;
+using Lordalia.Portable.Interface;
 using Xamarin.Forms;
 
 namespace Lordalia.Portable.ViewModels
@@ -207,20 +209,38 @@ namespace Lordalia.Portable.ViewModels
         public FlexiSalesPaymentModel()
         {
             CurrencyType = App.CurrencyType;
-            TenderCommand = new Command(() =>
+            // When the tender lines cover Sum: the bill is saved and printed, the sales screen's cart
+            // cleared and this page closed.
+            TenderCommand = new Command(async () =>
             {
                 try
                 {
                     GroupWiseData();
-                    // [pay]: when the tender lines cover Sum: BillMast/BillTran/BillPay rows under the POS
-                    // counter's next bill number (UpdateTransactionPOSCounter, CheckBillNoExist), UpdateMaster
-                    // "N", SOD credit amount for a credit line, KOT per kitchen section, the receipt
-                    // (InvoicePrinter and the FormatN printers), "ClearSelectedItemsNew", and the page closed.
+                    if (!Tenderisiblesable)
+                    {
+                        return;
+                    }
+                    if (BillTransactionList.Count == 0 || BalanceAmount > 0)
+                    {
+                        pv.PopupAlertMethod("Oops", "Entered Amount is Lessthan Tendered Amount.Please Check Once.", "Return");
+                        return;
+                    }
+                    Tenderisiblesable = false;
+                    RunSpinner = true;
+                    await SaveBill();
+                    MessagingCenter.Unsubscribe<string, PaymentDetails>(this, "PopupPaymentMode");
+                    MessagingCenter.Send<string, string>("LORDALIA", "ClearSelectedItemsNew", "Clear");
+                    if (Application.Current.MainPage.Navigation.ModalStack.LastOrDefault()?.BindingContext == this)
+                    {
+                        await Application.Current.MainPage.Navigation.PopModalAsync();
+                    }
                 }
                 catch (Exception ex)
                 {
                     AuditController.AuditLog("Lordalia Payment", "Exception at TenderCommand with error : " + ex.Message);
                 }
+                Tenderisiblesable = true;
+                RunSpinner = false;
             });
             CashCommandDroid = new Command((object arg) =>
             {
@@ -255,10 +275,20 @@ namespace Lordalia.Portable.ViewModels
                 }
                 Sum = totalAmount - discount;
                 GroupWiseData();
-                // [pay]: the discount spread over the cart lines for the saved BillTran rows.
             });
-            // [pay]: lot promotions (FlexiLocalDBController.promoLotList) applied to the bill.
-            LotApplyCommand = new Command(() => { });
+            // A lot promotion running now whose bill value (TotalBIllDiscount) the bill reaches is
+            // applied as the bill's discount: DiscValue percent, or DiscValue off for a value offer.
+            LotApplyCommand = new Command(() =>
+            {
+                var promo = FlexiLocalDBController.promoLotList.Where(a => a.FromDate <= DateTime.Now && (a.ToDate >= DateTime.Now || a.NoEndDate)
+                    && totalAmount >= Convert.ToDecimal(string.IsNullOrWhiteSpace(a.TotalBIllDiscount) ? "0" : a.TotalBIllDiscount)).OrderBy(a => a.FromDate).FirstOrDefault();
+                if (promo != null)
+                {
+                    IsDiscountofPercentageorValue = promo.OfferType.ToLower() != "value";
+                    DiscountApplyText = promo.DiscValue;
+                    DiscountApplyCommand.Execute(null);
+                }
+            });
             BackCommand = new Command(async () =>
             {
                 MessagingCenter.Unsubscribe<string, PaymentDetails>(this, "PopupPaymentMode");
@@ -311,6 +341,7 @@ namespace Lordalia.Portable.ViewModels
                         if (!string.IsNullOrWhiteSpace(details.CustomerCode))
                         {
                             CreditCustMobileNo = details.PhoneNo;
+                            creditCustomerCode = details.CustomerCode;
                         }
                         AddTender(mode, Convert.ToDecimal(details.Amount), string.IsNullOrWhiteSpace(details.CardNo) ? "0" : details.CardNo);
                     }
@@ -450,6 +481,185 @@ namespace Lordalia.Portable.ViewModels
         }
         #endregion
 
+        #region Bill
+        /// <summary>
+        /// The customer of a credit tender; the bill is theirs.
+        /// </summary>
+        private string creditCustomerCode;
+
+        /// <summary>
+        /// Saves the paid bill under the POS counter's next bill number not yet used: its BillMast
+        /// row (UpdateMaster "N": the next masters download uploads it), a BillTran row per cart
+        /// line, sub-item ("CCMB-" and the line's SKU) and voided line, a BillPay row per tender
+        /// line. The counter moves on, the SOD row takes the bill into its bill range and a credit
+        /// tender into its credit amount; then the kitchen tickets (POS with KOTPrint, one per
+        /// kitchen section) and the receipt are printed.
+        /// </summary>
+        private async Task SaveBill()
+        {
+            var user = FlexiLocalDBController.UserInfo;
+            var objPos = await FlexiLocalDBController.Instance.GetSingleTransactionPOSCounterAsync(user.LocCode, user.DeviceInfo);
+            int intBillNo = Convert.ToInt32(objPos.BillNo) + 1;
+            while (FlexiLocalDBController.Instance.CheckBillNoExist(user.LocCode, user.POSNo, intBillNo.ToString()))
+            {
+                intBillNo++;
+            }
+            objPos.BillNo = intBillNo.ToString();
+            await FlexiLocalDBController.Instance.UpdateTransactionPOSCounter(objPos);
+
+            DateTime dtBill = DateTime.Now;
+            int intPosNo = Convert.ToInt32(user.POSNo);
+            decimal decDiscount = totalAmount - Sum;
+            var lstBillTran = new List<BillTran>();
+            foreach (var item in paymentItems.Select(a => (Item: a, Void: "N")).Concat(voidItems.Select(a => (Item: a, Void: "Y"))))
+            {
+                var line = BillLine(item.Item.SkuCode, item.Item.ItemCount, item.Item.SelectedItemPrice, item.Void == "N" ? decDiscount : 0);
+                line.EanCode = item.Item.EanCode;
+                line.SalePrice = Convert.ToDecimal(item.Item.ItemPrice);
+                line.MRP = Convert.ToDecimal(item.Item.MRP);
+                line.MdiscountPercent = item.Item.MdiscountPercent;
+                line.MdiscountAmount = item.Item.MdiscountAmount;
+                line.VoidFlag = item.Void;
+                line.PromoCode = item.Item.ItemPromoCode;
+                line.PromoType = item.Item.ItemPromoType;
+                line.PromoCondition = string.IsNullOrWhiteSpace(item.Item.ItemPromoType) ? "N" : "Y";
+                line.FreeQty = item.Item.FreeQty;
+                line.PromoDiscAmt = item.Item.PromoDiscAmount;
+                line.LineNo = item.Item.LineNo;
+                line.BatchNo = item.Item.BatchNo;
+                lstBillTran.Add(line);
+                int intSubLineNo = 0;
+                foreach (var sub in item.Item.SubItemList ?? new ObservableCollection<CMYSUBItemDisplay>())
+                {
+                    // Only priced add-ons count in the cart total (FlexiSalesMainNewModel.CalculateTotal).
+                    bool priced = !string.IsNullOrWhiteSpace(sub.CmyType) && sub.CmyType != "###" && sub.CmyType.ToLower() != "combi" && sub.CyoSUBItemGroupMode.ToLower() != "bogo";
+                    var subLine = BillLine(sub.SubSKUCode, sub.Qty, priced ? sub.Price : 0, item.Void == "N" ? decDiscount : 0);
+                    subLine.VoidFlag = item.Void;
+                    subLine.MenuType = "CCMB-" + item.Item.SkuCode;
+                    subLine.LineNo = item.Item.LineNo;
+                    subLine.SubLineNo = ++intSubLineNo;
+                    lstBillTran.Add(subLine);
+                }
+            }
+            foreach (var line in lstBillTran)
+            {
+                line.TenantId = user.TenantID;
+                line.LocCode = user.LocCode;
+                line.BillNo = intBillNo;
+                line.BillDate = dtBill;
+                line.PosMachineNo = intPosNo;
+                line.ShiftNo = Convert.ToInt32(objPos.ShiftNo);
+                line.BillMode = "Sale";
+                line.ModifiedDate = dtBill;
+                line.KOTNO = objPos.KOTPrint ? intBillNo + "-" + FlexiLocalDBController.Instance.GetSingleSKUFull(line.SkuCode)?.KitSectionCode : "";
+            }
+            var lstSold = lstBillTran.Where(a => a.VoidFlag == "N").ToList();
+            string strCustCode = creditCustomerCode ?? SelectedCustomer?.CustCode ?? "";
+            var objBillMast = new BillMast
+            {
+                LocCode = user.LocCode, PosMachineNo = intPosNo, UserId = user.UserId, BillNo = intBillNo, BillPrefix = objPos.BillPrefix, Counter = user.POSNo,
+                BillDate = dtBill, BillMode = "Sale", CusCode = strCustCode, CustomerCode = strCustCode, GrossTotal = totalAmount, NettTotal = Sum,
+                CGSTVal = lstSold.Sum(a => a.CGSTVal), SGSTVal = lstSold.Sum(a => a.SGSTVal), TaxAmount = lstSold.Sum(a => a.GstAmount.Value),
+                MdiscountAmount = decDiscount, MdiscountPer = totalAmount == 0 ? 0 : Math.Round(decDiscount * 100 / totalAmount, 2), RoundOffAmount = 0
+            };
+            objBillMast.SubTotal = objBillMast.TaxValue = Sum - objBillMast.TaxAmount;
+            var lstBillPay = BillTransactionList.Select(a => new BillPay
+            {
+                LocCode = user.LocCode, PosMachineNo = intPosNo, UserId = user.UserId, BillNo = intBillNo, BillDate = dtBill, PaymentCode = a.BillType,
+                CurrencyCode = a.CurrencyCode, CardNo = a.CardNo, Amount = Convert.ToDecimal(a.Amount), TenderedChange = a.TenderChange
+            }).ToList();
+            FlexiLocalDBController.Instance.BillMastLocalInsertUpdate(objBillMast);
+            FlexiLocalDBController.Instance.BillTranLocalInsertUpdate(lstBillTran);
+            FlexiLocalDBController.Instance.BillPayLocalInsertUpdate(lstBillPay);
+            AuditController.AuditLog("Lordalia Payment", "Bill " + intBillNo + " saved with total " + Sum.ToString("0.00"));
+
+            var sod = await FlexiDBController.DefaultManager.SODUserSummaryDetail(user.LocCode, user.UserId, user.POSNo);
+            sod.BillNoStart = sod.BillNoStart == 0 ? intBillNo : sod.BillNoStart;
+            sod.BillNoEnd = intBillNo;
+            sod.CreditAmount += lstBillPay.Where(a => FlexiLocalDBController.PaymentModesList.Any(m => m.Code == a.PaymentCode && m.PayGroup.ToLower() == "credit")).Sum(a => a.Amount);
+            await FlexiDBController.DefaultManager.InsertUpdateCreditAmtInSODUserSummary(sod);
+
+            if (objPos.KOTPrint)
+            {
+                new KotBillReprintViewModel().PrintKOT(lstSold, objPos);
+            }
+            await PrintBill(objPos, objBillMast, lstBillTran, lstBillPay);
+        }
+
+        /// <summary>
+        /// A bill line of strSkuCode: decQty for decAmount (GST included), its share of the bill's
+        /// discount decDiscount, and the GST the rest includes at the SKU's CGST and SGST rates.
+        /// </summary>
+        private BillTran BillLine(string strSkuCode, decimal decQty, decimal decAmount, decimal decDiscount)
+        {
+            var sku = FlexiLocalDBController.Instance.GetSingleSKUFull(strSkuCode);
+            decimal cgstPer = string.IsNullOrWhiteSpace(sku?.CGSTPerc) ? 0 : Convert.ToDecimal(sku.CGSTPerc);
+            decimal sgstPer = string.IsNullOrWhiteSpace(sku?.SGSTPerc) ? 0 : Convert.ToDecimal(sku.SGSTPerc);
+            decimal overall = totalAmount == 0 ? 0 : Math.Round(decAmount * decDiscount / totalAmount, 2);
+            decimal cgstVal = Math.Round((decAmount - overall) * cgstPer / (100 + cgstPer + sgstPer), 2);
+            decimal sgstVal = Math.Round((decAmount - overall) * sgstPer / (100 + cgstPer + sgstPer), 2);
+            return new BillTran
+            {
+                SkuCode = strSkuCode, PluCode = strSkuCode, EanCode = sku?.EanCode, HG_Code = sku?.HGCode, Qty = (float)decQty,
+                Price = decAmount, SalePrice = decQty == 0 ? decAmount : Math.Round(decAmount / decQty, 2), MRP = sku?.MRPItem, MdiscountPercent = 0, MdiscountAmount = 0,
+                VoidFlag = "N", Gst = sku?.TaxCode, GstDesc = sku?.TaxDesc, GstPercent = cgstPer + sgstPer, GstAmount = cgstVal + sgstVal, OverallDiscAmt = overall,
+                PromoCondition = "N", OfferType = "", CGSTPer = cgstPer, CGSTVal = cgstVal, SGSTPer = sgstPer, SGSTVal = sgstVal, HSNCode = sku?.HSNCode, MenuType = "",
+                CostPrice = sku?.CostPriceItem, KOTNO = "", BatchNo = ""
+            };
+        }
+
+        /// <summary>
+        /// Prints the receipt of the bill when the POS prints bills (PrintBillEnable), on the
+        /// printer of the printer settings: TenantAPIURLInfo.PrinterType "n" network, "b" Bluetooth,
+        /// "u" USB, in its PrinterColumn columns (30, else 40), in the POS's bill format.
+        /// </summary>
+        private async Task PrintBill(TransactionPOSCounterLocal objPos, BillMast objBillMast, List<BillTran> lstBillTran, List<BillPay> lstBillPay)
+        {
+            if (objPos.PrintBillEnable.ToLower() != "true")
+            {
+                return;
+            }
+            var varPrinterSettings = FlexiLocalDBController.Instance.GetTenantAPIURLInfo();
+            if (string.IsNullOrWhiteSpace(varPrinterSettings.PrinterType))
+            {
+                pv.PopupAlertMethod("Required", "Printer settings required,Unable to print bill", "Return");
+                return;
+            }
+            string columntype = varPrinterSettings.PrinterColumn == "30" ? "30" : "40";
+            var varPrintBillMaster = new PrintBillContentMast();
+            var varStore = await FlexiDBController.DefaultManager.GetStoreFranchiseeAsync(objBillMast.LocCode);
+            decimal decSaved = lstBillTran.Where(a => a.VoidFlag == "N" && a.MRP > a.SalePrice).Sum(a => a.MRP.Value * Convert.ToDecimal(a.Qty) - a.Price.Value);
+            CalculateCGSTVal(paymentItems);
+            string strBill = InvoicePrinter(objPos, varPrintBillMaster, varStore.FirstOrDefault(), objBillMast, lstBillTran, lstBillPay, BillTransactionList.ToList(), decimal.Zero, decSaved, Convert.ToInt32(columntype));
+            switch (varPrintBillMaster.FormatId?.ToLower())
+            {
+                case "format1": strBill = columntype == "30" ? Format1Column30Printer(strBill, paymentItems) : Format1Column40Printer(strBill, paymentItems); break;
+                case "format2": strBill = columntype == "30" ? Format2Column30Printer(strBill, paymentItems) : Format2Column40Printer(strBill, paymentItems); break;
+                case "format3": strBill = columntype == "30" ? Format3Column30Printer(strBill, paymentItems) : Format3Column40Printer(strBill, paymentItems); break;
+                case "format4": strBill = columntype == "30" ? Format4Column30Printer(strBill, paymentItems) : Format4Column40Printer(strBill, paymentItems); break;
+                case "format5": strBill = columntype == "30" ? Format5Column30Printer(strBill, paymentItems) : Format5Column40Printer(strBill, paymentItems); break;
+                case "format6": strBill = columntype == "30" ? Format6Column30Printer(strBill, paymentItems) : Format6Column40Printer(strBill, paymentItems); break;
+            }
+            strBill = columntype == "30" ? SchemeFormat1Column30Printer(strBill, schemesPromoData) : SchemeFormat1Column40Printer(strBill, schemesPromoData);
+            string strWhatHappend = "success";
+            switch (varPrinterSettings.PrinterType.ToLower())
+            {
+                case "n": strWhatHappend = DependencyService.Get<IPrinter>().Print(varPrinterSettings.NetworkPrinterAddress, varPrinterSettings.NetworkPrinterPort, strBill); break;
+                case "b": strWhatHappend = DependencyService.Get<IBluetooth>().Bluetooth(varPrinterSettings.BultoothAddress, strBill); break;
+                case "u":
+                    // The bill barcode as the USB printer takes it: the bill number's length, then day,
+                    // month, POS and bill number in 12 digits.
+                    strWhatHappend = await DependencyService.Get<IPrinter>().PrintUSBPrinter(strBill, objBillMast.BillNo.ToString().Length + new PrinterAlignments().AlignRightWithchar(DateTime.Now.ToString("ddMM") + objPos.PosNo + objBillMast.BillNo, 12, "0"));
+                    break;
+            }
+            if (strWhatHappend != "success")
+            {
+                AuditController.AuditLog("Lordalia Payment", "Unable Print a bill  due to " + strWhatHappend);
+                pv.PopupAlertMethod("OOPS", "Unable Print a bill  due to " + strWhatHappend, "OK");
+            }
+        }
+        #endregion
+
         #region Receipt
         /// <summary>
         /// Each bill line with its CGST and SGST rates and its taxable value (the line amount
@@ -507,7 +717,8 @@ namespace Lordalia.Portable.ViewModels
             sb.Append(Row(intColumns, intHalf, "User : " + objBillMaster.UserId));
             if (SelectedCustomer != null)
             {
-                sb.Append(Row(intColumns, intHalf, "Customer : " + SelectedCustomer.FirstName, "Ph : " + SelectedCustomer.MobileNo));
+                sb.Append(Row(intColumns, intHalf, "Customer : " + SelectedCustomer.FirstName));
+                sb.Append(Row(intColumns, intHalf, "Ph : " + SelectedCustomer.MobileNo));
             }
             sb.Append(strRule);
             sb.Append("items :1" + Environment.NewLine);
@@ -528,7 +739,7 @@ namespace Lordalia.Portable.ViewModels
                 sb.Append(Row(intColumns, intWidth, tender.BillName, Convert.ToDecimal(tender.Amount).ToString("0.00")));
                 if (!string.IsNullOrWhiteSpace(tender.CardNo) && tender.CardNo != "0")
                 {
-                    sb.Append(Row(intColumns, intWidth, "  Card No : " + tender.CardNo));
+                    sb.Append(Row(intColumns, intWidth, "Card No : " + tender.CardNo));
                 }
             }
             decimal decChange = lstTransactions.Sum(a => Convert.ToDecimal(a.TenderChange));

@@ -481,6 +481,11 @@ namespace Lordalia.Portable.ViewModels
             }
         }
         /// <summary>
+        /// The message OkCommand sends the line with: an edited cart line here, a new weighed line
+        /// from WeighnKeyboardModel.
+        /// </summary>
+        protected string OkMessage = "UpdateCartItemFromPopupNew";
+        /// <summary>
         /// Builds OkCommand. Unlike OkKeyCommand, it also writes an audit entry with the new
         /// quantity and SKU before sending.
         /// </summary>
@@ -509,7 +514,7 @@ namespace Lordalia.Portable.ViewModels
                                 CheckQuantity = true;
                                 AuditController.AuditLog("Lordalia Sale", "Item Count " + staticCartItem.ItemCount.ToString() + " Selected for " + staticCartItem.SkuCode + " ", null);
                                 string message = "LORDALIA";
-                                MessagingCenter.Send<string, CartItem>(message, "UpdateCartItemFromPopupNew", staticCartItem);
+                                MessagingCenter.Send<string, CartItem>(message, OkMessage, staticCartItem);
                                 await PopupNavigation.Instance.PopAsync(true);
                             }
                             else if (dvarQtyKeypadEntry <= 0)

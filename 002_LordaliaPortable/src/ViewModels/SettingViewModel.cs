@@ -25,8 +25,8 @@ namespace Lordalia.Portable.ViewModels
         public List<string> PrinterTypesList { get; set; } = new List<string> { "Network", "Bluetooth", "USB" };
         public List<string> PrinterColumnList { get; set; } = new List<string> { "30", "40" };
         public List<string> PrinterColumnListUsb { get; set; } = new List<string> { "30", "40" };
-        // [settings]: the paired Bluetooth printers come from the head's BluetoothAdapter; until then the name is typed.
-        public ObservableCollection<string> ListOfDevices { get; set; } = new ObservableCollection<string>();
+        // The paired Bluetooth printers, from the head's BluetoothAdapter.
+        public ObservableCollection<string> ListOfDevices { get; set; } = new ObservableCollection<string>(DependencyService.Get<IBluetooth>().PairedDevices());
 
         public string SelectedPrinter
         {

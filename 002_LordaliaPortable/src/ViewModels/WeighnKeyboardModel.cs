@@ -12,5 +12,13 @@ namespace Lordalia.Portable.ViewModels
         /// Bound to the OK button's IsEnabled.
         /// </summary>
         public bool DisableOkButton { get { return disableOkButton; } set { disableOkButton = value; OnPropertyChanged("DisableOkButton"); } }
+
+        /// <summary>
+        /// OK adds the weighed line as a decimal item (StaticCartItem at the weight).
+        /// </summary>
+        public WeighnKeyboardModel()
+        {
+            OkMessage = "SendDecimalItem";
+        }
     }
 }

@@ -1,0 +1,111 @@
+using System.IO;
+using System.Linq;
+using Lordalia.Portable.DB;
+using Lordalia.Portable.SqliteModel;
+using Lordalia.Portable.ViewModels;
+using Rg.Plugins.Popup.Services;
+using Xamarin.Forms;
+using Xunit;
+
+namespace Lordalia.Tests
+{
+    public class SettingsTests
+    {
+        // The seed's cashier on the sales screen with its menu open.
+        static AppRun AtTheMenu()
+        {
+            var run = LoginTests.LoggedIn();
+            run.Do("type sodFloatValue 1000", "tap START", "tap Menu");
+            return run;
+        }
+
+        static FlexiSalesMainNewModel Sales => (FlexiSalesMainNewModel)Application.Current.MainPage.Navigation.ModalStack.Last().BindingContext;
+
+        static TenantAPIURLInfo Tenant => FlexiLocalDBController.Instance.GetTenantAPIURLInfo();
+
+        [Fact]
+        public void PrinterSettingsPrintATestSlipAndAreKeptAfterARestart()
+        {
+            using var run = AtTheMenu();
+            run.Do("tap lstMenu 10", "tap printerTypes 0", "tap printerColumns 1", "tap Test_Print");
+            Assert.Equal("Printer address and printer port required", run.Alert);
+            run.Do("tap btn2", "type ntkPrinter 127.0.0.1", "type ntkPrinterPort " + run.Device.PrinterPort, "tap Test_Print");
+            Assert.Contains("Test Network Printer", File.ReadAllText(Path.Combine(run.Data, "network-printer.txt")));
+            run.Do("tap Save");
+            Assert.Equal("Printer settings saved successfully", run.Alert);
+            Assert.Equal(("n", "40", "127.0.0.1", run.Device.PrinterPort), (Tenant.PrinterType, Tenant.PrinterColumn, Tenant.NetworkPrinterAddress, Tenant.NetworkPrinterPort));
+            var port = run.Device.PrinterPort;
+            run.Restart();
+            var screen = run.Do("type TxtUsername ravi", "type TxtPassword cash@101", "tap btnLogin", "tap Menu", "tap lstMenu 10", "show");
+            Assert.Contains("printerTypes: Picker \"Network\"", screen);
+            Assert.Contains("ntkPrinterPort: MyEntry \"" + port + "\"", screen);
+        }
+
+        [Fact]
+        public void ABluetoothPrinterNeedsItsNameAndPrintsToThePairedPrinter()
+        {
+            using var run = AtTheMenu();
+            run.Do("tap lstMenu 10", "tap printerTypes 1", "tap Save");
+            Assert.StartsWith("Bluetooth printer field required", run.Alert);
+            run.Do("tap btn2", "tap btPrinter 0", "tap Test_Print", "tap Save");
+            Assert.Contains("Test Bluetooth Printer", File.ReadAllText(Path.Combine(run.Data, "bluetooth-BTPrinter.txt")));
+            Assert.Equal(("b", "BTPrinter"), (Tenant.PrinterType, Tenant.BultoothAddress));
+        }
+
+        [Fact]
+        public void KitchenPrinterSettingsAreSavedPerKitchenSection()
+        {
+            using var run = new AppRun("T2001");
+            run.Do("type TenantEntry T2001", "tap btnRegister", "tap List 0", "type txtUser leela", "type txtPassword super@202", "tap Confirm", "tap List 0");
+            run.Do("type TxtUsername arjun", "type TxtPassword cash@201", "tap btnLogin", "type sodFloatValue 1000", "tap START", "tap Menu", "tap lstMenu 9");
+            var rows = ((KitchenPrintViewmodel)PopupNavigation.Instance.PopupStack.Last().BindingContext).ItemList;
+            Assert.Equal(new[] { "Grill", "Beverages", "Pizza Oven" }, rows.Select(r => r.KichenName));
+            // What a person types into the Grill row's address and port, and the Beverages row's switch and name.
+            rows[0].KitchNetworkPrinterAddress = "127.0.0.1";
+            rows[0].KitchNetworkPrinterPort = run.Device.PrinterPort.ToString();
+            rows[1].KichenSwitchPrinter = true;
+            rows[1].KitchBluetoothPrinter = "BTPrinter";
+            Assert.False(rows[1].KichenNetworkPrinterEnable);
+            run.Do("tap btnSave");
+            Assert.Equal("Kitchen printer settings saved successfully", run.Alert);
+            var grill = FlexiLocalDBController.Instance.GetKitchenPrintersLocalByCode("K01");
+            Assert.Equal(("n", "127.0.0.1", run.Device.PrinterPort.ToString()), (grill.PrinterType, grill.NetworkPrinterAddress, grill.PortNumber));
+            var beverages = FlexiLocalDBController.Instance.GetKitchenPrintersLocalByCode("K02");
+            Assert.Equal(("b", "BTPrinter"), (beverages.PrinterType, beverages.BluetoothPrinterName));
+            Assert.Null(FlexiLocalDBController.Instance.GetKitchenPrintersLocalByCode("K03").PrinterType);
+        }
+
+        [Fact]
+        public void DesignD2IsSavedAndTheSalesScreenReopens()
+        {
+            using var run = AtTheMenu();
+            run.Do("tap lstMenu 11");
+            // The d2 picture lies over its button, which takes the tap.
+            var page = PopupNavigation.Instance.PopupStack.Last();
+            var d2 = ((Grid)page.FindByName<View>("framedesign2").Parent).Children.OfType<Button>().Last();
+            Xamarin.Forms.Device.BeginInvokeOnMainThread(d2.SendClicked);
+            Assert.StartsWith("FlexiSalesTab", run.Do("tap Set_Design", "show"));
+            Assert.Equal("d2", Tenant.DesignType);
+            Assert.Equal("d2", Sales.DesignType);
+        }
+
+        [Fact]
+        public void DesignChangeIsRefusedWithItemsInTheCart()
+        {
+            using var run = AtTheMenu();
+            Sales.ItemsSelected.Add(new CartItem { SkuCode = "R1001" });
+            run.Do("tap lstMenu 11");
+            Assert.Equal("Close the transaction and try for Design Change", run.Alert);
+        }
+
+        [Fact]
+        public void WeighingMachineReadsTheScaleAndSavesThePort()
+        {
+            using var run = AtTheMenu();
+            run.Do("tap lstMenu 12", "type txtPort COM3", "tap Read_Data");
+            Assert.Contains("WtQtyOverrideText: WighnEntry \"1.250\"", run.Do("weigh 1.250", "show"));
+            Assert.StartsWith("FlexiSalesTab", run.Do("tap Save", "show"));
+            Assert.Equal("COM3", Tenant.Port);
+        }
+    }
+}
