@@ -317,10 +317,12 @@ namespace Lordalia.Server
             return Json(JsonSerializer.Serialize(new { LoginRes = loginRes, RoleRes = roleRes }, Options));
         }
 
+        /// <summary>The customer's credit type and balance: the seed's balance less the credit receipts the app has posted.</summary>
         static (string CustType, decimal AvailableBalance) Credit(ServerData data, JsonObject customer)
         {
             var credit = data.Table("CustomerCredit").FirstOrDefault(c => Eq(c, "CustCode", Str(customer, "Cust_Code")));
-            return credit == null ? ("Regular", 0m) : (Str(credit, "CustType"), decimal.Parse(Str(credit, "AvailableBalance"), System.Globalization.CultureInfo.InvariantCulture));
+            var paid = data.Table("CreditReceipt").Where(r => Eq(r, "Cust_Code", Str(customer, "Cust_Code"))).Sum(r => decimal.Parse(Str(r, "PaidAmount"), System.Globalization.CultureInfo.InvariantCulture));
+            return credit == null ? ("Regular", 0m) : (Str(credit, "CustType"), decimal.Parse(Str(credit, "AvailableBalance"), System.Globalization.CultureInfo.InvariantCulture) - paid);
         }
 
         static IEnumerable<JsonObject> ParseRows(string json) =>

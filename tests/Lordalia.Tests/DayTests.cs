@@ -32,28 +32,39 @@ namespace Lordalia.Tests
         }
 
         [Fact]
+        public void EndOfDayAsksWithItemsInTheCartAndRefusesWhileBillsAreHeld()
+        {
+            using var run = SaleTests.AtSale();
+            run.Do("scan 8901000000019", "tap Menu", "tap lstMenu 16");
+            Assert.Equal("This will Clear Your Selection Of Items, Are you sure do you want to close and do EOD?", run.Alert);
+            run.Do("tap btn3", "key F2", "type holdText table 4", "tap Hold_Bill", "tap Menu", "tap lstMenu 16");
+            Assert.Equal("Please close Hold Bill transactions and try for Eod ", run.Alert);
+        }
+
+        [Fact]
         public void EndOfDayCountsTheCashClosesTheSODAndAsksForItAgain()
         {
             using var run = LoginTests.LoggedIn();
-            run.Do("type sodFloatValue 500", "tap START");
-            // The day's sale: the SOD's bill range holds bill 1 of the downloaded bills (cash 300, change 52).
-            var sod = OpenSOD();
-            sod.BillNoStart = sod.BillNoEnd = 1;
-            FlexiDBController.DefaultManager.SODUserSummaryInsertUpdate(sod).Wait();
+            // The day's one sale: rice and milk (138), paid 500 in cash; no printer is set.
+            run.Do("type sodFloatValue 500", "tap START", "tap scanEntry", "scan 8901000000019", "scan 8901000000064", "key F5",
+                "tap lstPayment 0", "type txtPaymentAmount 500", "key Enter", "tap Tender", "wait 300", "tap btn2");
             run.Do("tap Menu", "tap lstMenu 16");
             Assert.StartsWith("EODUser", run.Do("tap btn1", "show"));
             var eod = (EODViewModel)PopupNavigation.Instance.PopupStack.Last().BindingContext;
             var cash = eod.EodList.Single(r => r.PaymentCode == "CASH");
-            Assert.Equal(248m, cash.Sales);
-            cash.Counter = "250";
+            Assert.Equal(138m, cash.Sales);
+            cash.Counter = "140";
             Assert.Equal(2m, cash.Difference);
             Assert.StartsWith("Login", run.Do("tap SAVE", "show"));
             Assert.Null(OpenSOD());
             var rows = FlexiDBController.DefaultManager.GetEODUserSummaryAsync("GB01").Result;
-            Assert.Equal(250m, rows.Single(r => r.PaymentCode == "CASH").SaleValue);
+            Assert.Equal(140m, rows.Single(r => r.PaymentCode == "CASH").SaleValue);
             // Opening EOD pulled the SOD table, which first pushed the SOD row to the server.
             Assert.Single(ServerHost.Rows(run.Server, "SODUserSummary"));
             Assert.StartsWith("SODUserPopup", run.Do("type TxtUsername ravi", "type TxtPassword cash@101", "tap btnLogin", "show"));
+            // The next day start's masters download (home page) pushes the closed SOD row.
+            run.Do("type sodFloatValue 500", "tap START", "tap Menu", "tap lstMenu 0", "tap btn1", "tap itemsList 0", "wait 2500");
+            Assert.Contains(ServerHost.Rows(run.Server, "SODUserSummary"), r => (bool)r["EODEnd"]);
         }
     }
 }

@@ -556,8 +556,8 @@ namespace Lordalia.Portable.DB
                 lock (_connectionLocal)
                 {
                     // Bills already cancelled or refunded are left out, and so is any bill whose
-                    // number shows up as RefundAgainstReceipt on another row. If that column is
-                    // NULL in any row, NOT IN matches nothing, and the list comes back empty.
+                    // number shows up as RefundAgainstReceipt on another row (0 on a sale, never
+                    // NULL: with a NULL there NOT IN would match nothing).
                     string strQuery = "select * from billmast where billmode<>'Bill Cancel' and billmode<>'Bill Refund' and loccode = ? and PosMachineNo = ? and billno not in (select RefundAgainstReceipt from billmast where  loccode = ? and PosMachineNo = ?) order by billno desc";
                     lstData = _connectionLocal.Query<BillMast>(strQuery, strLocCode, strPosNo, strLocCode, strPosNo);
                     return lstData;

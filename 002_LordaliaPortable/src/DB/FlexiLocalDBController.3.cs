@@ -443,6 +443,18 @@ namespace Lordalia.Portable.DB
 
         }
 
+        public int CreditReceiptLocalInsert(CreditReceipt data)
+        {
+            try
+            {
+                return _connectionLocal.InsertOrReplace(data);
+            }
+            catch (Exception ex)
+            {
+                return 0;
+            }
+        }
+
         #endregion
 
         #region Category

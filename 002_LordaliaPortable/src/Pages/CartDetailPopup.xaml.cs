@@ -20,6 +20,9 @@ namespace Lordalia.Portable.Pages
 
         #endregion
         Popup_ViewModel pv = new Popup_ViewModel();
+        // The override's "CheckPrice" message reaches the models made so far; the "No Access" popup
+        // has closed this page by then, so the next one takes the flag from here.
+        static PopupItemModel lastModel;
         public CartDetailPopup(PopupItemModel model)
         {
             try
@@ -29,6 +32,10 @@ namespace Lordalia.Portable.Pages
                 Model = model;
                 InitializeComponent();
                 BindingContext = Model;
+                // A price typed here is checked against the user's "price" access, unless a
+                // supervisor's override reached the last popup's model (see lastModel).
+                model.CheckPrice = lastModel?.CheckPrice ?? true;
+                lastModel = model;
                 CloseWhenBackgroundIsClicked = false;
             }
             catch (Exception)
@@ -145,10 +152,12 @@ namespace Lordalia.Portable.Pages
                     var VM = BindingContext as PopupItemModel;
 
                     // The price is passed on as text, built from the decimal kept in the model.
-                    var cartItem = new CartItem(VM.Header, VM.ItemPrice.ToString(), VM.ItemCount, VM.ShortTitle, VM.ImageName, VM.SkuCode, VM.EanCode, VM.SubItemList, false, VM.LineNo, VM.MultiPriceId, VM.BatchNo); ;
+                    var cartItem = new CartItem(VM.Header, VM.ItemPrice.ToString(), VM.ItemCount, VM.LongDesc, VM.ImageName, VM.SkuCode, VM.EanCode, VM.SubItemList, false, VM.LineNo, VM.MultiPriceId, VM.BatchNo); ;
                     // Subscribers must use the same sender type and the same message key to
                     // receive the updated item.
                     MessagingCenter.Send("LORDALIA", "UpdateCartItemFromPopupNew", cartItem);
+                    // An override lets one price through.
+                    VM.CheckPrice = true;
                     Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopAsync();
                 }
                 else

@@ -153,6 +153,7 @@ namespace Lordalia.Portable.Pages
             searchGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = 50 });
             AddCustmerSearchTxt = new SearchBar
             {
+                StyleId = "AddCustmerSearchTxt",
                 Placeholder = "Search Customer with mobileno",
                 FontSize = Device.Idiom == TargetIdiom.Phone ? 12 : 20
             };
@@ -175,6 +176,7 @@ namespace Lordalia.Portable.Pages
             //customers list
             list = new ListView
             {
+                StyleId = "list",
                 HasUnevenRows = true,
                 SeparatorVisibility = SeparatorVisibility.None,
                 ItemTemplate = new DataTemplate(LoadCustomerTemplate)
@@ -202,6 +204,7 @@ namespace Lordalia.Portable.Pages
 
             PaymentTypes = new Picker
             {
+                StyleId = "PaymentTypes",
                 FontAttributes = FontAttributes.Bold,
                 FontSize = Device.GetNamedSize(NamedSize.Micro, typeof(Picker)),
                 Title = "Select Payment Type"
@@ -348,6 +351,7 @@ namespace Lordalia.Portable.Pages
             {
                 entry.WatermarkText = watermark;
             }
+            entry.StyleId = path;
             entry.SetBinding(RadEntry.TextProperty, path);
             // These read-only fields display at most 60 characters.
             var maxLength = new MaxLengthValidator();
@@ -371,6 +375,7 @@ namespace Lordalia.Portable.Pages
             };
             // All three amount entries bind to the same Amount path, so typing in one changes the
             // others.
+            entry.StyleId = path;
             entry.SetBinding(Entry.TextProperty, path);
             return entry;
         }

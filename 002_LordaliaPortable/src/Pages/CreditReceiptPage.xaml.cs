@@ -71,9 +71,7 @@ namespace Lordalia.Portable.Pages
                 vm.CustomersListVisibility = false;
                 // The customer info panel is always shown as the opposite of the customer list.
                 vm.CustomerInfoVisibility = !vm.CustomersListVisibility;
-                // FirstName and LastName must be non-null, or ToUpper throws and the rethrow below
-                // surfaces it.
-                vm.CustomerName = selectedCustomer.FirstName.ToUpper() + " " + selectedCustomer.LastName.ToUpper();
+                vm.CustomerName = selectedCustomer.FirstName?.ToUpper() + " " + selectedCustomer.LastName?.ToUpper();
                 vm.MobileNo = selectedCustomer.MobileNo;
                 vm.Email = selectedCustomer.EmailId;
 
@@ -96,9 +94,7 @@ namespace Lordalia.Portable.Pages
             }
             catch (Exception err)
             {
-                // The exception is rethrown from an async void handler, so it is not returned to
-                // the caller as a faulted task.
-                throw;
+                AuditController.AuditLog("Lordalia CreditReceipt", $"Exception at CreditReceipt CustomerSelect method with error msg :{err.Message}");
             }
         }
 

@@ -33,7 +33,7 @@ namespace Lordalia.Portable.Pages
         Popup_ViewModel pv = new Popup_ViewModel();
         /// <summary>
         /// Every handler below is registered with the MessagingCenter in this constructor and is
-        /// never unsubscribed here, except the two that remove themselves. Each extra page instance
+        /// never unsubscribed here, except the one that removes itself. Each extra page instance
         /// adds another set of handlers on the same "LORDALIA" channel, so one message can then be
         /// handled more than once.
         /// </summary>
@@ -872,8 +872,7 @@ namespace Lordalia.Portable.Pages
                 });
 
                 // Replaces the combo line with the same SKU, price id, line number and, if
-                // batched, batch by the edited item. It then removes itself after the first
-                // message.
+                // batched, batch by the edited item.
                 MessagingCenter.Subscribe<string, CartItem>("LORDALIA", "CMCYOSendListNew", (sender, arg) =>
                 {
                     try
@@ -900,10 +899,6 @@ namespace Lordalia.Portable.Pages
                         cc = PromoValidateNew(cc, ((FlexiSalesMainNewModel)BindingContext).ItemsSelected);
 
                         ((FlexiSalesMainNewModel)BindingContext).CalculateTotal();
-
-                        // Removing this subscription here means later edits are only handled if
-                        // the subscription is made again.
-                        MessagingCenter.Unsubscribe<string, CartItem>("LORDALIA", "CMCYOSendListNew");
                     }
                     catch (Exception ex)
                     {
@@ -985,6 +980,7 @@ namespace Lordalia.Portable.Pages
                             ((FlexiSalesMainNewModel)BindingContext).BoolItemAvailbleInVisble = true;
                             ((FlexiSalesMainNewModel)BindingContext).ItemCountAndDetailbtnVisibility = true;
                             ((FlexiSalesMainNewModel)BindingContext).BillRefundEnable = false;
+                            ((FlexiSalesMainNewModel)BindingContext).BillCancelEnable = false;
                             FlexiLocalDBController.BillRefundStatic = false;
                             btnCancel.IsVisible = false;
                             btnRefund.IsVisible = false;

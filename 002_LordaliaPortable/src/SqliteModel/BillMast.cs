@@ -20,7 +20,7 @@ namespace Lordalia.Portable.SqliteModel
         public string Counter { get; set; }
         public DateTime? BillDate { get; set; }
         public string BillMode { get; set; }
-        public int? RefundAgainstReceipt { get; set; }
+        public int RefundAgainstReceipt { get; set; }
         public string CusCode { get; set; }
         public string CustomerCode { get; set; }
         public decimal GrossTotal { get; set; }

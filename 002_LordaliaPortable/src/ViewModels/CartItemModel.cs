@@ -277,6 +277,8 @@ namespace Lordalia.Portable.ViewModels
             this.SkuCode = skuCode;
             this.EanCode = eanCode;
             this.SubItemList = subItemList;
+            // A line with sub-items (combo, modifier, create-your-own) shows them.
+            this.IsCombiModifierCYO = subItemList != null && subItemList.Count > 0;
             this.LineNo = lineNo;
             this.MultiPriceId = multiPriceId;
             this.BatchNo = batchNo;

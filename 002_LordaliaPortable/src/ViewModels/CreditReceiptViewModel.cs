@@ -6,6 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net.Http;
+using System.Text;
 using System.Threading.Tasks;
 using Xamarin.Forms;
 
@@ -64,12 +65,34 @@ namespace Lordalia.Portable.ViewModels
             ButtonEnDB = true;
             CustomersListVisibility = true;
             PaymentTyeList = new List<string> { "Cash", "Card", "Wallet" };
-            UpdateCommand = new Command(() =>
+            UpdateCommand = new Command(async () =>
             {
-                // [credit]: record the receipt of Amount for customerCode (local CreditReceipt row, the
-                // SOD's credit amount through InsertUpdateCreditAmtInSODUserSummary, the server's
-                // balance), refusing more than AvailableBalance, then clear the page.
-                AuditController.AuditLog("Credit Receipt", "Update for " + MobileNo + " with amount " + Amount);
+                if (Amount == 0 || Amount > AvailableBalance)
+                {
+                    pv.PopupAlertMethod("Alert", Amount == 0 ? "The amount should not be equal to zero" : "The amount is higher than the available balance of " + AvailableBalance, "Return");
+                    return;
+                }
+                try
+                {
+                    var user = FlexiLocalDBController.UserInfo;
+                    var receipt = new CreditReceipt
+                    {
+                        Id = Guid.NewGuid().ToString(), Cust_Code = customerCode, CreditAmount = AvailableBalance, UtilisedAmount = Amount, AvailableBalance = AvailableBalance - Amount,
+                        PaidAmount = Amount, PaymentCode = SelectedPayment, Userid = user.UserId, PosMachineNo = Convert.ToInt32(user.POSNo), LocCode = user.LocCode, CreatedAt = DateTime.Now
+                    };
+                    // The server's CreditReceipt table: the customer's balance there drops by the receipt.
+                    (await new HttpClient().PostAsync(new Uri(Constants.ApplicationURL + "/tables/CreditReceipt"), new StringContent(Newtonsoft.Json.JsonConvert.SerializeObject(receipt), Encoding.UTF8, "application/json"))).EnsureSuccessStatusCode();
+                    FlexiLocalDBController.Instance.CreditReceiptLocalInsert(receipt);
+                    var sod = await FlexiDBController.DefaultManager.SODUserSummaryDetail(user.LocCode, user.UserId, user.POSNo);
+                    sod.CreditAmount += Amount;
+                    await FlexiDBController.DefaultManager.InsertUpdateCreditAmtInSODUserSummary(sod);
+                    AuditController.AuditLog("Credit Receipt", "Update for " + MobileNo + " with amount " + Amount);
+                    CancelCommand.Execute(null);
+                }
+                catch (Exception ex)
+                {
+                    AuditController.AuditLog("Lordalia CreditReceipt", "Exception at UpdateCommand with error msg :" + ex.Message);
+                }
             });
             CancelCommand = new Command(() =>
             {

@@ -83,7 +83,7 @@ namespace Lordalia.Portable.ViewModels
                         RunSpinnerED = !ButtonEnDB;
                         return;
                     }
-                    // [sod-eod]: the credit receipt count (CreditCounter) has no EODUserSummary payment code; it is not saved.
+                    // The credit receipt count (CreditCounter) has no EODUserSummary payment code; it is not saved.
                     var rows = EodList.Select(e => new EODUserSummary
                     {
                         TenantId = userInfo.TenantID,

@@ -1,5 +1,7 @@
 using Lordalia.Portable.Controller;
 using Lordalia.Portable.DB;
+using Lordalia.Portable.Helpers;
+using Lordalia.Portable.Interface;
 using Lordalia.Portable.Pages;
 using Lordalia.Portable.SqliteModel;
 using Plugin.Media.Abstractions;
@@ -8,6 +10,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
+using System.Threading.Tasks;
 using Xamarin.Forms;
 
 namespace Lordalia.Portable.ViewModels
@@ -66,10 +69,8 @@ namespace Lordalia.Portable.ViewModels
                 CustomerFontIconColor = "#3b578f";
                 CustMobileNo = customer.MobileNo;
             });
-            // [cancel-refund]: cancelling the loaded bill (BillCancelNo) and refunding the scanned
-            // lines of BillRefundBillNo, then "ClearSelectedItemsNew".
-            BillCancelCommand = new Command(() => { });
-            BillRefundCommand = new Command(() => { });
+            BillCancelCommand = new Command(async () => await CancelBill());
+            BillRefundCommand = new Command(async () => await RefundBill());
         }
 
         public ObservableCollection<CartItem> ItemsSelected { get { return itemsSelected; } set { itemsSelected = value; OnPropertyChanged(nameof(ItemsSelected)); } }
@@ -242,7 +243,164 @@ namespace Lordalia.Portable.ViewModels
                 PopupNavigation.Instance.PushAsync(new WeighnKeyboardPopup(new WeighnKeyboardModel { ItemName = item.Header, StaticCartItem = item, IsDotEnable = true }));
                 return;
             }
+            // A food-and-beverage menu item is chosen first: its combo, modifier or create-your-own
+            // page sends the line with its sub-items as "SendListCMY".
+            string strMenuType = BillRefundEnable ? null : FlexiLocalDBController.CMYMenuRawLinkMaster.FirstOrDefault(a => a.ItemCode.ToLower() == sku.SkuCode.ToLower())?.MenuRawType?.ToLower();
+            if (strMenuType == "combi" || strMenuType == "modifier" || strMenuType == "cyo")
+            {
+                PopupNavigation.Instance.PushAsync(strMenuType == "combi" ? new CMY(new COMBIViewModel(item, 1))
+                    : strMenuType == "modifier" ? (Rg.Plugins.Popup.Pages.PopupPage)new Modifier(new ModifierViewModel(item, 1)) : new CYO(new CYOViewModel(item, 1)));
+                return;
+            }
             MessagingCenter.Send("LORDALIA", BillRefundEnable ? "SendListNewRefund" : "SendListNew", item);
+        }
+
+        /// <summary>
+        /// Cancels the loaded bill BillCancelNo (none while refunding): its BillMast, BillTran and
+        /// BillPay rows are saved again negated as "Bill Cancel" under the POS counter's next bill
+        /// number, against the bill (so it leaves the cancel list); the SOD row takes the bill
+        /// into its range and cancel totals; the bill prints as the POS prints bills; the screen
+        /// goes back to a clean sale.
+        /// </summary>
+        async Task CancelBill()
+        {
+            if (BillCancelNo == 0)
+                return;
+            try
+            {
+                var user = FlexiLocalDBController.UserInfo;
+                var objBillMast = FlexiLocalDBController.Instance.GetBillMastWithBillNo(user.LocCode, Convert.ToInt32(user.POSNo), BillCancelNo);
+                var lstTran = FlexiLocalDBController.Instance.GetBillTranForCancelBill(user.POSNo, user.LocCode, BillCancelNo);
+                var lstPay = FlexiLocalDBController.Instance.GetBillPayCancelBillAsync(user.POSNo, user.LocCode, BillCancelNo);
+                var objPos = await NextBillNo();
+                int intBillNo = Convert.ToInt32(objPos.BillNo);
+                var sod = await BillInSOD(intBillNo);
+                sod.CancelValue += objBillMast.NettTotal;
+                sod.CancelTranCount++;
+                objBillMast.BillNo = intBillNo;
+                objBillMast.RefundAgainstReceipt = BillCancelNo;
+                await FlexiLocalDBController.Instance.BillMastCancelSaveTasWithoutkAsync(objBillMast);
+                await FlexiLocalDBController.Instance.BillTranCancelTaskWithoutAsyncList(lstTran, intBillNo);
+                await FlexiLocalDBController.Instance.BillPayCancelSaveTasWithoutkAsync(lstPay, intBillNo);
+                await FlexiLocalDBController.Instance.UpdateTransactionPOSCounter(objPos);
+                await FlexiDBController.DefaultManager.BoolSODUserSummaryInsertUpdate(sod);
+                AuditController.AuditLog("Bill Cancel", "Bill " + BillCancelNo + " cancelled by bill " + intBillNo);
+                await PrintBill(intBillNo);
+                MessagingCenter.Send("LORDALIA", "ClearSelectedItemsNew", "");
+            }
+            catch (Exception ex)
+            {
+                AuditController.AuditLog("Bill Cancel", "Exception at CancelBill with error : " + ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// Refunds the cart's lines of bill BillRefundBillNo: each line's bill row at the cart's
+        /// quantity and amount (its GST and bill discount in proportion), a header of their totals
+        /// and the bill's first tender for the amount, saved negated as "Bill Refund" under the
+        /// POS counter's next bill number in one transaction with the counter and the SOD row;
+        /// then the bill prints as the POS prints bills and the screen goes back to a clean sale.
+        /// </summary>
+        async Task RefundBill()
+        {
+            try
+            {
+                var user = FlexiLocalDBController.UserInfo;
+                int intRefundNo = Convert.ToInt32(BillRefundBillNo);
+                var objBillMast = FlexiLocalDBController.Instance.GetBillMastWithBillNo(user.LocCode, Convert.ToInt32(user.POSNo), intRefundNo);
+                var lstBilled = FlexiLocalDBController.Instance.GetBillTranForCancelBill(user.POSNo, user.LocCode, intRefundNo);
+                var lstTran = new List<BillTran>();
+                foreach (var item in ItemsSelected)
+                {
+                    var line = lstBilled.First(a => a.VoidFlag.ToLower() == "n" && !a.MenuType.ToLower().Contains("ccmb") && a.SkuCode.ToLower() == item.SkuCode.ToLower() && (a.BatchNo ?? "") == (item.BatchNo ?? ""));
+                    decimal decPart = item.ItemCount / Convert.ToDecimal(line.Qty);
+                    line.Qty = (float)item.ItemCount;
+                    line.Price = item.SelectedItemPrice;
+                    line.GstAmount = Math.Round(line.GstAmount.Value * decPart, 2);
+                    line.CGSTVal = Math.Round(line.CGSTVal * decPart, 2);
+                    line.SGSTVal = Math.Round(line.SGSTVal * decPart, 2);
+                    line.OverallDiscAmt = Math.Round(line.OverallDiscAmt.Value * decPart, 2);
+                    lstTran.Add(line);
+                }
+                objBillMast.GrossTotal = lstTran.Sum(a => a.Price.Value);
+                objBillMast.MdiscountAmount = lstTran.Sum(a => a.OverallDiscAmt.Value);
+                objBillMast.NettTotal = objBillMast.GrossTotal - objBillMast.MdiscountAmount;
+                objBillMast.TaxAmount = lstTran.Sum(a => a.GstAmount.Value);
+                objBillMast.CGSTVal = lstTran.Sum(a => a.CGSTVal);
+                objBillMast.SGSTVal = lstTran.Sum(a => a.SGSTVal);
+                objBillMast.SubTotal = objBillMast.TaxValue = objBillMast.NettTotal - objBillMast.TaxAmount;
+                objBillMast.RoundOffAmount = 0;
+                objBillMast.RefundAgainstReceipt = intRefundNo;
+                var lstPay = FlexiLocalDBController.Instance.GetBillPayCancelBillAsync(user.POSNo, user.LocCode, intRefundNo).Take(1).ToList();
+                lstPay.ForEach(a => { a.Amount = objBillMast.NettTotal; a.TenderedChange = "0"; });
+                var objPos = await NextBillNo();
+                objBillMast.BillNo = Convert.ToInt32(objPos.BillNo);
+                var sod = await BillInSOD(objBillMast.BillNo);
+                sod.SalesRefundValue += objBillMast.NettTotal;
+                sod.SalesRefundCount++;
+                if (!await FlexiLocalDBController.Instance.TransactionBillRefundSave(objBillMast, lstTran, lstPay, objPos, sod, FlexiDBController.DefaultManager))
+                {
+                    pv.PopupAlertMethod("Oops", "Unable to save the refund of bill " + intRefundNo, "Return");
+                    return;
+                }
+                AuditController.AuditLog("Bill Refund", "Bill " + intRefundNo + " refunded by bill " + objBillMast.BillNo);
+                await PrintBill(objBillMast.BillNo);
+                MessagingCenter.Send("LORDALIA", "ClearSelectedItemsNew", "");
+            }
+            catch (Exception ex)
+            {
+                AuditController.AuditLog("Bill Refund", "Exception at RefundBill with error : " + ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// The POS counter with its next bill number not yet used (not saved).
+        /// </summary>
+        async Task<TransactionPOSCounterLocal> NextBillNo()
+        {
+            var user = FlexiLocalDBController.UserInfo;
+            var objPos = await FlexiLocalDBController.Instance.GetSingleTransactionPOSCounterAsync(user.LocCode, user.DeviceInfo);
+            int intBillNo = Convert.ToInt32(objPos.BillNo) + 1;
+            while (FlexiLocalDBController.Instance.CheckBillNoExist(user.LocCode, user.POSNo, intBillNo.ToString()))
+            {
+                intBillNo++;
+            }
+            objPos.BillNo = intBillNo.ToString();
+            return objPos;
+        }
+
+        /// <summary>
+        /// The user's SOD row with bill intBillNo in its bill range (not saved).
+        /// </summary>
+        async Task<SODUserSummary> BillInSOD(int intBillNo)
+        {
+            var user = FlexiLocalDBController.UserInfo;
+            var sod = await FlexiDBController.DefaultManager.SODUserSummaryDetail(user.LocCode, user.UserId, user.POSNo);
+            sod.BillNoStart = sod.BillNoStart == 0 ? intBillNo : sod.BillNoStart;
+            sod.BillNoEnd = intBillNo;
+            return sod;
+        }
+
+        /// <summary>
+        /// Prints bill intBillNo when the POS prints bills, on the printer of the printer settings.
+        /// </summary>
+        async Task PrintBill(int intBillNo)
+        {
+            string strBill = await BillPrintContentRead(intBillNo);
+            if (string.IsNullOrEmpty(strBill))
+                return;
+            var varPrinterSettings = FlexiLocalDBController.Instance.GetTenantAPIURLInfo();
+            string strWhatHappend = "success";
+            switch (varPrinterSettings.PrinterType.ToLower())
+            {
+                case "n": strWhatHappend = DependencyService.Get<IPrinter>().Print(varPrinterSettings.NetworkPrinterAddress, varPrinterSettings.NetworkPrinterPort, strBill); break;
+                case "b": strWhatHappend = DependencyService.Get<IBluetooth>().Bluetooth(varPrinterSettings.BultoothAddress, strBill); break;
+                case "u": strWhatHappend = await DependencyService.Get<IPrinter>().PrintUSBPrinter(strBill, intBillNo.ToString().Length + new PrinterAlignments().AlignRightWithchar(DateTime.Now.ToString("ddMM") + FlexiLocalDBController.UserInfo.POSNo + intBillNo, 12, "0")); break;
+            }
+            if (strWhatHappend != "success")
+            {
+                pv.PopupAlertMethod("OOPS", "Unable Print a bill  due to " + strWhatHappend, "OK");
+            }
         }
     }
 }
