@@ -29,7 +29,6 @@ namespace Lordalia.Android
             DependencyService.Register<ISqLiteConnection, SQLite_Android>();
             DependencyService.Register<IAndroidMethods, AndroidMethods>();
             DependencyService.Register<IBluetooth, BluetoothDroid>();
-            DependencyService.Register<IForceKeyboardDismissalService, AndroidForceKeyboardDismissalService>();
             DependencyService.Register<IPrinter, PrinterDroid>();
             DependencyService.Register<IServiceImei, ServiceImeiDroid>();
             DependencyService.Register<ToastMessage, ToastMessageDroid>();

@@ -42,14 +42,9 @@ namespace Java.Lang
                 .FirstOrDefault(m => string.Equals(m.Name, name, StringComparison.OrdinalIgnoreCase)
                     && m.GetParameters().Select(p => p.ParameterType).SequenceEqual(types));
             if (method == null)
-                throw new NoSuchMethodException(name);
+                throw new MissingMethodException(name);
             return new Reflect.Method(method);
         }
-    }
-
-    public class NoSuchMethodException : System.Exception
-    {
-        public NoSuchMethodException(string message) : base(message) { }
     }
 }
 

@@ -1,6 +1,5 @@
-// Stand-in for the few Xamarin.Essentials calls the app makes (AppInfo, VersionTracking, Connectivity, Email).
+// Stand-in for the few Xamarin.Essentials calls the app makes (AppInfo, VersionTracking, Email).
 using System;
-using System.Net.NetworkInformation;
 using System.Reflection;
 using System.Threading.Tasks;
 using Xamarin.Forms;
@@ -18,23 +17,12 @@ namespace Xamarin.Essentials
         public static string CurrentVersion => AppInfo.VersionString;
     }
 
-    public enum NetworkAccess { None, Internet }
-
-    public static class Connectivity
-    {
-        public static NetworkAccess NetworkAccess => NetworkInterface.GetIsNetworkAvailable() ? NetworkAccess.Internet : NetworkAccess.None;
-    }
-
-    public class FeatureNotSupportedException : NotSupportedException
-    {
-    }
-
     // There is no mail app here.
     public static class Email
     {
         public static Task ComposeAsync(string subject, string body, params string[] to)
         {
-            throw new FeatureNotSupportedException();
+            throw new NotSupportedException();
         }
     }
 }

@@ -11,13 +11,7 @@ namespace Rg.Plugins.Popup.Pages
 {
     public class PopupPage : ContentPage
     {
-        public static readonly BindableProperty AnimationProperty = BindableProperty.Create(nameof(Animation), typeof(ScaleAnimation), typeof(PopupPage));
-
-        public ScaleAnimation Animation
-        {
-            get { return (ScaleAnimation)GetValue(AnimationProperty); }
-            set { SetValue(AnimationProperty, value); }
-        }
+        public ScaleAnimation Animation { get; set; }
 
         public bool CloseWhenBackgroundIsClicked { get; set; } = true;
 

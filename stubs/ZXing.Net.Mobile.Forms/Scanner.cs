@@ -6,9 +6,7 @@ namespace ZXing.Net.Mobile.Forms
 {
     public class ZXingScannerPage : ContentPage
     {
-        public delegate void ScanResultDelegate(Result result);
-
-        public event ScanResultDelegate OnScanResult;
+        public event System.Action<Result> OnScanResult;
 
         public bool IsScanning { get; set; }
 
@@ -34,7 +32,7 @@ namespace ZXing.Net.Mobile.Forms
 
     public class ZXingScannerView : View
     {
-        public event ZXingScannerPage.ScanResultDelegate OnScanResult;
+        public event System.Action<Result> OnScanResult;
 
         public bool IsScanning { get; set; }
 

@@ -2,6 +2,5 @@ namespace Lordalia.Portable.Interface
 {
     public interface IForceKeyboardDismissalService
     {
-        void DismissKeyboard();
     }
 }

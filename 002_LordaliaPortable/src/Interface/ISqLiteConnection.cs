@@ -9,7 +9,5 @@ namespace Lordalia.Portable.Interface
     {
         SQLiteConnection GetConnection();
         SQLiteAsyncConnection GetAsyncConnection();
-        void DeleteDatabase();
-        void CloseConnection();
     }
 }

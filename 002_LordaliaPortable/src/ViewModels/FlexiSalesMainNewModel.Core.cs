@@ -356,7 +356,7 @@ namespace Lordalia.Portable.ViewModels
         /// <summary>
         /// The POS counter with its next bill number not yet used (not saved).
         /// </summary>
-        async Task<TransactionPOSCounterLocal> NextBillNo()
+        internal static async Task<TransactionPOSCounterLocal> NextBillNo()
         {
             var user = FlexiLocalDBController.UserInfo;
             var objPos = await FlexiLocalDBController.Instance.GetSingleTransactionPOSCounterAsync(user.LocCode, user.DeviceInfo);

@@ -498,13 +498,8 @@ namespace Lordalia.Portable.ViewModels
         private async Task SaveBill()
         {
             var user = FlexiLocalDBController.UserInfo;
-            var objPos = await FlexiLocalDBController.Instance.GetSingleTransactionPOSCounterAsync(user.LocCode, user.DeviceInfo);
-            int intBillNo = Convert.ToInt32(objPos.BillNo) + 1;
-            while (FlexiLocalDBController.Instance.CheckBillNoExist(user.LocCode, user.POSNo, intBillNo.ToString()))
-            {
-                intBillNo++;
-            }
-            objPos.BillNo = intBillNo.ToString();
+            var objPos = await FlexiSalesMainNewModel.NextBillNo();
+            int intBillNo = Convert.ToInt32(objPos.BillNo);
             await FlexiLocalDBController.Instance.UpdateTransactionPOSCounter(objPos);
 
             DateTime dtBill = DateTime.Now;
