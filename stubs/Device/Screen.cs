@@ -8,6 +8,7 @@ using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Text;
+using Rg.Plugins.Popup.Pages;
 using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;
 using ActionSheetArguments = Xamarin.Forms.Internals.ActionSheetArguments;
@@ -295,9 +296,11 @@ namespace Lordalia.Emulator
                 foreach (var field in type.GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly))
                     if (field.GetCustomAttribute<GeneratedCodeAttribute>() != null && field.GetValue(page) is Element named && !names.ContainsKey(named))
                         names[named] = field.Name;
-            // A button with no name is known by its text, as a person sees it (spaces become '_').
-            return Visible(page).Where(e => names.ContainsKey(e) || e.StyleId != null || e is Button b && !string.IsNullOrEmpty(b.Text))
-                .Select(e => (names.TryGetValue(e, out var n) ? n : e.StyleId ?? ((Button)e).Text.Trim().Replace(' ', '_'), e));
+            // A button with no name is known by its text, as a person sees it (spaces become '_'); a popup's
+            // unnamed labels (its message) show as "text".
+            return Visible(page).Where(e => names.ContainsKey(e) || e.StyleId != null || e is Button b && !string.IsNullOrEmpty(b.Text)
+                    || page is PopupPage && e is Label l && !string.IsNullOrEmpty(l.Text))
+                .Select(e => (names.TryGetValue(e, out var n) ? n : e.StyleId ?? (e is Button b ? b.Text.Trim().Replace(' ', '_') : "text"), e));
         }
 
         static IEnumerable<Element> Visible(Element parent)
