@@ -297,10 +297,18 @@ namespace Lordalia.Emulator
                     if (field.GetCustomAttribute<GeneratedCodeAttribute>() != null && field.GetValue(page) is Element named && !names.ContainsKey(named))
                         names[named] = field.Name;
             // A button with no name is known by its text, as a person sees it (spaces become '_'); a popup's
-            // unnamed labels (its message) show as "text".
+            // unnamed labels (its message) and a page's bound ones (its messages and values) show as "text".
             return Visible(page).Where(e => names.ContainsKey(e) || e.StyleId != null || e is Button b && !string.IsNullOrEmpty(b.Text)
-                    || page is PopupPage && e is Label l && !string.IsNullOrEmpty(l.Text))
+                    || e is Label l && !string.IsNullOrEmpty(l.Text) && (page is PopupPage || Bound(l)))
                 .Select(e => (names.TryGetValue(e, out var n) ? n : e.StyleId ?? (e is Button b ? b.Text.Trim().Replace(' ', '_') : "text"), e));
+        }
+
+        static readonly MethodInfo context = typeof(BindableObject).GetMethod("GetContext", BindingFlags.Instance | BindingFlags.NonPublic);
+
+        static bool Bound(Label label)
+        {
+            var c = context.Invoke(label, new object[] { Label.TextProperty });
+            return c?.GetType().GetField("Binding", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.GetValue(c) != null;
         }
 
         static IEnumerable<Element> Visible(Element parent)
