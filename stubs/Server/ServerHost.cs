@@ -317,11 +317,17 @@ namespace Lordalia.Server
             return Json(JsonSerializer.Serialize(new { LoginRes = loginRes, RoleRes = roleRes }, Options));
         }
 
-        /// <summary>The customer's credit type and balance: the seed's balance less the credit receipts the app has posted.</summary>
+        /// <summary>
+        /// The customer's credit type and balance: the seed's balance less the credit receipts and
+        /// the credit tenders of the customer's bills that the app has posted.
+        /// </summary>
         static (string CustType, decimal AvailableBalance) Credit(ServerData data, JsonObject customer)
         {
             var credit = data.Table("CustomerCredit").FirstOrDefault(c => Eq(c, "CustCode", Str(customer, "Cust_Code")));
             var paid = data.Table("CreditReceipt").Where(r => Eq(r, "Cust_Code", Str(customer, "Cust_Code"))).Sum(r => decimal.Parse(Str(r, "PaidAmount"), System.Globalization.CultureInfo.InvariantCulture));
+            paid += data.Table("BillPay").Where(p => data.Table("PaymentModeLocal").Any(m => Eq(m, "Code", Str(p, "PaymentCode")) && Eq(m, "PayGroup", "Credit"))
+                && data.Table("BillMast").Any(b => Eq(b, "CustomerCode", Str(customer, "Cust_Code")) && new[] { "LocCode", "PosMachineNo", "BillNo" }.All(k => Eq(b, k, Str(p, k)))))
+                .Sum(p => decimal.Parse(Str(p, "Amount"), System.Globalization.CultureInfo.InvariantCulture));
             return credit == null ? ("Regular", 0m) : (Str(credit, "CustType"), decimal.Parse(Str(credit, "AvailableBalance"), System.Globalization.CultureInfo.InvariantCulture) - paid);
         }
 
