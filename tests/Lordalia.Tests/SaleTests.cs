@@ -74,6 +74,8 @@ namespace Lordalia.Tests
             Assert.Equal("PR001", Cart.ItemsSelected[0].PromoCode);
             Assert.Equal("#8f9296", Cart.ItemsSelected[0].PromoItemColor);
             Assert.Null(Cart.ItemsSelected[1].PromoCode);
+            // Pay charges the discounted lines: the toothpaste's 95 less 10%, and the rice's 110.
+            Assert.Contains("Balance 195.50", run.Do("key F5", "show"));
         }
 
         [Fact]

@@ -530,7 +530,8 @@ namespace Lordalia.Portable.Pages
 
 
                 #endregion
-                // This is reached only when no pass returned early.
+                // This is reached only when no pass returned early; the cart's total follows the discounted lines.
+                fs.CalculateTotal();
                 return true;
             }
             catch (System.Exception ex)
