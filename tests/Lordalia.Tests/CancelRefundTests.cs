@@ -83,6 +83,17 @@ namespace Lordalia.Tests
             using var run = RefundingBill2();
             Assert.Contains("Ruled Notebook A5(Qty :2) Quantity Exceeded.", run.Do("tap scanEntry", "scan 8901000000095"));
             Assert.Equal(2, SaleTests.Cart.ItemsSelected.Single(a => a.SkuCode == "R1009").ItemCount);
+            // The keypad is held to the billed quantity too.
+            run.Do("tap list 1", "key F12", "tap 3", "tap OK");
+            Assert.Equal("Ruled Notebook A5(Qty :2) Quantity Exceeded.", run.Alert);
+            Assert.Equal(2, SaleTests.Cart.ItemsSelected.Single(a => a.SkuCode == "R1009").ItemCount);
+            // A bill made here, sold with no promotion: its rice is lowered to one and refunded.
+            run.Do("tap btn2", "key F9", "tap btn2", "scan 8901000000019", "scan 8901000000019", "key F5", "tap lstPayment 0",
+                "type txtPaymentAmount 500", "key Enter", "tap Tender", "wait 300", "tap btn2", "tap Menu", "tap lstMenu 5");
+            run.Do(Supervisor);
+            Assert.DoesNotContain("Not Refundable", run.Do("tap lstMenu 5", "wait 300", "tap list 0", "tap list 0", "key F12", "tap 1", "tap OK", "key F9", "tap btn2"));
+            var line = FlexiLocalDBController.Instance.GetBillTranForCancelBill("1", "GB01", 5).Single();
+            Assert.Equal(("r1001", -1f, -110m), (line.SkuCode, line.Qty.Value, line.Price.Value));
         }
     }
 }

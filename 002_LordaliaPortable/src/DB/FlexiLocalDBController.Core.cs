@@ -288,6 +288,7 @@ namespace Lordalia.Portable.DB
                     objItem.MultiPriceId = objSku.MultiPriceId;
                     objItem.BatchFlag = objSku.BatchFlag;
                     objItem.BatchNo = varTran.BatchNo;
+                    objItem.MRP = varTran.MRP.ToString();
                     objItem.ArrowFontIcon = "\uF044";
                     objItem.DeleteFontIcon = "\uF1F8";
                     objItem.LineNo = varTran.LineNo;

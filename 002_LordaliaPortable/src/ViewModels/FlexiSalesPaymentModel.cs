@@ -517,7 +517,7 @@ namespace Lordalia.Portable.ViewModels
                 line.VoidFlag = item.Void;
                 line.PromoCode = item.Item.ItemPromoCode;
                 line.PromoType = item.Item.ItemPromoType;
-                line.PromoCondition = string.IsNullOrWhiteSpace(item.Item.ItemPromoType) ? "N" : "Y";
+                line.PromoCondition = string.IsNullOrWhiteSpace(item.Item.ItemPromoType) ? null : "Y";
                 line.FreeQty = item.Item.FreeQty;
                 line.PromoDiscAmt = item.Item.PromoDiscAmount;
                 line.LineNo = item.Item.LineNo;
@@ -598,7 +598,7 @@ namespace Lordalia.Portable.ViewModels
                 SkuCode = strSkuCode, PluCode = strSkuCode, EanCode = sku?.EanCode, HG_Code = sku?.HGCode, Qty = (float)decQty,
                 Price = decAmount, SalePrice = decQty == 0 ? decAmount : Math.Round(decAmount / decQty, 2), MRP = sku?.MRPItem, MdiscountPercent = 0, MdiscountAmount = 0,
                 VoidFlag = "N", Gst = sku?.TaxCode, GstDesc = sku?.TaxDesc, GstPercent = cgstPer + sgstPer, GstAmount = cgstVal + sgstVal, OverallDiscAmt = overall,
-                PromoCondition = "N", OfferType = "", CGSTPer = cgstPer, CGSTVal = cgstVal, SGSTPer = sgstPer, SGSTVal = sgstVal, HSNCode = sku?.HSNCode, MenuType = "",
+                OfferType = "", CGSTPer = cgstPer, CGSTVal = cgstVal, SGSTPer = sgstPer, SGSTVal = sgstVal, HSNCode = sku?.HSNCode, MenuType = "",
                 CostPrice = sku?.CostPriceItem, KOTNO = "", BatchNo = ""
             };
         }
