@@ -69,7 +69,8 @@ namespace Lordalia.Tests
             Assert.Equal("Please select Items Between 1 and 2 PIZZA", run.Alert);
             run.Do("tap btn2", "tap GroupCodesMenuSegmentedControl 2", "tap listView 0", "tap listView 1");
             Assert.Equal("Please select Items Between 2 and 2 for PIZZA", run.Alert);
-            run.Do("tap btn2", "tap listView 0", "tap btnSaveList");
+            // The base, a forced item, is held once when its group is shown again.
+            run.Do("tap btn2", "tap listView 0", "tap GroupCodesMenuSegmentedControl 0", "tap btnSaveList");
             Assert.Equal(new[] { "F2007", "F2008", "F2009" }, SubItems(0));
             Assert.Equal("319.00", SaleTests.Cart.SumString);
             run.Do("key F5", "tap lstPayment 0", "type txtPaymentAmount 500", "key Enter", "tap Tender", "wait 300");

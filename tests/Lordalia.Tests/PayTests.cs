@@ -41,6 +41,7 @@ namespace Lordalia.Tests
             var receipt = File.ReadAllText(Path.Combine(run.Data, "network-printer.txt"));
             Assert.Contains("Bill No : 3", receipt);
             Assert.Matches(@"Net Total +138\.00", receipt);
+            Assert.DoesNotContain("Customer :", receipt);
             // The home page's masters download uploads the bill.
             run.Do("tap Menu", "tap lstMenu 0", "tap btn1", "tap itemsList 0", "wait 2500");
             Assert.Contains(ServerHost.Rows(run.Server, "BillMast"), b => b["BillNo"].ToString() == "3" && b["PosMachineNo"].ToString() == "1");

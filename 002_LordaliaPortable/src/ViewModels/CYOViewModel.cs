@@ -159,13 +159,14 @@ namespace Lordalia.Portable.ViewModels
             CMYSUBItemDisplayItems.Clear();
             foreach (CMYSUBItemDisplay csi in gc)
             {
-                // Forced sub-items are marked selected and added to the selected list every time
-                // their group and code are shown, so they always stay selected.
+                // Forced sub-items are marked selected and added to the selected list once, the
+                // first time their group and code are shown, so they always stay selected.
                 if (csi.CyoSUBItemGroupMode.ToLower() == "forced".ToLower())
                 {
                     csi.Selected = true;
                     csi.CMYSelectFont = "\uF046";
-                    CMYSUBItemDisplaySelectedItems.Add(csi);
+                    if (!CMYSUBItemDisplaySelectedItems.Contains(csi))
+                        CMYSUBItemDisplaySelectedItems.Add(csi);
                 }
                 CMYSUBItemDisplayItems.Add(csi);
             }

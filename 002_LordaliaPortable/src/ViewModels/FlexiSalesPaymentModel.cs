@@ -625,6 +625,8 @@ namespace Lordalia.Portable.ViewModels
             var varStore = await FlexiDBController.DefaultManager.GetStoreFranchiseeAsync(objBillMast.LocCode);
             decimal decSaved = lstBillTran.Where(a => a.VoidFlag == "N" && a.MRP > a.SalePrice).Sum(a => a.MRP.Value * Convert.ToDecimal(a.Qty) - a.Price.Value);
             CalculateCGSTVal(paymentItems);
+            // The receipt's customer is the saved bill's, as on its reprint.
+            SelectedCustomer = FlexiLocalDBController.Instance.CustomerMasterLocalCustCode(objBillMast.CustomerCode);
             string strBill = InvoicePrinter(objPos, varPrintBillMaster, varStore.FirstOrDefault(), objBillMast, lstBillTran, lstBillPay, BillTransactionList.ToList(), decimal.Zero, decSaved, Convert.ToInt32(columntype));
             switch (varPrintBillMaster.FormatId?.ToLower())
             {
