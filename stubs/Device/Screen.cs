@@ -8,6 +8,7 @@ using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Text;
+using System.Text.RegularExpressions;
 using Rg.Plugins.Popup.Pages;
 using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;
@@ -150,20 +151,31 @@ namespace Lordalia.Emulator
             Focused = focused ? element : Focused == element ? null : Focused;
         }
 
+        // The top page and, under each list, its rows as the list made them, each with the controls in it.
         public string Show()
         {
             var top = Top;
             if (top == null)
                 return "(nothing on screen)";
             var text = new StringBuilder(top.GetType().Name + (string.IsNullOrEmpty(top.Title) ? "" : " \"" + top.Title + "\""));
-            foreach (var (name, element) in Named(top))
+            Print(text, top, top, "  ");
+            return text.ToString();
+        }
+
+        void Print(StringBuilder text, Element scope, Page page, string indent)
+        {
+            foreach (var (name, element) in Named(scope, page))
             {
-                text.Append("\n  " + name + ": " + element.GetType().Name + Describe(element));
+                text.Append("\n" + indent + name + ": " + element.GetType().Name + Describe(element));
                 var items = Items(element);
                 for (int i = 0; i < items.Count; i++)
-                    text.Append("\n    [" + i + "] " + ItemText(element, items[i]));
+                {
+                    var row = Row(element, i);
+                    text.Append("\n" + indent + "  [" + i + "] " + (row == null ? items[i]?.ToString() : RowText(row)));
+                    if (row != null)
+                        Print(text, row, null, indent + "    ");
+                }
             }
-            return text.ToString();
         }
 
         public void Tap(string name, int? index)
@@ -207,7 +219,7 @@ namespace Lordalia.Emulator
             }
             if (element is ListView list)
             {
-                list.NotifyRowTapped(index, null);
+                list.NotifyRowTapped(index, (Cell)Row(list, index));
                 return;
             }
             if (element is Picker picker)
@@ -275,33 +287,66 @@ namespace Lordalia.Emulator
             Enter();
         }
 
-        Element Find(string name)
+        // NAME, or LIST[ROW]/NAME for a control in a list's row (rows nest: LIST[ROW]/LIST[ROW]/NAME).
+        Element Find(string path)
         {
-            var element = Named(Top).Where(n => n.name == name).Select(n => n.element).FirstOrDefault();
+            Element scope = Top;
+            var page = Top;
+            var name = path;
+            for (Match row; (row = Regex.Match(name, @"^(.+?)\[(\d+)\]/(.+)$")).Success; name = row.Groups[3].Value, page = null)
+            {
+                var list = Named(scope, page).FirstOrDefault(n => n.name == row.Groups[1].Value).element;
+                var index = int.Parse(row.Groups[2].Value);
+                if (list == null || index >= Items(list).Count || (scope = Row(list, index)) == null)
+                {
+                    Console.WriteLine(path + " is not on screen");
+                    return null;
+                }
+            }
+            var element = Named(scope, page).FirstOrDefault(n => n.name == name).element;
             if (element == null)
-                Console.WriteLine(name + " is not on screen");
+                Console.WriteLine(path + " is not on screen");
             else if (element is VisualElement visual && !visual.IsEnabled)
             {
-                Console.WriteLine(name + " is disabled");
+                Console.WriteLine(path + " is disabled");
                 return null;
             }
             return element;
         }
 
-        // The page's named elements that are on screen, in the page's order. Names are the x:Name fields of the page class.
-        static IEnumerable<(string name, Element element)> Named(Page page)
+        // What is on screen in a page, or in a list's row, in its order, each with the name it is known by: on a page, its
+        // x:Name fields and a popup's unnamed labels and a page's bound ones (its messages and values) as "text"; in a
+        // row, only the controls, its labels being the row's text. Elements named in XAML (StyleId) keep their names,
+        // a button with no name is known by its text, and an entry by its placeholder, as a person sees them (spaces
+        // become '_'), as is a label that takes a tap; any other control or list is known by its position among those: #0, #1, ...
+        static IEnumerable<(string name, Element element)> Named(Element scope, Page page)
         {
             var names = new Dictionary<Element, string>();
-            for (var type = page.GetType(); type != typeof(Page); type = type.BaseType)
+            for (var type = page?.GetType(); type != null && type != typeof(Page); type = type.BaseType)
                 foreach (var field in type.GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly))
                     if (field.GetCustomAttribute<GeneratedCodeAttribute>() != null && field.GetValue(page) is Element named && !names.ContainsKey(named))
                         names[named] = field.Name;
-            // A button with no name is known by its text, as a person sees it (spaces become '_'); a popup's
-            // unnamed labels (its message) and a page's bound ones (its messages and values) show as "text".
-            return Visible(page).Where(e => names.ContainsKey(e) || e.StyleId != null || e is Button b && !string.IsNullOrEmpty(b.Text)
-                    || e is Label l && !string.IsNullOrEmpty(l.Text) && (page is PopupPage || Bound(l)))
-                .Select(e => (names.TryGetValue(e, out var n) ? n : e.StyleId ?? (e is Button b ? b.Text.Trim().Replace(' ', '_') : "text"), e));
+            int position = 0;
+            foreach (var e in Visible(scope))
+            {
+                if (names.TryGetValue(e, out var name) || (name = e.StyleId) != null && (page != null || IsControl(e)))
+                    yield return (name, e);
+                else if ((e is Button || e is Label && IsControl(e)) && e.GetType().GetProperty("Text").GetValue(e) is string text && text.Any(char.IsLetterOrDigit))
+                    yield return (text.Trim().Replace(' ', '_'), e);
+                else if (e is InputView input && !string.IsNullOrEmpty(input.Placeholder))
+                    yield return (input.Placeholder.Trim().Replace(' ', '_'), e);
+                else if (IsControl(e))
+                    yield return ("#" + position++, e);
+                else if (page != null && e is Label l && !string.IsNullOrEmpty(l.Text) && (page is PopupPage || Bound(l)))
+                    yield return ("text", e);
+            }
         }
+
+        // What a finger can use: entries, buttons, switches, check boxes, lists and pickers, and views that take a tap.
+        static bool IsControl(Element e) => TakesText(e) || e is Button || e is ImageButton || e is Switch || e is CheckBox || IsList(e)
+            || e is View view && view.GestureRecognizers.OfType<TapGestureRecognizer>().Any();
+
+        static bool IsList(Element e) => e is Picker || e is Layout && BindableLayout.GetItemsSource(e) != null || e.GetType().GetProperty("ItemsSource") != null;
 
         static readonly MethodInfo context = typeof(BindableObject).GetMethod("GetContext", BindingFlags.Instance | BindingFlags.NonPublic);
 
@@ -329,7 +374,7 @@ namespace Lordalia.Emulator
             var text = element is Label label ? label.FormattedText?.ToString() ?? label.Text
                 : element is Switch toggle ? (toggle.IsToggled ? "on" : "off")
                 : element is CheckBox box ? (box.IsChecked ? "checked" : "unchecked")
-                : element is Picker picker ? picker.SelectedItem?.ToString() ?? ""
+                : element is Picker picker ? (picker.SelectedIndex >= 0 && picker.SelectedIndex < picker.Items.Count ? picker.Items[picker.SelectedIndex] : "")
                 : element is ActivityIndicator busy ? (busy.IsRunning ? "running" : "")
                 : element.GetType().GetProperty("Text")?.GetValue(element) as string;
             var flags = (element is VisualElement visual && !visual.IsEnabled ? " (disabled)" : "") + (element is VisualElement v && v.IsFocused ? " (focused)" : "");
@@ -346,26 +391,42 @@ namespace Lordalia.Emulator
             return source?.Cast<object>().ToList() ?? new List<object>();
         }
 
-        // An item shows the texts its template makes for it.
-        static string ItemText(Element list, object item)
+        readonly ConditionalWeakTable<Element, Dictionary<int, Element>> rows = new ConditionalWeakTable<Element, Dictionary<int, Element>>();
+
+        // Row index of a list as its platform part made it, kept while its item stays: a ListView's cell, a bindable
+        // layout's child, and for other lists (their renderers' part) a cell or view made from the item's template.
+        Element Row(Element list, int index)
         {
-            var view = item as Element;
-            if (view == null)
+            var item = Items(list)[index];
+            Element row = item as Element;
+            if (list is ListView listView)
+                row = listView.TemplatedItems[index];
+            else if (row == null && rows.GetOrCreateValue(list).TryGetValue(index, out var made) && Equals(made.BindingContext, item))
+                row = made;
+            else if (row == null)
             {
                 var template = (list.GetType().GetProperty("ItemTemplate")?.GetValue(list) ?? list.GetType().GetProperty("ItemTemplateSelector")?.GetValue(list)) as DataTemplate;
                 if (template is DataTemplateSelector selector)
                     template = selector.SelectTemplate(item, list);
-                var content = template?.CreateContent();
-                if (content is TextCell cell)
-                {
-                    cell.BindingContext = item;
-                    return cell.Text + (string.IsNullOrEmpty(cell.Detail) ? "" : " | " + cell.Detail);
-                }
-                view = (content as ViewCell)?.View ?? content as View;
-                if (view == null)
-                    return item?.ToString();
-                view.BindingContext = item;
+                if (!(template?.CreateContent() is Element content))
+                    return null;
+                content.BindingContext = item;
+                content.Parent = list;
+                rows.GetOrCreateValue(list)[index] = row = content;
             }
+            foreach (var element in row.Descendants().Prepend(row).OfType<VisualElement>())
+                Hook(element);
+            return row;
+        }
+
+        // A row shows the texts of its cell or view.
+        static string RowText(Element row)
+        {
+            if (row is TextCell cell)
+                return cell.Text + (string.IsNullOrEmpty(cell.Detail) ? "" : " | " + cell.Detail);
+            var view = (row as ViewCell)?.View ?? row as View;
+            if (view == null)
+                return row.BindingContext?.ToString();
             var texts = Visible(view).Prepend(view).Where(e => e is Label || e is Button || e is InputView)
                 .Select(e => (e as Label)?.FormattedText?.ToString() ?? e.GetType().GetProperty("Text").GetValue(e) as string)
                 .Where(t => !string.IsNullOrEmpty(t));

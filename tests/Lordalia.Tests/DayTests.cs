@@ -1,9 +1,7 @@
 using System.Linq;
 using Lordalia.Portable.DB;
 using Lordalia.Portable.SqliteModel;
-using Lordalia.Portable.ViewModels;
 using Lordalia.Server;
-using Rg.Plugins.Popup.Services;
 using Xunit;
 
 namespace Lordalia.Tests
@@ -49,12 +47,9 @@ namespace Lordalia.Tests
             run.Do("type sodFloatValue 500", "tap START", "tap scanEntry", "scan 8901000000019", "scan 8901000000064", "key F5",
                 "tap lstPayment 0", "type txtPaymentAmount 500", "key Enter", "tap Tender", "wait 300", "tap btn2");
             run.Do("tap Menu", "tap lstMenu 16");
-            Assert.StartsWith("EODUser", run.Do("tap btn1", "show"));
-            var eod = (EODViewModel)PopupNavigation.Instance.PopupStack.Last().BindingContext;
-            var cash = eod.EodList.Single(r => r.PaymentCode == "CASH");
-            Assert.Equal(138m, cash.Sales);
-            cash.Counter = "140";
-            Assert.Equal(2m, cash.Difference);
+            // The CASH row: payment, the day's sales, the counted value and the difference.
+            Assert.Contains("[0] Cash | 138 | 0 | -138", run.Do("tap btn1", "show"));
+            Assert.Contains("[0] Cash | 138 | 140 | 2", run.Do("type #0[0]/#1 140", "show"));
             Assert.StartsWith("Login", run.Do("tap SAVE", "show"));
             Assert.Null(OpenSOD());
             var rows = FlexiDBController.DefaultManager.GetEODUserSummaryAsync("GB01").Result;

@@ -1,7 +1,5 @@
 using System.Linq;
 using Lordalia.Portable.DB;
-using Lordalia.Portable.Pages;
-using Xamarin.Forms;
 using Xunit;
 
 namespace Lordalia.Tests
@@ -19,21 +17,14 @@ namespace Lordalia.Tests
 
         static string[] SubItems(int line) => SaleTests.Cart.ItemsSelected[line].SubItemList.Select(s => s.SubSKUCode).ToArray();
 
-        // A tap on sub-item sub of cart line line (the screen lists cart lines, not the lists in them).
-        static void TapSubItem(AppRun run, int line, int sub)
-        {
-            var page = Application.Current.MainPage.Navigation.ModalStack.OfType<FlexiSalesTab>().Last();
-            var cell = (ViewCell)page.FindByName<ListView>("list").TemplatedItems[line];
-            var subItems = cell.View.Descendants().OfType<ListView>().First();
-            Xamarin.Forms.Device.BeginInvokeOnMainThread(() => subItems.NotifyRowTapped(sub, null));
-            run.Do("wait 100");
-        }
+        // A tap on sub-item sub of cart line line: its View Items opens the line's list of sub-items.
+        static void TapSubItem(AppRun run, int line, int sub) => run.Do("tap list[" + line + "]/BtnCombiItem", "tap list[" + line + "]/#5 " + sub);
 
         [Fact]
         public void AComboIsAddedWithTheChosenSideAtTheComboPriceAndItsSideCanBeChanged()
         {
             using var run = AtCafeSale();
-            Assert.Matches(@"^CMY\n.*\n\s+\[0\] .*FRIES\n\s+\[1\] .*ONION RINGS", run.Do("scan F1001", "show"));
+            Assert.Matches(@"^CMY\n(.*\n)*  listView: .*\n\s+\[0\] .*FRIES\n\s+\[1\] .*ONION RINGS", run.Do("scan F1001", "show"));
             run.Do("tap listView 1", "tap btnSaveList");
             Assert.Equal(new[] { "F2003" }, SubItems(0));
             Assert.True(SaleTests.Cart.ItemsSelected[0].IsCombiModifierCYO);

@@ -55,12 +55,8 @@ namespace Lordalia.Tests
         public void KotReprintPrintsTheTicketOnItsKitchenSectionsPrinter()
         {
             using var run = CafeTill();
-            run.Do("tap lstMenu 9");
-            // The Beverages row's network printer, as typed into its address and port.
-            var beverages = ((KitchenPrintViewmodel)PopupNavigation.Instance.PopupStack.Last().BindingContext).ItemList[1];
-            beverages.KitchNetworkPrinterAddress = "127.0.0.1";
-            beverages.KitchNetworkPrinterPort = run.Device.PrinterPort.ToString();
-            run.Do("tap btnSave", "tap btn2");
+            // The Beverages row's network printer: its address and port.
+            run.Do("tap lstMenu 9", "type #0[1]/#1 127.0.0.1", "type #0[1]/#2 " + run.Device.PrinterPort, "tap btnSave", "tap btn2");
             Assert.Contains("[0] 1", run.Do("tap lstMenu 8", "show"));
             run.Do("tap list 0");
             var ticket = Printed(run, "network-printer.txt");

@@ -3,7 +3,6 @@ using System.Linq;
 using Lordalia.Portable.DB;
 using Lordalia.Portable.SqliteModel;
 using Lordalia.Portable.ViewModels;
-using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;
 using Xunit;
 
@@ -58,14 +57,9 @@ namespace Lordalia.Tests
             using var run = new AppRun("T2001");
             run.Do("type TenantEntry T2001", "tap btnRegister", "tap List 0", "type txtUser leela", "type txtPassword super@202", "tap Confirm", "tap List 0");
             run.Do("type TxtUsername arjun", "type TxtPassword cash@201", "tap btnLogin", "type sodFloatValue 1000", "tap START", "tap Menu", "tap lstMenu 9");
-            var rows = ((KitchenPrintViewmodel)PopupNavigation.Instance.PopupStack.Last().BindingContext).ItemList;
-            Assert.Equal(new[] { "Grill", "Beverages", "Pizza Oven" }, rows.Select(r => r.KichenName));
-            // What a person types into the Grill row's address and port, and the Beverages row's switch and name.
-            rows[0].KitchNetworkPrinterAddress = "127.0.0.1";
-            rows[0].KitchNetworkPrinterPort = run.Device.PrinterPort.ToString();
-            rows[1].KichenSwitchPrinter = true;
-            rows[1].KitchBluetoothPrinter = "BTPrinter";
-            Assert.False(rows[1].KichenNetworkPrinterEnable);
+            // The Grill row's address and port; the Beverages row's switch turns it to a Bluetooth printer, named in its one entry.
+            run.Do("type #0[0]/#1 127.0.0.1", "type #0[0]/#2 " + run.Device.PrinterPort, "tap #0[1]/#0");
+            Assert.Contains("[1] Bluetooth Printer | Beverages | BTPrinter | Test Print\n", run.Do("type #0[1]/#1 BTPrinter", "show"));
             run.Do("tap btnSave");
             Assert.Equal("Kitchen printer settings saved successfully", run.Alert);
             var grill = FlexiLocalDBController.Instance.GetKitchenPrintersLocalByCode("K01");
@@ -80,11 +74,8 @@ namespace Lordalia.Tests
         {
             using var run = AtTheMenu();
             run.Do("tap lstMenu 11");
-            // The d2 picture lies over its button, which takes the tap.
-            var page = PopupNavigation.Instance.PopupStack.Last();
-            var d2 = ((Grid)page.FindByName<View>("framedesign2").Parent).Children.OfType<Button>().Last();
-            Xamarin.Forms.Device.BeginInvokeOnMainThread(d2.SendClicked);
-            Assert.StartsWith("FlexiSalesTab", run.Do("tap Set_Design", "show"));
+            // The d2 picture lies over its button, the second, which takes the tap.
+            Assert.StartsWith("FlexiSalesTab", run.Do("tap #1", "tap Set_Design", "show"));
             Assert.Equal("d2", Tenant.DesignType);
             Assert.Equal("d2", Sales.DesignType);
         }
