@@ -78,7 +78,7 @@ namespace Lordalia.Tests
         }
 
         [Fact]
-        public void ARefundTakesNoMoreThanTheBilledQuantity()
+        public void ARefundTakesNoMoreThanTheBilledQuantityAndABillMadeHereIsRefunded()
         {
             using var run = RefundingBill2();
             Assert.Contains("Ruled Notebook A5(Qty :2) Quantity Exceeded.", run.Do("tap scanEntry", "scan 8901000000095"));
