@@ -30,7 +30,7 @@ namespace Lordalia.Android
         /// </summary>
         private static string GetDatabasePath()
         {
-            return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), "flexistandaloneAZ.db3");
+            return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), "PRANADB.db3");
         }
 
         public SQLiteAsyncConnection GetAsyncConnection()
