@@ -7,8 +7,8 @@ namespace Lordalia.Portable.Behaviours
 {
 	public class NumberValidator : Behavior<RadEntry>
 	{
-		// Regular expression for a non-negative decimal number
-		const string contactRegex = @"^(\d*\.)?\d+$";
+		// Regular expression for a non-negative decimal number, including one still being typed
+		const string contactRegex = @"^(\d*\.)?\d*$";
 
 		protected override void OnAttachedTo(RadEntry entry)
 		{
