@@ -69,7 +69,6 @@ namespace Lordalia.Portable.Controller
             }
             catch (Exception e)
             {
-                TimerStart();
 
             }
         }
