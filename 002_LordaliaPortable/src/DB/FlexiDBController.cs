@@ -434,7 +434,7 @@ namespace Lordalia.Portable.DB
                 Dictionary<string, string> items2 = new Dictionary<string, string>();
                 items2.Add("strLocCode", strLocCode);
                 IMobileServiceTableQuery<CustomerMaster> queryCustomerMaster = customerMasterTable.CreateQuery().WithParameters(items2);
-                await customerMasterTable.PullAsync("CustomerMaster", queryCustomerMaster);
+                await customerMasterTable.PullAsync(null, queryCustomerMaster);
             }
             catch (MobileServicePushFailedException ex)
             {
@@ -550,7 +550,7 @@ namespace Lordalia.Portable.DB
                 items.Add("strLocCode", strLocCode);
                 items.Add("strPos", strPos);
                 IMobileServiceTableQuery<SODUserSummary> queryCategory = SODUserSummaryTable.CreateQuery().WithParameters(items);
-                await SODUserSummaryTable.PullAsync("SODUserSummary", queryCategory);
+                await SODUserSummaryTable.PullAsync(null, queryCategory);
             }
             catch (MobileServicePushFailedException ex)
             {
