@@ -57,6 +57,7 @@ namespace Lordalia.Portable.DB
             }
             catch (Exception ex)
             {
+                throw;
             }
         }
         public async Task BillTranRefundTaskWithoutAsyncList(List<BillTran> billTranitems, int intBillNo)
@@ -105,7 +106,7 @@ namespace Lordalia.Portable.DB
                         //Refund Flag Set
                         data.BillMode = "Bill Refund";
                         // Each line is written on its own; if one fails, the lines already written
-                        // stay and the rest are skipped without notice.
+                        // stay, the rest are skipped and the error is passed on to the caller.
                         await _connection.InsertOrReplaceAsync(data);
                     }
 
@@ -114,6 +115,7 @@ namespace Lordalia.Portable.DB
             }
             catch (Exception ex)
             {
+                throw;
             }
 
         }
@@ -132,7 +134,7 @@ namespace Lordalia.Portable.DB
                         // Payment amount is stored net of change given back, then negated.
                         // Example: Amount 500 with TenderedChange "50" is stored as -450. A blank
                         // or whitespace change counts as 0; text that is not a number makes
-                        // Convert.ToDecimal throw, and the catch below swallows it.
+                        // Convert.ToDecimal throw, and the catch below passes it on to the caller.
                         item.Amount = (item.Amount - Convert.ToDecimal(string.IsNullOrWhiteSpace(item.TenderedChange) ? "0" : item.TenderedChange)) * multiplier;
                         // The change is already folded into Amount, so it is zeroed to keep it
                         // from being subtracted again when the refund row is read back.
@@ -148,6 +150,7 @@ namespace Lordalia.Portable.DB
             }
             catch (Exception ex)
             {
+                throw;
             }
 
         }
