@@ -245,9 +245,10 @@ namespace Lordalia.Portable.DB
                 TransactionPOSCounterLocal objResult;
                 lock (_connectionLocal)
                 {
-                    // Matches on PosNo compared as lowercase text, so PosNo 5 matches "5". Returns
-                    // the first match, or null when nothing matches or the query fails.
-                    objResult = _connectionLocal.Table<TransactionPOSCounterLocal>().Where(a => a.PosNo.ToString().ToLower() == strPosNo.ToLower()).FirstOrDefault();                    
+                    // Matches on location code and on PosNo compared as lowercase text, so PosNo 5
+                    // matches "5". Returns the first match, or null when nothing matches or the
+                    // query fails.
+                    objResult = _connectionLocal.Table<TransactionPOSCounterLocal>().Where(a => a.PosNo.ToString().ToLower() == strPosNo.ToLower() && a.LocCode.ToLower() == strLocCode.ToLower()).FirstOrDefault();                    
                 }
                 return objResult;
             }
