@@ -66,7 +66,7 @@ namespace Lordalia.Portable.Pages
                 AuditController.AuditLog("Bill Refund", "Loading bill refund list ", manager);
                 await LoadItems(true);
                 // The list is filled only after LoadItems has finished, so BillCancelList is set
-                // by this point. If loading threw, it stays null.
+                // by this point. If loading threw, it is an empty list.
                 list.ItemsSource = this.BillCancelList;
             }
             catch (Exception ex)
@@ -107,6 +107,14 @@ namespace Lordalia.Portable.Pages
             }
             catch (Exception ex)
             {
+                AuditController.AuditLog("Bill Refund", "Exception while loading bill refund list : " + ex.Message, manager);
+                this.BillCancelList = new List<BillCancelModel>();
+                BillRefundViewModel vm = this.BindingContext as BillRefundViewModel;
+                if (vm != null)
+                {
+                    vm.ButtonEnDB = true;
+                    vm.RunSpinnerED = !vm.ButtonEnDB;
+                }
             }
 
 
