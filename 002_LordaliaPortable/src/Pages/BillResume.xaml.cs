@@ -77,7 +77,8 @@ namespace Lordalia.Portable.Pages
                 if (ResumeBillList.Count() > 0)
                 {
                     list.ItemsSource = ResumeBillList;
-                    (this.BindingContext as FlexiSalesMainNewModel).ResumeBillList = ResumeBillList;
+                    if (this.BindingContext is FlexiSalesMainNewModel mainModel)
+                        mainModel.ResumeBillList = ResumeBillList;
                 }
                 else
                 {
