@@ -58,8 +58,8 @@ namespace Lordalia.Portable.Pages
                 if (varData.Selected == true)
                 {
                     AuditController.AuditLog("COMBI", "Unselected an item " + varData.SubSKUCode + " ", (FlexiDBController)null);
-                    // Groups are matched case-insensitively on GroupCode, while the selected list
-                    // below is matched on GroupName.
+                    // Groups are matched case-insensitively on GroupCode, here and in the selected
+                    // list below.
                     var Items = model.CMYSUBItemDisplayItems.Where(A => A.GroupCode.ToLower() == varData.GroupCode.ToLower());
                     // A tapped selected item is cleared only when its group holds more than one
                     // item; a single-item group stays selected.
@@ -74,7 +74,7 @@ namespace Lordalia.Portable.Pages
                         {
                             // Copying the matches first lets the loop remove from the live
                             // collection without changing what it is enumerating.
-                            var selecteditems = model.CMYSUBItemDisplaySelectedItems.Where(a => a.GroupName.ToLower() == varData.GroupName.ToLower()).ToObservableCollection();
+                            var selecteditems = model.CMYSUBItemDisplaySelectedItems.Where(a => a.GroupCode.ToLower() == varData.GroupCode.ToLower()).ToObservableCollection();
                             foreach (var item in selecteditems)
                             {
                                 var varNew = item;
@@ -100,7 +100,7 @@ namespace Lordalia.Portable.Pages
                     }
                     if (model.CMYSUBItemDisplaySelectedItems.Count > 0)
                     {
-                        var selecteditems = model.CMYSUBItemDisplaySelectedItems.Where(a => a.GroupName.ToLower() == varData.GroupName.ToLower()).ToObservableCollection();
+                        var selecteditems = model.CMYSUBItemDisplaySelectedItems.Where(a => a.GroupCode.ToLower() == varData.GroupCode.ToLower()).ToObservableCollection();
                         foreach (var item in selecteditems)
                         {
                             var varNew = item;
