@@ -58,15 +58,16 @@ namespace Lordalia.Tests
             using var run = AtCafeSale();
             run.Do("scan F1003", "tap GroupCodesMenuSegmentedControl 1", "tap listView 0", "tap listView 1", "tap listView 2");
             Assert.Equal("Please select Items Between 1 and 2 PIZZA", run.Alert);
+            // A group that needs two takes its second item.
             run.Do("tap btn2", "tap GroupCodesMenuSegmentedControl 2", "tap listView 0", "tap listView 1");
-            Assert.Equal("Please select Items Between 2 and 2 for PIZZA", run.Alert);
+            Assert.Null(run.Alert);
             // The base, a forced item, is held once when its group is shown again.
-            run.Do("tap btn2", "tap listView 0", "tap GroupCodesMenuSegmentedControl 0", "tap btnSaveList");
-            Assert.Equal(new[] { "F2007", "F2008", "F2009" }, SubItems(0));
-            Assert.Equal("319.00", SaleTests.Cart.SumString);
+            run.Do("tap GroupCodesMenuSegmentedControl 0", "tap btnSaveList");
+            Assert.Equal(new[] { "F2007", "F2008", "F2009", "F2002", "F2003" }, SubItems(0));
+            Assert.Equal("429.00", SaleTests.Cart.SumString);
             run.Do("key F5", "tap lstPayment 0", "type txtPaymentAmount 500", "key Enter", "tap Tender", "wait 300");
             var lines = FlexiLocalDBController.Instance.GetBillTranForCancelBill("1", "SR01", 2);
-            Assert.Equal(new[] { ("f1003", 249m, ""), ("F2007", 0m, "CCMB-f1003"), ("F2008", 40m, "CCMB-f1003"), ("F2009", 30m, "CCMB-f1003") },
+            Assert.Equal(new[] { ("f1003", 249m, ""), ("F2007", 0m, "CCMB-f1003"), ("F2008", 40m, "CCMB-f1003"), ("F2009", 30m, "CCMB-f1003"), ("F2002", 50m, "CCMB-f1003"), ("F2003", 60m, "CCMB-f1003") },
                 lines.Select(l => (l.SkuCode, l.Price ?? 0, l.MenuType)));
         }
 

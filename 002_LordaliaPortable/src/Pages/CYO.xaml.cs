@@ -79,11 +79,11 @@ namespace Lordalia.Portable.Pages
                         // Only picks from the tapped item's own group count toward its limits.
                         if (avilableList != null && avilableList.Count() > 0)
                         {
-                            if (avilableList.Count() < minValue)
+                            if (avilableList.Count() + 1 < minValue)
                             {
 
                                 pv.PopupAlertMethod("Shortage", "Please select Items Between "+minValue+ " and " + maxValue + " for "+obj.GroupName,"Return");
-                                returnTrue = false;
+                                returnTrue = true;
                                 return returnTrue;
                             }
                             else if (returnTrue && avilableList.Count() >= maxValue)
