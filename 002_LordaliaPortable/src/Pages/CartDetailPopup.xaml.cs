@@ -214,7 +214,7 @@ namespace Lordalia.Portable.Pages
                     {
                         // Reached only when the text matched the pattern, so it holds no sign or
                         // exponent.
-                        popup_Model.ItemPrice = Convert.ToDecimal(itmPrice.Text);
+                        popup_Model.ItemPrice = Convert.ToDecimal(itmPrice.Text, System.Globalization.CultureInfo.InvariantCulture);
                         popup_Model.ValidItempriceorNot = true;
                     }
                 }
