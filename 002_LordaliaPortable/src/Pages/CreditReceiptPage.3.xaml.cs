@@ -210,9 +210,8 @@ namespace Lordalia.Portable.Pages
                 }
 
                 bool Is;
-                // The set is built inside a main-thread callback, so what comes back depends on
-                // that callback having run before the return; the receipt items and stock
-                // adjustment both use this set.
+                // The set is built from the grid selection before the indicator is shown; the
+                // receipt items and stock adjustment both use this set.
                 HashSet<object> SelectedMedicines = await ShowLoadingIndicator();
 
                 // Stock is adjusted here only when the branch has automatic adjustment on and its
@@ -227,9 +226,9 @@ namespace Lordalia.Portable.Pages
                     }
                 }
 
-                if (PaymentTypes.SelectedItem.ToString() == "Electronic")
+                if (IsElectronicPayment == true)
                 {
-                    await MobileMastersClient.CurrentClient.AddCardPayment(Cardimg, CardAmount, cardno, Utils.SelectedCardImageFile.AlbumPath, walletimg, walletAmount, walletno, IsElectronicPayment, Utils.SelectedWalletImageFile.AlbumPath);
+                    await MobileMastersClient.CurrentClient.AddCardPayment(Cardimg, CardAmount, cardno, Utils.SelectedCardImageFile?.AlbumPath, walletimg, walletAmount, walletno, IsElectronicPayment, Utils.SelectedWalletImageFile?.AlbumPath);
                 }
 
                 // The customer's Tag and Text are read from the selected list item as an
@@ -307,14 +306,13 @@ namespace Lordalia.Portable.Pages
         {
             try
             {
-                HashSet<object> SelectedMedicines = null;
+                // The set holds the selected grid rows as they are now, so clearing the grid
+                // selection later does not change what is saved.
+                HashSet<object> SelectedMedicines = new HashSet<object>(gvMedicines.SelectedItems.OfType<dynamic>());
                 Device.BeginInvokeOnMainThread(() =>
                 {
                     LabelLoading.Text = "Please wait, Generating credit receipt...";
                     syncIndicator.IsVisible = true;
-                    // The set holds the selected grid rows as they are now, so clearing the grid
-                    // selection later does not change what is saved.
-                    SelectedMedicines = new HashSet<object>(gvMedicines.SelectedItems.OfType<dynamic>());
                 });
                 return SelectedMedicines;
             }
