@@ -53,6 +53,7 @@ namespace Rg.Plugins.Popup.Contracts
         Task PushAsync(PopupPage page, bool animate = true);
         Task PopAsync(bool animate = true);
         Task PopAllAsync(bool animate = true);
+        Task RemovePageAsync(PopupPage page, bool animate = true);
     }
 }
 
@@ -95,6 +96,13 @@ namespace Rg.Plugins.Popup.Services
         {
             while (stack.Count > 0)
                 await PopAsync(animate);
+        }
+
+        public Task RemovePageAsync(PopupPage page, bool animate = true)
+        {
+            if (stack.Remove(page))
+                page.SendDisappearing();
+            return Task.CompletedTask;
         }
     }
 }

@@ -152,7 +152,7 @@ namespace Lordalia.Portable.Pages
                 viewmodel.RunSpinnerED = !viewmodel.ButtonEnDB;
                 var pages = new Popup_View(pv.ClearMethod("Oops", "Transaction Not At Started Can't Proceed for EOD", "Ok","Return"));
                 await pages.Show();
-                await Navigation.PopAsync();
+                await PopupNavigation.Instance.RemovePageAsync(this);
 
 
             }
