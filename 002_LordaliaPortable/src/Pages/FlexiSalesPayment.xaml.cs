@@ -176,7 +176,7 @@ namespace Lordalia.Portable.Pages
                     // exceed the tender total. For example, transactions of 60 and 20 plus a typed
                     // 30 give 110, which is rejected against a tender of 100, while a typed 20
                     // gives exactly 100 and passes.
-                    var result = VM.BillTransactionList.Sum(transaction => Convert.ToDecimal(transaction.Amount)) + Convert.ToDecimal(currentObj.PaymentTypeTotal);
+                    var result = VM.BillTransactionList.Sum(transaction => Convert.ToDecimal(transaction.Amount)) + (string.IsNullOrWhiteSpace(currentObj.PaymentTypeTotal) ? 0m : Convert.ToDecimal(currentObj.PaymentTypeTotal));
                     if (result > VM.TenderTotalAmount)
                     {
                         pv.PopupAlertMethod("Invalid", "Provided total value is greater than total amount,Please remove one transaction from payment summary and continue", "Return");
