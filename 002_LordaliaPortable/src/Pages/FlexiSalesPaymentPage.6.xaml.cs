@@ -53,9 +53,9 @@ namespace Lordalia.Portable.Pages
                 {
                     BackgroundColor = Color.FromRgb(138, 187, 43)
                 };
-                // The background spans three rows although the grid defines two; it still covers
-                // both, the extra span is clamped to the rows that exist.
-                Grid.SetRowSpan(background, 3);
+                // The background spans both rows the grid defines, so it covers the picture and
+                // the caption alike.
+                Grid.SetRowSpan(background, 2);
 
                 var content = new Grid
                 {
