@@ -790,7 +790,7 @@ namespace Lordalia.Portable.Pages
                                     // The second gateway call uses the token and token file from
                                     // this response. Without a success status no payment request
                                     // is sent at all.
-                                    HttpResponseMessage responseTokenAPI = await clientTokenAPI.GetAsync(new Uri(TokeApiUri), HttpCompletionOption.ResponseHeadersRead).ConfigureAwait(false);
+                                    HttpResponseMessage responseTokenAPI = await clientTokenAPI.GetAsync(new Uri(TokeApiUri), HttpCompletionOption.ResponseHeadersRead);
 
                                     if (responseTokenAPI.IsSuccessStatusCode)
                                     {
@@ -808,18 +808,18 @@ namespace Lordalia.Portable.Pages
 
                                         var AmazonPayUrl =
                                                Constants.PaymentGatewayURL + "/PAYGW/api/AmazonPay?cashierMobileNo=9000000000&storeId=Test_Store_ID_1&storeIdType=MERCHANT_STORE_ID&merchantId&customerIdType=PHONE_NUMBER&customerIdValue=" + PhoneNo +
-                                                "&signatureMethod=HmacSHA384&signatureVersion=4&accessKeyId&amount=1&currencyCode=INR" +
+                                                "&signatureMethod=HmacSHA384&signatureVersion=4&accessKeyId&amount=" + Convert.ToString(PMV.WalletAmount, System.Globalization.CultureInfo.InvariantCulture) + "&currencyCode=INR" +
                                                 "&merchantTransactionId=" + MerchantTransactionId + "&Token=" + TokenDataClass.Token + "&TokenFile=" + TokenDataClass.TokenFile + "&CorporateId=CUST000000" +
                                                 "&PosNo=2&ServiceType=FP&ApiType=P&datetimes=" + DateTime.Now.ToString("dd/MMM/yyy hh:mm:ss tt");
 
 
-                                        HttpResponseMessage responseAmazonPayAPI = await clientTokenAPI.GetAsync(new Uri(AmazonPayUrl), HttpCompletionOption.ResponseHeadersRead).ConfigureAwait(false);
+                                        HttpResponseMessage responseAmazonPayAPI = await clientTokenAPI.GetAsync(new Uri(AmazonPayUrl), HttpCompletionOption.ResponseHeadersRead);
 
                                         var AmazonPayCredentialKeys = responseAmazonPayAPI.Content.ReadAsStringAsync().Result;
                                         var PaysAddressClass = JsonConvert.DeserializeObject<PaymentResult>(responseAmazonPayAPI.Content.ReadAsStringAsync().Result);
-                                        // Any code other than PAYMENT_UNSUCCESS, including a
-                                        // missing one, is treated as success.
-                                        if (PaysAddressClass.code == "PAYMENT_UNSUCCESS")
+                                        // An HTTP error status, a missing code or PAYMENT_UNSUCCESS
+                                        // is treated as failure.
+                                        if (!responseAmazonPayAPI.IsSuccessStatusCode || PaysAddressClass == null || string.IsNullOrEmpty(PaysAddressClass.code) || PaysAddressClass.code == "PAYMENT_UNSUCCESS")
                                         {
                                             // The field is blanked before the status is written.
                                             PMV.CustomerWalletPhoneNo = "";
@@ -915,7 +915,7 @@ namespace Lordalia.Portable.Pages
 
                             HttpClient clientTokenAPI = new HttpClient();
 
-                            HttpResponseMessage responseTokenAPI = await clientTokenAPI.GetAsync(new Uri(TokeApiUri), HttpCompletionOption.ResponseHeadersRead).ConfigureAwait(false);
+                            HttpResponseMessage responseTokenAPI = await clientTokenAPI.GetAsync(new Uri(TokeApiUri), HttpCompletionOption.ResponseHeadersRead);
 
                             if (responseTokenAPI.IsSuccessStatusCode)
                             {
@@ -936,13 +936,13 @@ namespace Lordalia.Portable.Pages
 
 
 
-                                HttpResponseMessage responseAmazonPayAPI = await clientTokenAPI.GetAsync(new Uri(AmazonPayUrl), HttpCompletionOption.ResponseHeadersRead).ConfigureAwait(false);
+                                HttpResponseMessage responseAmazonPayAPI = await clientTokenAPI.GetAsync(new Uri(AmazonPayUrl), HttpCompletionOption.ResponseHeadersRead);
 
                                 var AmazonPayCredentialKeys = responseAmazonPayAPI.Content.ReadAsStringAsync().Result;
                                 var PaysAddressClass = JsonConvert.DeserializeObject<PaymentResult>(responseAmazonPayAPI.Content.ReadAsStringAsync().Result);
                                 // On failure, verify and cancel are enabled again so the cashier
                                 // can retry. On success the verify button stays disabled.
-                                if (PaysAddressClass.code == "PAYMENT_UNSUCCESS")
+                                if (!responseAmazonPayAPI.IsSuccessStatusCode || PaysAddressClass == null || string.IsNullOrEmpty(PaysAddressClass.code) || PaysAddressClass.code == "PAYMENT_UNSUCCESS")
                                 {
                                     pv.PopupAlertMethod("UnSuccess", "Verification Failed.Please Try Again ", "OK");
 
