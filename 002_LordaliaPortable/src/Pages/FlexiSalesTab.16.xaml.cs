@@ -34,14 +34,14 @@ namespace Lordalia.Portable.Pages
 
 				// Each platform expects the font family in its own form: Android names the font
 				// file inside its assets plus the family, iOS takes the bare family name, and
-				// WinPhone takes a path under Assets.
+				// WinPhone and UWP take a path under Assets.
 				var iconFont = new OnPlatform<string>
 				{
 					Platforms =
 					{
 						new On { Platform = new List<string> { "Android" }, Value = "FontAwesome.otf#FontAwesome" },
 						new On { Platform = new List<string> { "iOS" }, Value = "FontAwesome" },
-						new On { Platform = new List<string> { "WinPhone" }, Value = "Assets/FontAwesome.otf#FontAwesome" }
+						new On { Platform = new List<string> { "WinPhone", "UWP" }, Value = "Assets/FontAwesome.otf#FontAwesome" }
 					}
 				};
 
