@@ -63,6 +63,8 @@ namespace Lordalia.Portable.Pages
                 foreach (var varMenu in varBillTranMenu)
                 {
                     SKUDetailsLocal objDataItem = FlexiLocalDBController.Instance.GetSingleSKUFull(varMenu.SkuCode);
+                    if (objDataItem == null)
+                        continue;
                     CartItem objItem = new CartItem();
                     objItem.Header = string.IsNullOrWhiteSpace(objDataItem.SkuShortName) ? "" : objDataItem.SkuLongName;
                     objItem.ItemPrice = varMenu.SalePrice.ToString();
@@ -308,9 +310,9 @@ namespace Lordalia.Portable.Pages
                                 else
                                 {
                                     item.PromoCondition = false;
-                                    // The item's own SelectedItemPrice is multiplied by the count.
+                                    // The line total is recomputed as count times unit price.
                                     // For example, count 2 and 50 give 100.
-                                    item.SelectedItemPrice = item.ItemCount * Convert.ToDecimal(item.SelectedItemPrice);
+                                    item.SelectedItemPrice = item.ItemCount * Convert.ToDecimal(item.ItemPrice);
                                     item.PromoItemColor = "#646669";
                                     item.ItemFontColor = "#000000";
                                     item.PromoPrice = "";
