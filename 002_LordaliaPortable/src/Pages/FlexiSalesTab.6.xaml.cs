@@ -216,6 +216,10 @@ namespace Lordalia.Portable.Pages
                     {
                         // Any failure in this path re-enables the button so the cashier is not
                         // left locked out.
+                        AuditController.AuditLog("Exception at Lordalia Sales", "Exception at Lordalia Sales with Pos:" + FlexiLocalDBController.UserInfo.POSNo + " and User: " + FlexiLocalDBController.UserInfo.UserName + "error Msg :" + ex.Message, null);
+                        model.BoolMainGrid = true;
+                        bzIndicatorPayment.IsVisible = false;
+                        bzIndicatorPayment.IsBusy = false;
                         model.PaymentButtonEnableDisable = true;
                     }
 
@@ -319,6 +323,9 @@ namespace Lordalia.Portable.Pages
                         // Logs the failure with POS and user so it can be traced, then re-enables
                         // the button.
                         AuditController.AuditLog("Exception at Lordalia Sales", "Exception at Lordalia Sales with Pos:" + FlexiLocalDBController.UserInfo.POSNo + " and User: " + FlexiLocalDBController.UserInfo.UserName + "error Msg :" + ex.Message, null);
+                        model.BoolMainGrid = true;
+                        bzIndicatorPayment.IsVisible = false;
+                        bzIndicatorPayment.IsBusy = false;
                         model.PaymentButtonEnableDisable = true;
                     }
                 }
