@@ -261,12 +261,16 @@ namespace Lordalia.Portable.Pages
         {
             try
             {
+#if DEBUG
                 pv.PopupAlertMethod("Scanner Text", "Open Scanner Page Method End", "OK");
+#endif
                 var checking = this.BindingContext as ViewModels.FlexiSalesMainNewModel;
                 checking.ScannedText = name;
                 checking.CalculateTotal();
                 scanEntry.Text = string.Empty;
+#if DEBUG
                 pv.PopupAlertMethod("Scanner Text", "Scan text end", "OK");
+#endif
             }
             catch (Exception ex)
             {
