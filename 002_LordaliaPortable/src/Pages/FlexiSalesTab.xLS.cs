@@ -183,8 +183,6 @@ namespace Lordalia.Portable.Pages
                 ZXingScannerPage ScannerPage = new ZXingScannerPage();
 
 
-                await Navigation.PushModalAsync(ScannerPage);
-
                 ScannerPage.OnScanResult += (result) =>
                 {
 
@@ -192,7 +190,7 @@ namespace Lordalia.Portable.Pages
                     result.BarcodeFormat.ToString();
                     Device.BeginInvokeOnMainThread(() =>
                     {
-                            Navigation.PopAsync();
+                            Navigation.PopModalAsync();
                     });
                 };
                 await Navigation.PushModalAsync(ScannerPage);
@@ -473,9 +471,9 @@ namespace Lordalia.Portable.Pages
                         // from an earlier edit do not carry over.
                         vm.OldItemCount = 0;
                         vm.Count = 0;
-                        // The "0" format shows the count as a whole number, so 2.4 is shown as
-                        // "2".
-                        vm.QtyentryStr = tempList.ItemCount.ToString("0");
+                        // The "G29" format shows the count without trailing zeros, so 2.4 is
+                        // shown as "2.4".
+                        vm.QtyentryStr = tempList.ItemCount.ToString("G29");
                         vm.BoolMainListVisible = false;
                         vm.BoolNumberButtonVisible = !vm.BoolMainListVisible;
 
@@ -566,7 +564,7 @@ namespace Lordalia.Portable.Pages
                         && a.BatchNo == vm.StaticCartItem.BatchNo && a.MRP == vm.StaticCartItem.MRP).FirstOrDefault();
                         vm.OldItemCount = 0;
                         vm.Count = 0;
-                        vm.QtyentryStr = tempList.ItemCount.ToString("0");
+                        vm.QtyentryStr = tempList.ItemCount.ToString("G29");
                         vm.BoolMainListVisible = false;
                         vm.BoolNumberButtonVisible = !vm.BoolMainListVisible;
                         lstNumbers.IsVisible = !vm.BoolMainListVisible;
