@@ -260,12 +260,12 @@ namespace Lordalia.Portable.Pages
                                 var itemBillno = (BindingContext as FlexiSalesMainNewModel).BillRefundBillNo;
                                 var itemBT = FlexiLocalDBController.Instance.GetBillTranForCancelBillSKU(FlexiLocalDBController.UserInfo.POSNo, FlexiLocalDBController.UserInfo.LocCode, Convert.ToInt32(itemBillno), arg.SkuCode);
 
-                                // Unlike SendDecimalItem, the limit here comes from the first
-                                // matching bill row only, not from the total of all matching rows.
+                                // As in SendDecimalItem, the limit here is the total of all
+                                // matching bill rows.
                                 var varBT = itemBT.Where(a => a.BatchNo == arg.BatchNo && a.MRP == Convert.ToDecimal(arg.MRP)).ToList();
                                 if (varBT.Count() > 0)
                                 {
-                                    if (Convert.ToDecimal(arg.ItemCount) > Convert.ToDecimal(varBT.FirstOrDefault().Qty))
+                                    if (Convert.ToDecimal(arg.ItemCount) > Convert.ToDecimal(varBT.Sum(a => a.Qty)))
                                     {
                                         // Windows shows the alert through DisplayAlert and then
                                         // brings focus back to the scan entry. Other platforms use
@@ -274,14 +274,14 @@ namespace Lordalia.Portable.Pages
                                         {
                                             Device.BeginInvokeOnMainThread(() =>
                                             {
-                                                pv.PopupAlertMethod("Info", arg.Header + "(Qty :" + varBT.FirstOrDefault().Qty.ToString() + ") Quantity Exceeded.", "Return");
+                                                pv.PopupAlertMethod("Info", arg.Header + "(Qty :" + varBT.Sum(a => a.Qty).ToString() + ") Quantity Exceeded.", "Return");
                                             });
                                         }
                                         else
                                         {
                                             Device.BeginInvokeOnMainThread(() =>
                                             {
-                                                Application.Current.MainPage.DisplayAlert("Info", arg.Header + "(Qty :" + varBT.FirstOrDefault().Qty.ToString() + ") Quantity Exceeded.", "Return");
+                                                Application.Current.MainPage.DisplayAlert("Info", arg.Header + "(Qty :" + varBT.Sum(a => a.Qty).ToString() + ") Quantity Exceeded.", "Return");
                                                 MessagingCenter.Send<string, bool>("LORDALIA", "ScanentryFocus", true);
                                             });
                                         }
@@ -559,9 +559,9 @@ namespace Lordalia.Portable.Pages
                         // and nothing changes.
                         var itemBillno = (BindingContext as FlexiSalesMainNewModel).BillRefundBillNo;
                         var itemBT1 = FlexiLocalDBController.Instance.GetBillTranForCancelBillSKU(FlexiLocalDBController.UserInfo.POSNo, FlexiLocalDBController.UserInfo.LocCode, Convert.ToInt32(itemBillno), arg.SkuCode);
-                        // && binds tighter than ||, so this keeps rows that match on both MRP and
-                        // batch, plus any row with an empty batch whatever its MRP.
-                        var varBT = itemBT1.Where(a => a.MRP == Convert.ToDecimal(arg.MRP) && a.BatchNo == arg.BatchNo || a.BatchNo == "").ToList();
+                        // This keeps rows that match on MRP and have either the same batch or an
+                        // empty batch.
+                        var varBT = itemBT1.Where(a => a.MRP == Convert.ToDecimal(arg.MRP) && (a.BatchNo == arg.BatchNo || a.BatchNo == "")).ToList();
 
                         // A count below 1 falls through to the insert branch, as in SendListNew.
                         if (ItemAlreadyAvilable >= 1)
@@ -587,10 +587,12 @@ namespace Lordalia.Portable.Pages
                                 arg.ItemCount + ItemAlreadyAvilable : ItemAlreadyAvilable + 1,
                                 arg.LongDesc, arg.ImageName, arg.SkuCode.ToLower(), arg.EanCode, arg.SubItemList, false, arg.LineNo, arg.MultiPriceId, arg.BatchNo);
 
-                            // intPostion stays 0 unless the new item has RemoveEnableDisable set.
-                            // In that case a replacement within the limit overwrites the first
-                            // cart line.
-                            var intPostion = 0;
+                            // intPostion is the index of the matching cart line, so a replacement
+                            // within the limit overwrites that line.
+                            var intPostion = ((FlexiSalesMainNewModel)BindingContext).ItemsSelected.IndexOf(arg.BatchFlag && !string.IsNullOrWhiteSpace(arg.BatchNo)
+                                ? ((FlexiSalesMainNewModel)BindingContext).ItemsSelected.Where(a => a.SkuCode.ToLower() == arg.SkuCode.ToLower() && a.MultiPriceId.ToLower() == arg.MultiPriceId.ToLower() && a.BatchNo.ToLower() == arg.BatchNo.ToLower()).FirstOrDefault()
+                                : ((FlexiSalesMainNewModel)BindingContext).ItemsSelected.Where(a => a.SkuCode.ToLower() == arg.SkuCode.ToLower() && a.MultiPriceId.ToLower() == arg.MultiPriceId.ToLower()).FirstOrDefault());
+                            intPostion = intPostion < 0 ? 0 : intPostion;
 
                             if (cc.RemoveEnableDisable)
                             {
@@ -608,7 +610,7 @@ namespace Lordalia.Portable.Pages
                                 intPostion = ics;
                             }
 
-                            // The limit comes from the first matching bill row only.
+                            // The limit is the total of all matching bill rows.
                             if (varBT.Count() > 0)
                             {
                                 // This recomputes the same quantity used for cc: the scanned
@@ -617,11 +619,11 @@ namespace Lordalia.Portable.Pages
                                 if (Convert.ToDecimal(
                                ((FlexiLocalDBController.UserInfo.BarcodeWeign))
                                && !((FlexiSalesMainNewModel)BindingContext).NonBarcodeWeighnItem ?
-                               arg.ItemCount + ItemAlreadyAvilable : ItemAlreadyAvilable + 1) > Convert.ToDecimal(varBT.FirstOrDefault().Qty))
+                               arg.ItemCount + ItemAlreadyAvilable : ItemAlreadyAvilable + 1) > Convert.ToDecimal(varBT.Sum(a => a.Qty)))
                                 {
                                     Device.BeginInvokeOnMainThread(() =>
                                     {
-                                        Application.Current.MainPage.DisplayAlert("Info", arg.Header + "(Qty :" + varBT.FirstOrDefault().Qty.ToString() + ") Quantity Exceeded.", "Return");
+                                        Application.Current.MainPage.DisplayAlert("Info", arg.Header + "(Qty :" + varBT.Sum(a => a.Qty).ToString() + ") Quantity Exceeded.", "Return");
                                         MessagingCenter.Send<string, bool>("LORDALIA", "ScanentryFocus", true);
                                     });
                                 }
@@ -650,17 +652,17 @@ namespace Lordalia.Portable.Pages
                              && !((FlexiSalesMainNewModel)BindingContext).NonBarcodeWeighnItem ?
                              arg.ItemCount + ItemAlreadyAvilable : ItemAlreadyAvilable + 1, arg.LongDesc, arg.ImageName, arg.SkuCode.ToLower(), arg.EanCode, arg.SubItemList, false, 1, arg.MultiPriceId, arg.BatchNo);
                             // A new refund line is added only if a bill row matches and the
-                            // quantity is within that row's limit.
+                            // quantity is within those rows' limit.
                             if (varBT.Count() > 0)
                             {
                                 if (Convert.ToDecimal(
                                     ((FlexiLocalDBController.UserInfo.BarcodeWeign))
                                     && !((FlexiSalesMainNewModel)BindingContext).NonBarcodeWeighnItem ?
-                                    arg.ItemCount + ItemAlreadyAvilable : ItemAlreadyAvilable + 1) > Convert.ToDecimal(varBT.FirstOrDefault().Qty))
+                                    arg.ItemCount + ItemAlreadyAvilable : ItemAlreadyAvilable + 1) > Convert.ToDecimal(varBT.Sum(a => a.Qty)))
                                 {
                                     Device.BeginInvokeOnMainThread(() =>
                                     {
-                                        Application.Current.MainPage.DisplayAlert("Info", arg.Header + "(Qty :" + varBT.FirstOrDefault().Qty.ToString() + ") Quantity Exceeded.", "Return");
+                                        Application.Current.MainPage.DisplayAlert("Info", arg.Header + "(Qty :" + varBT.Sum(a => a.Qty).ToString() + ") Quantity Exceeded.", "Return");
                                         MessagingCenter.Send<string, bool>("LORDALIA", "ScanentryFocus", true);
                                     });
                                 }
@@ -817,8 +819,8 @@ namespace Lordalia.Portable.Pages
                                     {
                                         // A combo with a different sub-item set becomes its own
                                         // line. Its count is 1, because ItemAlreadyAvilable is
-                                        // still 0 here, and its line number is 1.
-                                        CartItem cc = new CartItem(arg.Header, arg.ItemPrice.ToString(), ItemAlreadyAvilable + 1, arg.LongDesc, arg.ImageName, arg.SkuCode.ToLower(), arg.EanCode, arg.SubItemList, false, 1, arg.MultiPriceId, arg.BatchNo);
+                                        // still 0 here, and its line number follows the current highest.
+                                        CartItem cc = new CartItem(arg.Header, arg.ItemPrice.ToString(), ItemAlreadyAvilable + 1, arg.LongDesc, arg.ImageName, arg.SkuCode.ToLower(), arg.EanCode, arg.SubItemList, false, ((FlexiSalesMainNewModel)BindingContext).ItemsSelected.Max(a => a.LineNo) + 1, arg.MultiPriceId, arg.BatchNo);
                                         // Contains relies on CartItem equality. With reference
                                         // equality a newly built item is never contained, so it is
                                         // always added.
@@ -1119,7 +1121,7 @@ namespace Lordalia.Portable.Pages
                                 foreach (var ks in prm)
                                 {
                                     // This throws if CyoSUBItemGroupMode is null while CmyType is
-                                    // set. The empty catch hides that.
+                                    // set. The catch logs that.
                                     if (!String.IsNullOrWhiteSpace(ks.CmyType) && ks.CmyType != "###" && ks.CyoSUBItemGroupMode.ToLower() != "bogo")
                                     {
                                         Sum += ks.Price;
@@ -1141,9 +1143,9 @@ namespace Lordalia.Portable.Pages
                         ((FlexiSalesMainNewModel)BindingContext).BoolSelectedMainListVisible = true;
                         ((FlexiSalesMainNewModel)BindingContext).EraseItemprice_name();
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
-
+                        AuditController.AuditLog("Exception Lordalia Sales", "Exception at BillCancel  MessagingCenter With error :" + ex.Message, manager);
                     }
                 });
                 // Loads a saved bill for refund. It turns on refund mode, fills the cart with the
