@@ -37,6 +37,8 @@ namespace Lordalia.Tests
             Assert.Equal("This will Clear Your Selection Of Items, Are you sure do you want to close and do EOD?", run.Alert);
             run.Do("tap btn3", "key F2", "type holdText table 4", "tap Hold_Bill", "tap Menu", "tap lstMenu 16");
             Assert.Equal("Please close Hold Bill transactions and try for Eod ", run.Alert);
+            run.Do("tap btn2", "tap scanEntry", "scan 8901000000019", "tap lstMenu 16");
+            Assert.Equal("Please close Hold Bill transactions and try for Eod ", run.Alert);
         }
 
         [Fact]

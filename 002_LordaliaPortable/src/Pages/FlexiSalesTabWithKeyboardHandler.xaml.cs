@@ -94,23 +94,22 @@ namespace Lordalia.Portable.Pages
                     }
                 }
 
-                // EOD has three outcomes. A non-empty cart asks for confirmation to discard it. An
-                // empty cart with held bills refuses outright. An empty cart with no held bills
+                // EOD has three outcomes. Held bills refuse outright. Otherwise a non-empty cart
+                // asks for confirmation to discard it. An empty cart with no held bills
                 // asks for a plain confirmation.
                 if (strItem.ToLower() == "eod")
                 {
                     try
                     {
                         FlexiSalesMainNewModel fsmnm = this.BindingContext as FlexiSalesMainNewModel;
-                        // Held bills are loaded before the cart check, but they are only consulted
-                        // when the cart is empty. With items in the cart, EOD can proceed even
-                        // while hold bills exist.
+                        // Held bills are loaded before the cart check, and any held bill blocks
+                        // EOD whether or not the cart has items.
                         var getAllHoldBillTransaction = FlexiLocalDBController.Instance.GetSingleHoldResumeMainLocalAll();
                         bool CheckEOD = false;
 
                         // ItemsSelected is read through the binding context; a missing or
                         // wrong-typed BindingContext throws here and lands in the EOD catch.
-                        if (fsmnm.ItemsSelected.Count() > 0)
+                        if (fsmnm.ItemsSelected.Count() > 0 && getAllHoldBillTransaction.Count == 0)
                         {
                             Popup_View draftbill = new Popup_View(pv.ClearMethod("Alert!", "This will Clear Your Selection Of Items, Are you sure do you want to close and do EOD?", "YES", "NO"));
                             CheckEOD = await draftbill.Show();
