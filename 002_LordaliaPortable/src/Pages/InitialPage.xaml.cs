@@ -123,6 +123,10 @@ namespace Lordalia.Portable.Pages
                         vm.BillsDownloadCommand.Execute(null);
                         itemsList.IsVisible = true; 
                     }
+                    else
+                    {
+                        itemsList.IsVisible = true;
+                    }
 
                     await Task.Delay(1000);
                     bzIndicator1.IsVisible = false;
@@ -133,11 +137,18 @@ namespace Lordalia.Portable.Pages
                    
                     // Taps reach here only when the view model reports products disabled.
                     pv.PopupAlertMethod("alert", "Exception at appearing", "Return");
+                    bzIndicator1.IsVisible = false;
+                    bzIndicator1.IsRunning = false;
+                    itemsList.IsVisible = true;
 
                 }
 			}
 			catch (Exception en)
 			{
+				AuditController.AuditLog("Module Page", "Error at module selection due to " + en.Message, null);
+				bzIndicator1.IsVisible = false;
+				bzIndicator1.IsRunning = false;
+				itemsList.IsVisible = true;
 				
 			}
 		}
