@@ -139,8 +139,7 @@ namespace Lordalia.Portable.Pages
         }
 
         /// <summary>
-        /// Composes a test e-mail to a fixed recipient; any failure is rethrown out of an async
-        /// void handler.
+        /// Composes a test e-mail to a fixed recipient; any failure is reported in an alert popup.
         /// </summary>
         private async void btnEmail_Clicked(object sender, EventArgs e)
         {
@@ -154,7 +153,7 @@ namespace Lordalia.Portable.Pages
             }
             catch (Exception ex)
             {
-                throw;
+                pv.PopupAlertMethod("alert", "Unable to compose email", "Return");
             }
 
         }
