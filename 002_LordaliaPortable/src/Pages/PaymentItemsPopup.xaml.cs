@@ -25,6 +25,10 @@ namespace Lordalia.Portable.Pages
             try {
                 this.manager = FlexiDBController.DefaultManager;
                 AuditController.AuditLog(" Flex Payment", "Opened PaymentItems Popup   with " + FlexiLocalDBController.UserInfo.DeviceInfo, manager);
+            } catch (Exception) {
+            }
+
+            try {
 
                 // The page binds to the model's PaymentItems and per-item fields; OnAppearing
                 // casts the binding context to PaymentItemsModel, so another
