@@ -1,5 +1,6 @@
 using Rg.Plugins.Popup.Services;
 using System;
+using System.Linq;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -16,8 +17,11 @@ namespace Lordalia.Portable.Pages
 
         private void ClosePopUp(object sender, EventArgs e)
         {
-            // Closes whichever popup is topmost on the popup stack, not necessarily this page.
-            PopupNavigation.Instance.PopAsync();
+            // Closes this page, whether it was shown modally or pushed onto the navigation stack.
+            if (Navigation.ModalStack.Contains(this))
+                Navigation.PopModalAsync();
+            else
+                Navigation.PopAsync();
         }
     }
 }
