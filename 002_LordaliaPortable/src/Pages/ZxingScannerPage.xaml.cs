@@ -7,6 +7,7 @@ namespace Lordalia.Portable.Pages
 {
     public partial class ZxingScannerPage : ContentPage
     {
+        private bool _resultHandled;
 
         /// <summary>
         /// Wraps the XAML scanner view; scanning is tied to page visibility, and a result closes
@@ -25,6 +26,9 @@ namespace Lordalia.Portable.Pages
             {
                 try
                 {
+                     if (_resultHandled)
+                         return;
+                     _resultHandled = true;
                      // Subscribers must listen with sender type string and this message name. The
                      // code is sent before the page is popped.
                      MessagingCenter.Send<string, string>("LORDALIA", "ScannedItemFromIOS", result.Text);
@@ -44,6 +48,7 @@ namespace Lordalia.Portable.Pages
             {
 
                 base.OnAppearing();
+                _resultHandled = false;
                 _scanView.IsScanning = true;
 
             }
