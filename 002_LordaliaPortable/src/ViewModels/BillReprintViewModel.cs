@@ -511,8 +511,10 @@ namespace Lordalia.Portable.ViewModels
                             SingleItems.Add(objCart);
                         }
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
+                        AuditController.AuditLog("Lordalia Reprint", "Exception at BillPrintContentRead method with error : " + ex.Message, null);
+                        return string.Empty;
                     }
 
                     // CGST values are calculated on the cart items before they go to the
@@ -571,9 +573,9 @@ namespace Lordalia.Portable.ViewModels
                     BillTransactionList = tmpBillTransaction;
 
 
-                    // This receives every BillTran row, including voided and "ccmb" rows, unlike
+                    // This receives every non-voided BillTran row, including "ccmb" rows, unlike
                     // the item list above.
-                    var itemSaved = SavedItemsMRPPrice(varBillTran);
+                    var itemSaved = SavedItemsMRPPrice(varBillTran.Where(a => a.VoidFlag.ToLower() == "n").ToList());
 
                     try
                     {
@@ -620,12 +622,13 @@ namespace Lordalia.Portable.ViewModels
                         }
 
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
+                        AuditController.AuditLog("Lordalia Reprint", "Exception at BillPrintContentRead method with error : " + ex.Message, null);
+                        return string.Empty;
                     }
-                    // The banner is added even when formatting above failed and left the content
-                    // empty. The result is still non-empty, so the caller's empty check passes and
-                    // only the banner prints.
+                    // The banner is added only after formatting above succeeded; a failure returns
+                    // empty content, so the caller's empty check reports it.
                     var reprintContent = new StringBuilder();
                     var obja = new PrinterAlignments();
                     reprintContent.Append(obja.AlignCentre("Duplicate", Convert.ToInt32(Column)));
