@@ -126,8 +126,8 @@ namespace Lordalia.Portable.ViewModels
             {
                 try
                 {
-                    // Both design commands assign the same two colours and differ only in the
-                    // DesignType code they store ("d1" or "d2").
+                    // The two design commands assign the two colours the opposite way round and
+                    // store different DesignType codes ("d1" or "d2").
                     BackgroundColorD2 = "#FFFFFF";
                     BackgroundColorD1 = "#444444";
                     DesignType = "d1";
@@ -142,8 +142,8 @@ namespace Lordalia.Portable.ViewModels
             {
                 try
                 {
-                    BackgroundColorD2 = "#FFFFFF";
-                    BackgroundColorD1 = "#444444";
+                    BackgroundColorD2 = "#444444";
+                    BackgroundColorD1 = "#FFFFFF";
                     DesignType = "d2";
                 }
                 catch (Exception ex)
@@ -171,7 +171,7 @@ namespace Lordalia.Portable.ViewModels
                 }
                 catch (Exception ex)
                 {
-                    
+                    await App.Current.MainPage.DisplayAlert("Error", ex.Message, "OK");
                 }
             });
         }
