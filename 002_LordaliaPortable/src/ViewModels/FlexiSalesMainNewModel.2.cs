@@ -152,9 +152,9 @@ namespace Lordalia.Portable.ViewModels
                             // With no short name the header is blank.
                             obj.Header = string.IsNullOrWhiteSpace(skuData.SkuShortName) ? "" : skuData.SkuLongName;
                             obj.ItemPrice = varItem.SalePrice.ToString();
-                            // The quantity is cut to a whole number for the cart line. A saved
-                            // quantity of 1.5 shows as 2 under Convert.ToInt32 rounding.
-                            obj.ItemCount = string.IsNullOrWhiteSpace(Convert.ToString(varItem.Qty)) ? 0 : Convert.ToInt32(varItem.Qty);
+                            // The saved quantity is kept as a decimal for the cart line, so a
+                            // quantity of 1.5 stays 1.5.
+                            obj.ItemCount = string.IsNullOrWhiteSpace(Convert.ToString(varItem.Qty)) ? 0 : Convert.ToDecimal(varItem.Qty);
                             obj.SelectedItemPrice = Convert.ToDecimal(varItem.Price);
                             obj.ShortTitle = skuData.SkuShortName;
                             obj.ShortDesc = skuData.SkuShortName;
@@ -195,7 +195,7 @@ namespace Lordalia.Portable.ViewModels
                         }
                         catch (Exception wb)
                         {
-
+                            AuditController.AuditLog("Lordalia Sales", "Exception at BillPrintContentRead Method for SKU : " + varItem?.SkuCode + " and error Msg : " + wb.Message);
                         }
                     }
                     // Tax values are worked out over the rebuilt cart lines before any format
@@ -245,9 +245,9 @@ namespace Lordalia.Portable.ViewModels
                     }
 
                     BillTransactionList = BillTransactionmodes;
-                    // Every saved row is passed here, including voided and combo rows, unlike the
+                    // Every non-voided row is passed here, including combo rows, unlike the
                     // filtered cart list above.
-                    decimal MRPPrice = SavedItemsMRPPrice(varBillTran);
+                    decimal MRPPrice = SavedItemsMRPPrice(varBillTran.Where(a => a.VoidFlag.ToLower() == "n").ToList());
                     pMMODEL.SelectedCustomer = FlexiLocalDBController.Instance.CustomerMasterLocalCustCode(varBillMaster.CustomerCode);
                     strBillContent = pMMODEL.InvoicePrinter(varPosData, varPrintBillMaster, varStoreFranchiseeData.FirstOrDefault(), varBillMaster, varBillTran, varBillPay.ToList(), BillTransactionList.ToList(), Decimal.Zero, MRPPrice, Convert.ToInt32(columntype));
 
@@ -528,11 +528,12 @@ namespace Lordalia.Portable.ViewModels
             get
             {
                 // Applies the typed quantity without recording the previous count in OldItemCount,
-                // unlike OkKeyCommand. Only empty or whitespace entry is stopped here. Text such
-                // as "." reaches Convert.ToDecimal and throws.
+                // unlike OkKeyCommand. Empty, whitespace or non-numeric entry such as "." is
+                // stopped here with an alert.
                 return new Command(() =>
                 {
-                    if (string.IsNullOrWhiteSpace(QtyentryStr))
+                    decimal parsedQty;
+                    if (string.IsNullOrWhiteSpace(QtyentryStr) || !decimal.TryParse(QtyentryStr, out parsedQty))
                     {
                         pv.PopupAlertMethod("Alert", "Enter Amount Greaterthan 0", "Exit");
                         return;
