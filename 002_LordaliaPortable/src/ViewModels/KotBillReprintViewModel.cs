@@ -181,7 +181,7 @@ namespace Lordalia.Portable.ViewModels
 
 					if (varItemDat != null)
 					{
-						var varKOTData = varBillTranData.Where(a => a.KOTNO.ToLower() == varItemDat.ToLower());
+						var varKOTData = varBillTranData.Where(a => a.KOTNO != null && a.KOTNO.ToLower() == varItemDat.ToLower());
 
 						if (varKOTData != null)
 						{
