@@ -345,6 +345,7 @@ namespace Lordalia.Portable.ViewModels
                             newPromo.Qty = i;
                             newPromo.OfferQty = a;
                             newPromo.ItemPrice = itemPrice;
+                            newPromoCalculationList.Add(newPromo);
 
                             bogoQty--;
                         }
@@ -399,6 +400,7 @@ namespace Lordalia.Portable.ViewModels
 
                     }
                 }
+                PromoPrice = goodday * itemPrice;
                 return PromoPrice;
             }
             catch (Exception ex)
@@ -477,7 +479,7 @@ namespace Lordalia.Portable.ViewModels
                         {
                             varBogoQty++;
 
-                            if (varBogoQty == bogoQty || goodday < bogoQty)
+                            if (varBogoQty == bogoQty)
                             {
                                 goodday -= bogoQty;
                                 PromoPrice += bogoQty * (itemPrice - value);
@@ -488,7 +490,7 @@ namespace Lordalia.Portable.ViewModels
                             else
                             if (goodday < bogoQty)
                             {
-                                PromoPrice += bogoQty * (itemPrice - value);
+                                PromoPrice += goodday * (itemPrice - value);
                                 varPromoQty = 0;
                                 varBogoQty = 0;
                                 goodday = 0;
@@ -1362,16 +1364,16 @@ namespace Lordalia.Portable.ViewModels
                     transaction.BillTran = JsonConvert.SerializeObject(billTranLocal).ToString();
                     transaction.BillPay = JsonConvert.SerializeObject(billPayLocal).ToString();
                     transaction.TransactionPosCounter = "";
-                    transaction.LocCode = FlexiLocalDBController.UserInfo.LocCode;
-                    transaction.DeviceId = FlexiLocalDBController.UserInfo.POSNo;
-                    transaction.UserId = FlexiLocalDBController.UserInfo.UserId;
+                    transaction.LocCode = strLocCode;
+                    transaction.DeviceId = strPosNo;
+                    transaction.UserId = strUserId;
 
 
                     if (transaction.BillMast != "")
                     {
                         var content = new StringContent(JsonConvert.SerializeObject(transaction), Encoding.UTF8, "application/json");
 
-                        var resApi = Constants.ApplicationURL + "/api/TransactionSave/TransactionPost/?ZUMO-API-VERSION=2.0.0&strPos=" + FlexiLocalDBController.UserInfo.POSNo;
+                        var resApi = Constants.ApplicationURL + "/api/TransactionSave/TransactionPost/?ZUMO-API-VERSION=2.0.0&strPos=" + strPosNo;
 
                         HttpClient client = new HttpClient();
                         try
