@@ -387,6 +387,7 @@ namespace Lordalia.Portable.ViewModels
                         catch (Exception ex)
                         {
                             AuditController.AuditLog("Error at PosRegistration", "Exception At Pos Registration  with device " + posRegistration_Data.PosNo + " With error Msg is " + ex.Message, bussinessModel);
+                            return false;
                         }
                     }
                     else
