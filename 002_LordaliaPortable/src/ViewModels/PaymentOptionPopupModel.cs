@@ -599,6 +599,7 @@ namespace Lordalia.Portable.ViewModels
                             objDetails.OTP = this.Otp;
                             objDetails.Amount = this.walletAmount;
                             objDetails.PhoneNo = this.WalletPhoneNo;
+                            objDetails.PaymentCode = objPayment.Code;
 
 
                             if (string.IsNullOrWhiteSpace(this.walletAmount) || string.IsNullOrWhiteSpace(this.WalletPhoneNo))
