@@ -320,10 +320,11 @@ namespace Lordalia.Portable.ViewModels
                     try
                     {
                         itemCount = value;
-                        // A quantity change recomputes the total as price × count without the
-                        // discount, for example 4.00 × 2 = 8.00. A discount set earlier is not
-                        // kept in the total.
-                        selectedItemPrice = Convert.ToDecimal((Convert.ToDecimal(ItemPrice) * itemCount).ToString());
+                        // A quantity change recomputes the total as price × count less the
+                        // discount, for example 4.00 × 2 = 8.00 with no discount. A discount set
+                        // earlier is kept in the total.
+                        var realprice = Convert.ToDecimal(ItemPrice) * itemCount;
+                        selectedItemPrice = realprice - realprice * DiscountRate();
                         OnPropertyChanged(nameof(SelectedItemPrice));
                         OnPropertyChanged(nameof(ItemCount));
                     }
@@ -353,9 +354,9 @@ namespace Lordalia.Portable.ViewModels
                         }
                         else
                         {
-                            // A value of two or more characters is used as the multiplier exactly
-                            // as written, with no scaling.
-                            discountpercent = value.ToString();
+                            // A value of two or more characters is read as a percentage, so 10
+                            // becomes 0.10.
+                            discountpercent = (value / 100).ToString();
                         }
                         Convert.ToDecimal(discountpercent);
                         var discCalulation = Convert.ToDecimal(value).ToString();
@@ -374,6 +375,11 @@ namespace Lordalia.Portable.ViewModels
                     { }
                 }
             }
+        }
+
+        private decimal DiscountRate()
+        {
+            return discount.ToString().Length == 1 ? Convert.ToDecimal("0.0" + discount.ToString()) : discount / 100;
         }
 
         public string QOH { get { return qOH; } set { qOH = value; OnPropertyChanged("QOH"); } }
@@ -489,14 +495,13 @@ namespace Lordalia.Portable.ViewModels
                 LongDesc = lst.LongDesc;
                 ImageName = lst.ImageName;
                 SkuCode = lst.SkuCode;
-                // Discount is assigned before ItemPrice and ItemCount. Both are still zero here,
-                // so this calculation yields 0, and the ItemCount assignment below then sets the
-                // total to price × count without the discount.
-                Discount = lst.Discount;
                 // The subscription above has usually not fired yet, so CheckPrice is normally
                 // false here. The stored price is then taken without a permission check.
                 ItemPrice = Convert.ToDecimal(lst.ItemPrice);
                 ItemCount = string.IsNullOrWhiteSpace(Convert.ToString(lst.ItemCount)) ? 0 : lst.ItemCount;
+                // Discount is assigned after ItemPrice and ItemCount, so it applies to their
+                // total.
+                Discount = lst.Discount;
                 // The SKU lookup uses the lower-cased code. Its result supplies stock on hand and
                 // the open-rate flag.
                 var skuDetails = Lordalia.Portable.DB.FlexiLocalDBController.Instance.GetSingleSKUFull(lst.SkuCode.ToLower());
