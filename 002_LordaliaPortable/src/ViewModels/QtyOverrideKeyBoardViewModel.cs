@@ -4,6 +4,7 @@ using Lordalia.Portable.Pages;
 using Lordalia.Portable.SqliteModel;
 using Rg.Plugins.Popup.Services;
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Windows.Input;
 using Xamarin.Forms;
@@ -307,7 +308,7 @@ namespace Lordalia.Portable.ViewModels
                     }
                     else
                     {
-                        if (QtyentryStr.Contains('.'))
+                        if (QtyentryStr != null && QtyentryStr.Contains('.'))
                         {
                             IsDotEnable = false;
                         }
@@ -383,7 +384,7 @@ namespace Lordalia.Portable.ViewModels
                             // Multiplying by the initial 1 leaves the parsed value unchanged. A
                             // nonzero value such as "2.5" is accepted; zero such as "0.0" shows
                             // the minimum-quantity alert.
-                            dvarQtyKeypadEntry = Convert.ToDouble(QtyentryStr) * dvarQtyKeypadEntry;
+                            dvarQtyKeypadEntry = Convert.ToDouble(QtyentryStr, CultureInfo.InvariantCulture) * dvarQtyKeypadEntry;
                             if (dvarQtyKeypadEntry != 0)
                             {
                                 Count = 0;
@@ -391,7 +392,7 @@ namespace Lordalia.Portable.ViewModels
                                 // is stored. For example, 3 becomes OldItemCount and 2.5 becomes
                                 // ItemCount.
                                 staticCartItem.OldItemCount = staticCartItem.ItemCount;
-                                staticCartItem.ItemCount = Convert.ToDecimal(QtyentryStr);
+                                staticCartItem.ItemCount = Convert.ToDecimal(QtyentryStr, CultureInfo.InvariantCulture);
                                 CheckQuantity = true;
                                 string message = "LORDALIA";
                                 // Subscribers must listen with sender type string, argument
@@ -505,12 +506,12 @@ namespace Lordalia.Portable.ViewModels
                                 pv.PopupAlertMethod("Alert", "Dot Only Not Allowed", "Ok");
                                 return;
                             }
-                            dvarQtyKeypadEntry = Convert.ToDouble(QtyentryStr) * dvarQtyKeypadEntry;
+                            dvarQtyKeypadEntry = Convert.ToDouble(QtyentryStr, CultureInfo.InvariantCulture) * dvarQtyKeypadEntry;
                             if (dvarQtyKeypadEntry != 0)
                             {
                                 Count = 0;
                                 staticCartItem.OldItemCount = staticCartItem.ItemCount;
-                                staticCartItem.ItemCount = Convert.ToDecimal(QtyentryStr);
+                                staticCartItem.ItemCount = Convert.ToDecimal(QtyentryStr, CultureInfo.InvariantCulture);
                                 CheckQuantity = true;
                                 AuditController.AuditLog("Lordalia Sale", "Item Count " + staticCartItem.ItemCount.ToString() + " Selected for " + staticCartItem.SkuCode + " ", null);
                                 string message = "LORDALIA";
