@@ -74,6 +74,8 @@ namespace Lordalia.Portable.ViewModels
                     catch (Exception ex)
                     {
                         AuditController.AuditLog("Excelption StoreList", "Selected Store " + SelectedBillItem.BillNo + " and Location Code " + SelectedBillItem.Guid, null);
+                        ButtonEnDB = true;
+                        RunSpinnerED = !ButtonEnDB;
                     }
                 }
                 catch (Exception mex)
