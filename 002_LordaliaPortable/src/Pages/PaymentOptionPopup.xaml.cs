@@ -125,7 +125,7 @@ namespace Lordalia.Portable.Pages
                 var url = Constants.WalletGatewayURL + "/RDEEP/api/GetToken?loccode=Test_Store_ID_1&CorporateID=CUST000050";
 
                 var client = new HttpClient();
-                var response = await client.GetAsync(new Uri(url), HttpCompletionOption.ResponseHeadersRead).ConfigureAwait(false);
+                var response = await client.GetAsync(new Uri(url), HttpCompletionOption.ResponseHeadersRead);
 
 
                 if (response.IsSuccessStatusCode)
@@ -138,11 +138,11 @@ namespace Lordalia.Portable.Pages
                     var Datetimes = DateTime.Now.ToString("dd/MMM/yyy hh:mm:ss tt");
 
                     var url2 = Constants.WalletGatewayURL + "/RDEEP/api/AmazonPay?transactionIdType=MERCHANT_TXN_ID&transactionId="+ MerchantTransactionId +"&merchantId&signatureMethod=HmacSHA384&signatureVersion=4&accessKeyId&storeId=Test_Store_ID_1&storeIdType=MERCHANT_STORE_ID&Token="+TokenResult.Token+"&TokenFile="+TokenResult.TokenFile+"&CorporateId=CUST000050&PosNo=2&ServiceType=FP&ApiType=CS&PhoneNo="+phoneNo+"&datetimes="+Datetimes+"";
-                    var response2 = await client.GetAsync(new Uri(url2), HttpCompletionOption.ResponseHeadersRead).ConfigureAwait(false);
+                    var response2 = await client.GetAsync(new Uri(url2), HttpCompletionOption.ResponseHeadersRead);
 
                     var Result2 = response2.Content.ReadAsStringAsync().Result;
                     var p = JsonConvert.DeserializeObject<PaymentResult>(response2.Content.ReadAsStringAsync().Result);
-                    if (p.code == "PAYMENT_UNSUCCESS")
+                    if (!response2.IsSuccessStatusCode || p == null || string.IsNullOrEmpty(p.code) || p.code == "PAYMENT_UNSUCCESS")
                     {
                         pv.PopupAlertMethod("UnSuccess", "Verification Failed.Please Try Again ", "OK");
                         vm.ButtonVerifyBool = true;
@@ -184,7 +184,7 @@ namespace Lordalia.Portable.Pages
                 var url = Constants.WalletGatewayURL + "/RDEEP/api/GetToken?loccode=Test_Store_ID_1&CorporateID=CUST000050";
 
                 var client = new HttpClient();
-                var response = await client.GetAsync(new Uri(url), HttpCompletionOption.ResponseHeadersRead).ConfigureAwait(false);
+                var response = await client.GetAsync(new Uri(url), HttpCompletionOption.ResponseHeadersRead);
 
 
                 if (response.IsSuccessStatusCode)
@@ -200,12 +200,12 @@ namespace Lordalia.Portable.Pages
 
                     var Datetimes = DateTime.Now.ToString("dd/MMM/yyy hh:mm:ss tt");
 
-                    var url2 = Constants.WalletGatewayURL + "/RDEEP/api/AmazonPay?cashierMobileNo=9000000001&storeId=Test_Store_ID_1&storeIdType=MERCHANT_STORE_ID&merchantId&customerIdType=PHONE_NUMBER&customerIdValue="+phoneNo+"&signatureMethod=HmacSHA384&signatureVersion=4&accessKeyId&amount=1&currencyCode=INR&merchantTransactionId="+ MechantTranId +"&Token="+TokenResult.Token+"&TokenFile="+TokenResult.TokenFile+"&CorporateId=CUST000050&PosNo=2&ServiceType=FP&ApiType=P&datetimes="+Datetimes+"";
-                    var response2 = await client.GetAsync(new Uri(url2), HttpCompletionOption.ResponseHeadersRead).ConfigureAwait(false);
+                    var url2 = Constants.WalletGatewayURL + "/RDEEP/api/AmazonPay?cashierMobileNo=9000000001&storeId=Test_Store_ID_1&storeIdType=MERCHANT_STORE_ID&merchantId&customerIdType=PHONE_NUMBER&customerIdValue="+phoneNo+"&signatureMethod=HmacSHA384&signatureVersion=4&accessKeyId&amount="+vm.WalletAmount+"&currencyCode=INR&merchantTransactionId="+ MechantTranId +"&Token="+TokenResult.Token+"&TokenFile="+TokenResult.TokenFile+"&CorporateId=CUST000050&PosNo=2&ServiceType=FP&ApiType=P&datetimes="+Datetimes+"";
+                    var response2 = await client.GetAsync(new Uri(url2), HttpCompletionOption.ResponseHeadersRead);
 
                     var Result2 = response2.Content.ReadAsStringAsync().Result;
                     var k = JsonConvert.DeserializeObject<PaymentResult>(response2.Content.ReadAsStringAsync().Result);
-                    if (k.code == "PAYMENT_UNSUCCESS")
+                    if (!response2.IsSuccessStatusCode || k == null || string.IsNullOrEmpty(k.code) || k.code == "PAYMENT_UNSUCCESS")
                     {
                         pv.PopupAlertMethod("UnSuccess", "Request Failed.Please Try Again ", "OK");
                         vm.ButtonRequestBool = true;
