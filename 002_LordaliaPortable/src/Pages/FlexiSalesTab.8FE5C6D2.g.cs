@@ -289,7 +289,7 @@ namespace Lordalia.Portable.Pages {
                     }
                     else
                     {
-                        keyboardvalue = Convert.ToDouble(vm.QtyentryStr) * keyboardvalue;
+                        keyboardvalue = Convert.ToDouble(vm.QtyentryStr, System.Globalization.CultureInfo.InvariantCulture) * keyboardvalue;
                         
                         if (keyboardvalue != 0)
                         {

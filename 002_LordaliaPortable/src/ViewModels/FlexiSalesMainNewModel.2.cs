@@ -541,7 +541,7 @@ namespace Lordalia.Portable.ViewModels
                     // Resetting Count makes the next key press start a new entry instead of
                     // appending to this one.
                     Count = 0;
-                    staticCartItem.ItemCount = Convert.ToDecimal(QtyentryStr);
+                    staticCartItem.ItemCount = Convert.ToDecimal(QtyentryStr, System.Globalization.CultureInfo.InvariantCulture);
                     OnPropertyChanged("AddItemQty");
                     AuditController.AuditLog("Lordalia Sale", "Item Count " + selectedNumber.Number + " Selected for " + staticCartItem.SkuCode + " ");
                     MessagingCenter.Send("LORDALIA", "UpdateCartItemFromPopupNew", staticCartItem);
@@ -826,7 +826,7 @@ namespace Lordalia.Portable.ViewModels
                         staticCartItem.OldItemCount = staticCartItem.ItemCount;
                         // A non-numeric entry such as "." or "" throws here. The empty catch then
                         // leaves the keypad open with its text unchanged and sends no update.
-                        staticCartItem.ItemCount = Convert.ToDecimal(QtyentryStr);
+                        staticCartItem.ItemCount = Convert.ToDecimal(QtyentryStr, System.Globalization.CultureInfo.InvariantCulture);
                         CheckQuantity = true;
                         HideOrShowMainList(true);
                         // The main list is restored before the cart update message goes out.
