@@ -359,7 +359,7 @@ namespace Lordalia.Portable.ViewModels
             }
 
         }
-        public decimal CalculateOtherProductPrice(decimal decMarrie, decimal purchaseQty, decimal bogoQty, decimal goodday, decimal itemPrice)
+        public decimal CalculateOtherProductPrice(decimal purchasedCount, decimal purchaseQty, decimal bogoQty, decimal offerCount, decimal itemPrice)
         {
             int varPromoQty = 0;
             int varBogoQty = 0;
@@ -367,28 +367,28 @@ namespace Lordalia.Portable.ViewModels
 
             try
             {
-                for (decimal i = 0; i < decMarrie; i++)
+                for (decimal i = 0; i < purchasedCount; i++)
                 {
                     varPromoQty++;
 
                     if (varPromoQty == purchaseQty)
                     {
-                        for (decimal a = 0; a < goodday; a++)
+                        for (decimal a = 0; a < offerCount; a++)
                         {
                             varBogoQty++;
 
                             if (varBogoQty == bogoQty)
                             {
-                                goodday -= bogoQty;
+                                offerCount -= bogoQty;
                                 varPromoQty = 0;
                                 varBogoQty = 0;
                                 break;
                             }
                             else
                             {
-                                if (goodday < bogoQty)
+                                if (offerCount < bogoQty)
                                 {
-                                    goodday = 0;
+                                    offerCount = 0;
                                     varPromoQty = 0;
                                     varBogoQty = 0;
                                     break;
@@ -396,11 +396,11 @@ namespace Lordalia.Portable.ViewModels
 
                             }
                         }
-                        PromoPrice = goodday * itemPrice;
+                        PromoPrice = offerCount * itemPrice;
 
                     }
                 }
-                PromoPrice = goodday * itemPrice;
+                PromoPrice = offerCount * itemPrice;
                 return PromoPrice;
             }
             catch (Exception ex)
@@ -409,7 +409,7 @@ namespace Lordalia.Portable.ViewModels
             }
 
         }
-        public decimal CalculateOtherProductDiscount(decimal decMarrie, decimal purchaseQty, decimal bogoQty, decimal discount, decimal goodday, decimal itemPrice)
+        public decimal CalculateOtherProductDiscount(decimal purchasedCount, decimal purchaseQty, decimal bogoQty, decimal discount, decimal offerCount, decimal itemPrice)
         {
             int varPromoQty = 0;
             int varBogoQty = 0;
@@ -417,19 +417,19 @@ namespace Lordalia.Portable.ViewModels
 
             try
             {
-                for (decimal i = 0; i < decMarrie; i++)
+                for (decimal i = 0; i < purchasedCount; i++)
                 {
                     varPromoQty++;
 
                     if (varPromoQty == purchaseQty)
                     {
-                        for (decimal a = 0; a < goodday; a++)
+                        for (decimal a = 0; a < offerCount; a++)
                         {
                             varBogoQty++;
 
                             if (varBogoQty == bogoQty)
                             {
-                                goodday -= bogoQty;
+                                offerCount -= bogoQty;
                                 PromoPrice += (bogoQty * itemPrice * ((100 - discount) / 100));
                                 varPromoQty = 0;
                                 varBogoQty = 0;
@@ -437,12 +437,12 @@ namespace Lordalia.Portable.ViewModels
                             }
                             else
                             {
-                                if (goodday < bogoQty)
+                                if (offerCount < bogoQty)
                                 {
-                                    PromoPrice += goodday * itemPrice * ((100 - discount) / 100);
+                                    PromoPrice += offerCount * itemPrice * ((100 - discount) / 100);
                                     varPromoQty = 0;
                                     varBogoQty = 0;
-                                    goodday = 0;
+                                    offerCount = 0;
                                     break;
                                 }
 
@@ -451,7 +451,7 @@ namespace Lordalia.Portable.ViewModels
 
                     }
                 }
-                PromoPrice += goodday * itemPrice;
+                PromoPrice += offerCount * itemPrice;
 
                 return PromoPrice;
             }
@@ -461,7 +461,7 @@ namespace Lordalia.Portable.ViewModels
             }
 
         }
-        public decimal CalculateOtherProductValue(decimal decMarrie, decimal purchaseQty, decimal bogoQty, decimal value, decimal goodday, decimal itemPrice)
+        public decimal CalculateOtherProductValue(decimal purchasedCount, decimal purchaseQty, decimal bogoQty, decimal value, decimal offerCount, decimal itemPrice)
         {
             int varPromoQty = 0;
             int varBogoQty = 0;
@@ -469,38 +469,38 @@ namespace Lordalia.Portable.ViewModels
 
             try
             {
-                for (decimal i = 0; i < decMarrie; i++)
+                for (decimal i = 0; i < purchasedCount; i++)
                 {
                     varPromoQty++;
 
                     if (varPromoQty == purchaseQty)
                     {
-                        for (decimal a = 0; a < goodday; a++)
+                        for (decimal a = 0; a < offerCount; a++)
                         {
                             varBogoQty++;
 
                             if (varBogoQty == bogoQty)
                             {
-                                goodday -= bogoQty;
+                                offerCount -= bogoQty;
                                 PromoPrice += bogoQty * (itemPrice - value);
                                 varPromoQty = 0;
                                 varBogoQty = 0;
                                 break;
                             }
                             else
-                            if (goodday < bogoQty)
+                            if (offerCount < bogoQty)
                             {
-                                PromoPrice += goodday * (itemPrice - value);
+                                PromoPrice += offerCount * (itemPrice - value);
                                 varPromoQty = 0;
                                 varBogoQty = 0;
-                                goodday = 0;
+                                offerCount = 0;
                                 break;
                             }
                         }
 
                     }
                 }
-                PromoPrice += goodday * itemPrice;
+                PromoPrice += offerCount * itemPrice;
 
                 return PromoPrice;
             }
