@@ -326,13 +326,13 @@ namespace Lordalia.Portable.ViewModels
                         var printManager = DependencyService.Get<IPrinter>();
                         var strWhatHappend = "";
                         PrinterAlignments obja = new PrinterAlignments();
-                        var kotNo=Convert.ToString(Billno);
-                        // tenantId is day then month, two digits each. Example: bill "117" on POS
+                        var billNoText=Convert.ToString(Billno);
+                        // dayMonth is day then month, two digits each. Example: bill "117" on POS
                         // 2 on 5 March gives "0503" + "2" + "117" = "05032117". That is aligned to
                         // width 12 with "0", and the bill number's length "3" is put in front.
-                        var tenantId = DateTime.Now.Day.ToString("00") + DateTime.Now.Month.ToString("00");
-                        var sss = obja.AlignRightWithchar(tenantId +$"{FlexiLocalDBController.UserInfo.POSNo}" + Billno.ToString(), 12, "0");
-                         var reportInfo = (kotNo.Length.ToString()) + sss;
+                        var dayMonth = DateTime.Now.Day.ToString("00") + DateTime.Now.Month.ToString("00");
+                        var paddedBillRef = obja.AlignRightWithchar(dayMonth +$"{FlexiLocalDBController.UserInfo.POSNo}" + Billno.ToString(), 12, "0");
+                         var reportInfo = (billNoText.Length.ToString()) + paddedBillRef;
                         if (!string.IsNullOrWhiteSpace( reportInfo))
                         {
                             strWhatHappend = await printManager.PrintUSBPrinter(printContent, reportInfo);
