@@ -52,6 +52,18 @@ namespace Lordalia.Tests
         }
 
         [Fact]
+        public void APromotionBillReprintsWithItsOfferAndTheAmountSaved()
+        {
+            using var run = WithPrinter(network: true);
+            run.Do("tap scanEntry", "scan 8901000000057", "scan 8901000000019", "key F5", "tap lstPayment 0", "type txtPaymentAmount 500", "key Enter", "tap Tender", "wait 300");
+            run.Do("tap Menu", "tap lstMenu 6", "tap list 0");
+            // The receipt at tender, then its duplicate: both name the offer's item and the 10% saved.
+            var receipts = Printed(run, "network-printer.txt").Split("Duplicate");
+            Assert.Equal(2, receipts.Length);
+            Assert.All(receipts, receipt => Assert.Matches(@"Bill No : 3[\s\S]*Mint Toothpaste 150g\r?\n  discount\s+1\s+9\.50", receipt));
+        }
+
+        [Fact]
         public void KotReprintPrintsTheTicketOnItsKitchenSectionsPrinter()
         {
             using var run = CafeTill();

@@ -328,7 +328,7 @@ namespace Lordalia.Portable.ViewModels
                 LoadPaymentModes();
                 foreach (var item in lstSelectedItems.Where(a => !string.IsNullOrWhiteSpace(a.ItemPromoType)))
                 {
-                    schemesPromoData.Add(new PromoData { Description = item.LongTitle, Qty = item.ItemCount.ToString(), Promo = item.ItemPromoType, DiscAmount = item.PromoPrice });
+                    schemesPromoData.Add(new PromoData { Description = item.LongDesc, Qty = item.ItemCount.ToString(), Promo = item.ItemPromoType, DiscAmount = item.PromoDiscAmount.ToString("0.00") });
                 }
                 SchemeButtonVisibility = schemesPromoData.Count > 0;
                 GroupWiseData();
@@ -515,7 +515,7 @@ namespace Lordalia.Portable.ViewModels
                 line.MdiscountPercent = item.Item.MdiscountPercent;
                 line.MdiscountAmount = item.Item.MdiscountAmount;
                 line.VoidFlag = item.Void;
-                line.PromoCode = item.Item.ItemPromoCode;
+                line.PromoCode = item.Item.PromoCode;
                 line.PromoType = item.Item.ItemPromoType;
                 line.PromoCondition = string.IsNullOrWhiteSpace(item.Item.ItemPromoType) ? null : "Y";
                 line.FreeQty = item.Item.FreeQty;
