@@ -50,6 +50,12 @@ namespace Lordalia.Tests
             TapSubItem(run, 0, 0);
             run.Do("tap listView 0", "tap btnSaveList");
             Assert.Equal("170.00", SaleTests.Cart.SumString);
+            // Saving none of them is refused, and the line keeps its add-ons.
+            TapSubItem(run, 0, 0);
+            run.Do("tap listView 0", "tap listView 1", "tap btnSaveList");
+            Assert.Equal("Please select atleast one item", run.Alert);
+            run.Do("tap btn2", "tap btnCancel");
+            Assert.Equal(new[] { "F2006", "F2005" }, SubItems(0));
         }
 
         [Fact]

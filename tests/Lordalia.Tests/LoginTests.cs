@@ -28,7 +28,9 @@ namespace Lordalia.Tests
         {
             using var run = LoggedIn();
             Assert.StartsWith("FlexiSalesTab", run.Do("type sodFloatValue 1000", "tap START", "show"));
-            Assert.Contains("This Will Exit Your App", run.Do("key L") + run.Alert);
+            // L in the focused scan field is typed, not the shortcut; Escape leaves the field first.
+            Assert.Contains("scanEntry: Entry \"l\" (focused)", run.Do("key L", "show"));
+            Assert.Contains("This Will Exit Your App", run.Do("key Escape", "key L") + run.Alert);
             Assert.StartsWith("Login", run.Do("tap btn1", "show"));
         }
 

@@ -327,8 +327,8 @@ namespace Lordalia.Portable.Pages
                 //L-->Log Out
                 if (e.Key == "L")
                 {
-                    // L logs out with no popup open. The audit entry is skipped while the scanner
-                    // has focus, but NewLogout still runs, so a typed "L" also logs out.
+                    // L logs out with no popup open and the scanner not focused, so a typed "L"
+                    // does not log out.
                     var popups = PopupNavigation.Instance.PopupStack;
                     // Logs any failure during log-out.
                     try
@@ -336,15 +336,13 @@ namespace Lordalia.Portable.Pages
                         // Acts only when no popup is open.
                         if (popups.Count() == 0)
                         {
-                            // The scan-field focus check decides only whether the audit entry is
-                            // written.
+                            // Ignored while the scanner has focus, like R and C.
                             if (!scanEntry.IsFocused)
                             {
                                 // Records the shortcut log-out.
                                 AuditController.AuditLog("Lordalia Sale", "By using Shortcut Key(" + e.Key + ") to Navigating   LogIn  page with POS: " + FlexiLocalDBController.UserInfo.POSNo + " and User: " + FlexiLocalDBController.UserInfo.UserName);
+                                NewLogout();
                             }
-                            // Runs whether or not the audit entry was written.
-                            NewLogout();
                         }
                     }
                     catch (Exception ex)

@@ -144,6 +144,10 @@ namespace Lordalia.Portable.ViewModels
             ObservableCollection<string> lstAllData = new ObservableCollection<string>();
             lstAllData = gc.Select(a => a.GroupCode).Distinct().ToObservableCollection();
             GroupCodes = lstAllData;
+            // The setter ignores an equal code, so a group whose first code is the one already
+            // selected rebuilds its sub-item list here.
+            if (SelectedCategoryGroupCode == GroupCodes.FirstOrDefault())
+                OnCategoryChanged();
             SelectedCategoryGroupCode = GroupCodes.FirstOrDefault();
             // Resetting the code index to 0 calls OnGroupCodeSelectionChanged, which sets the same
             // first code again. The SelectedCategoryGroupCode setter ignores the equal value, so
@@ -519,12 +523,14 @@ namespace Lordalia.Portable.ViewModels
                                 if(varGroup.ToLower() == varGroupValue.ToLower())
                                 {
                                     // At index 0 the SelectedIndex setter would see an unchanged
-                                    // value and do nothing, so the category is set directly. Any
-                                    // other index goes through SelectedIndex, which in mode 0
-                                    // switches to insert mode without a prompt.
+                                    // value and do nothing, so the category is set directly and
+                                    // the mode switched as the setter would. Any other index goes
+                                    // through SelectedIndex, which in mode 0 switches to insert
+                                    // mode without a prompt.
                                     if(varIntIndex == 0)
                                     {
                                         SelectedCategory = (cart.SubItemList.FirstOrDefault()).GroupName;
+                                        InsertUpdateMode = 1;
                                     }
                                     else
                                     {
@@ -595,16 +601,16 @@ namespace Lordalia.Portable.ViewModels
                         ObservableCollection<CMYSUBItemDisplay> cMYSUBItemLssLcl = new ObservableCollection<CMYSUBItemDisplay>();
 
                         // Sub-items sent to the cart have price and quantity editable. The cart's
-                        // SubItemList is replaced, not merged.
+                        // SubItemList is replaced, not merged, and only when something is selected.
                         foreach (CMYSUBItemDisplay cMYSUBItemDisplay in CMYSUBItemDisplaySelectedItems)
                         {
                             cMYSUBItemDisplay.PriceEnableDisable = true;
                             cMYSUBItemDisplay.QtyEnableDisable = true;
                             cMYSUBItemLssLcl.Add(cMYSUBItemDisplay);
                         }
-                        ci.SubItemList = cMYSUBItemLssLcl;
                         if (CMYSUBItemDisplaySelectedItems.Count() > 0)
                         {
+                            ci.SubItemList = cMYSUBItemLssLcl;
                             // Insert and update notify the cart on different MessagingCenter
                             // messages. The popup closes only after a non-empty list has been
                             // sent.

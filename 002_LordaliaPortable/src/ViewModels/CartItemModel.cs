@@ -197,7 +197,7 @@ namespace Lordalia.Portable.ViewModels
             set
             {
                 // An equal count skips the recompute, so a first count of 0 leaves
-                // SelectedItemPrice at whatever the constructor set, such as the unit price.
+                // SelectedItemPrice at whatever the constructor set.
                 if (itemCount != value)
                 {
                     itemCount = value;
@@ -233,9 +233,9 @@ namespace Lordalia.Portable.ViewModels
         {
             this.header = header;
             this.isDone = isDone;
-            // Seeds the line total with the unit price. It stays that way when the count is 0,
-            // because the ItemCount setter then sees no change.
-            selectedItemPrice = Convert.ToDecimal(selItemPrice);
+            // Seeds the line total with price times count. The ItemCount setter sees no change
+            // when the count is 0, so the seed is what keeps that total at 0.
+            selectedItemPrice = Convert.ToDecimal(selItemPrice) * intSelectedItemCount;
             // ItemPrice must be set before ItemCount, because the ItemCount setter reads ItemPrice
             // to compute the line total.
             this.ItemPrice = selItemPrice;
@@ -246,8 +246,8 @@ namespace Lordalia.Portable.ViewModels
             this.Header = header;
             this.IsDone = isDone;
             // Same ordering as the short constructor: price first, then count. The count then
-            // overwrites this value with price times count unless the count is 0.
-            this.SelectedItemPrice = Convert.ToDecimal(selItemPrice);
+            // sets the same price times count unless the count is 0.
+            this.SelectedItemPrice = Convert.ToDecimal(selItemPrice) * intSelectedItemCount;
             this.ItemPrice = selItemPrice;
             this.ItemCount = intSelectedItemCount;
             this.ShortTitle = shortTitle;
@@ -269,7 +269,7 @@ namespace Lordalia.Portable.ViewModels
         {
             this.Header = header;
             this.IsDone = isDone;
-            this.SelectedItemPrice = Convert.ToDecimal(selItemPrice);
+            this.SelectedItemPrice = Convert.ToDecimal(selItemPrice) * itemCount;
             this.ItemPrice = selItemPrice;
             this.ItemCount = itemCount;
             this.LongDesc = longDesc;
