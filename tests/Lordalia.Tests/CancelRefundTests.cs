@@ -95,5 +95,17 @@ namespace Lordalia.Tests
             var line = FlexiLocalDBController.Instance.GetBillTranForCancelBill("1", "GB01", 5).Single();
             Assert.Equal(("r1001", -1f, -110m), (line.SkuCode, line.Qty.Value, line.Price.Value));
         }
+
+        [Fact]
+        public void ARefundedPromotionLineTakesBackItsSaving()
+        {
+            using var run = SaleTests.AtSale();
+            run.Do("scan 8901000000057", "scan 8901000000057", "key F5", "tap lstPayment 0", "type txtPaymentAmount 500", "key Enter", "tap Tender", "wait 300", "tap btn2", "tap Menu", "tap lstMenu 5");
+            run.Do(Supervisor);
+            run.Do("tap lstMenu 5", "wait 300", "tap list 0", "key F9", "tap btn2");
+            // The line's saving, 10% of 2 x 95, is taken back with it.
+            var line = FlexiLocalDBController.Instance.GetBillTranForCancelBill("1", "GB01", 4).Single();
+            Assert.Equal((-2f, -171m, -19m), (line.Qty.Value, line.Price.Value, line.PromoDiscAmt));
+        }
     }
 }

@@ -61,6 +61,7 @@ namespace Lordalia.Portable.DB
                     data.MdiscountPer = data.MdiscountPer * -1;
 
                     data.MdiscountAmount = data.MdiscountAmount * intMode;
+                    data.PromoDiscvalue = data.PromoDiscvalue * intMode;
 
                     // "N" is also what the cancel path sets on its negated header.
                     data.UpdateMaster = "N";                                  
@@ -96,6 +97,8 @@ namespace Lordalia.Portable.DB
                         item.CessVal = item.CessVal * -1;
                         item.MdiscountPercent = item.MdiscountPercent * intMode;
                         item.MdiscountAmount = item.MdiscountAmount * intMode;
+                        item.PromoDiscAmt = item.PromoDiscAmt * -1;
+                        item.PromoDiscvalue = item.PromoDiscvalue * -1;
                         item.BillMode = "Bill Refund";
                     }
 
@@ -193,7 +196,7 @@ namespace Lordalia.Portable.DB
         /// <summary>
         /// The cancel methods write through _connection and not through _connectionLocal, with no
         /// enclosing transaction. Header, lines and payments are saved by three separate calls, and
-        /// any failure is swallowed silently.
+        /// each passes a failure on to its caller.
         /// </summary>
         public async Task BillMastCancelSaveTasWithoutkAsync(BillMast item)
         {
@@ -221,8 +224,6 @@ namespace Lordalia.Portable.DB
                     item.MdiscountPer = item.MdiscountPer * -1;
 
                     item.MdiscountAmount = item.MdiscountAmount * intMode;
-                    // The cancel header also negates PromoDiscvalue, a field the refund header
-                    // does not touch.
                     item.PromoDiscvalue = item.PromoDiscvalue * intMode;
                     item.UpdateMaster = "N";
                     await _connection.InsertOrReplaceAsync(item);
@@ -232,14 +233,15 @@ namespace Lordalia.Portable.DB
             }
             catch (Exception)
             {
-
+                throw;
             }
 
         }
 
         /// <summary>
         /// Each line is negated in place and written as it goes, so an exception partway through
-        /// leaves the earlier lines saved. intBillNo replaces each line's own bill number.
+        /// leaves the earlier lines saved and reaches the caller. intBillNo replaces each line's
+        /// own bill number.
         /// </summary>
         public async Task BillTranCancelTaskWithoutAsyncList(List<BillTran> billTranitems, int intBillNo)
         {
@@ -271,8 +273,6 @@ namespace Lordalia.Portable.DB
                         item.CessVal = item.CessVal * -1;
                         item.MdiscountPercent = item.MdiscountPercent * nintMode;
                         item.MdiscountAmount = item.MdiscountAmount * nintMode;
-                        // Promo discount fields are negated only on cancel. Refunded lines keep
-                        // their promo values positive.
                         item.PromoDiscAmt = item.PromoDiscAmt * -1;
                         item.PromoDiscvalue = item.PromoDiscvalue * -1;
                         item.BillMode = "Bill Cancel";
@@ -285,13 +285,14 @@ namespace Lordalia.Portable.DB
             }
             catch (Exception)
             {
-
+                throw;
             }
         }
 
         /// <summary>
         /// This uses the same net-of-change negation as the refund path. A non-numeric
-        /// TenderedChange stops the loop, and the payments already written stay saved.
+        /// TenderedChange stops the loop, the payments already written stay saved, and the error
+        /// reaches the caller.
         /// </summary>
         public async Task BillPayCancelSaveTasWithoutkAsync(List<BillPay> lstitems, int intBillNo)
         {
@@ -317,7 +318,7 @@ namespace Lordalia.Portable.DB
             }
             catch (Exception)
             {
-
+                throw;
             }
         }
 

@@ -291,12 +291,13 @@ namespace Lordalia.Portable.ViewModels
             catch (Exception ex)
             {
                 AuditController.AuditLog("Bill Cancel", "Exception at CancelBill with error : " + ex.Message);
+                pv.PopupAlertMethod("Oops", "Unable to save the cancel of bill " + BillCancelNo, "Return");
             }
         }
 
         /// <summary>
         /// Refunds the cart's lines of bill BillRefundBillNo: each line's bill row at the cart's
-        /// quantity and amount (its GST and bill discount in proportion), a header of their totals
+        /// quantity and amount (its GST, bill and promotion discounts in proportion), a header of their totals
         /// and the bill's first tender for the amount, saved negated as "Bill Refund" under the
         /// POS counter's next bill number in one transaction with the counter and the SOD row;
         /// then the bill prints as the POS prints bills and the screen goes back to a clean sale.
@@ -320,6 +321,7 @@ namespace Lordalia.Portable.ViewModels
                     line.CGSTVal = Math.Round(line.CGSTVal * decPart, 2);
                     line.SGSTVal = Math.Round(line.SGSTVal * decPart, 2);
                     line.OverallDiscAmt = Math.Round(line.OverallDiscAmt.Value * decPart, 2);
+                    line.PromoDiscAmt = Math.Round(line.PromoDiscAmt * decPart, 2);
                     lstTran.Add(line);
                 }
                 objBillMast.GrossTotal = lstTran.Sum(a => a.Price.Value);
