@@ -66,6 +66,13 @@ namespace Lordalia.Tests
             Options(run, 4);
             run.Do("tap walletList 0", "type txtCustomerWalletPhoneNo 9876500001", "tap Request", "tap btn2");
             Assert.True(ServerHost.MarkPaid(run.Server, "9876500001"));
+            // A gateway that can't be reached fails the check, which can be tried again.
+            var gateway = Constants.WalletGatewayURL;
+            Constants.WalletGatewayURL = "http://127.0.0.1:1";
+            run.Do("tap Verify");
+            Constants.WalletGatewayURL = gateway;
+            Assert.Equal("Verification Failed.Please Try Again ", run.Alert);
+            run.Do("tap btn2");
             Assert.Contains("[0] AMAZONPAY | 138.00", run.Do("tap Verify", "show"));
         }
 

@@ -59,6 +59,8 @@ namespace Lordalia.Tests
             run.Do("type TxtUsername arjun", "type TxtPassword cash@201", "tap btnLogin", "type sodFloatValue 1000", "tap START", "tap Menu", "tap lstMenu 9");
             // The Grill row's address and port; the Beverages row's switch turns it to a Bluetooth printer, named in its one entry.
             run.Do("type #0[0]/#1 127.0.0.1", "type #0[0]/#2 " + run.Device.PrinterPort, "tap #0[1]/#0");
+            // A test print on a printer that isn't paired fails, and Save can still be used.
+            run.Do("type #0[1]/#1 Unpaired", "tap #0[1]/Test_Print");
             Assert.Contains("[1] Bluetooth Printer | Beverages | BTPrinter | Test Print\n", run.Do("type #0[1]/#1 BTPrinter", "show"));
             run.Do("tap btnSave");
             Assert.Equal("Kitchen printer settings saved successfully", run.Alert);

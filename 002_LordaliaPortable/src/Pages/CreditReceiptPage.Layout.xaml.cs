@@ -48,7 +48,7 @@ namespace Lordalia.Portable.Pages
             // lines use.
             InitializeComponent();
             //Picker selection
-            PaymentTypes.SelectedIndex = 1;
+            PaymentTypes.SelectedIndex = 0;
             CashDivVisibility = true;
             CardDivVisibility = false;
             WalletDivVisibility = false;

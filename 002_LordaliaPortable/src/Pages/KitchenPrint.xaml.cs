@@ -114,8 +114,8 @@ namespace Lordalia.Portable.Pages
                 {
                     try
                     {
-                        // Save stays disabled while a Bluetooth test runs. It comes back on only
-                        // after a "success" reply or an exception.
+                        // Save stays disabled while a Bluetooth test runs and comes back on when
+                        // it ends, whatever the reply.
                         vm.SaveButtonEnability = false;
                         stringBuilder.Append(printerAlignment.AlignCentre(FlexiLocalDBController.tenantInfo.CompanyName, 40));
                         stringBuilder.Append(Environment.NewLine);
@@ -132,8 +132,8 @@ namespace Lordalia.Portable.Pages
                         if (message == "success")
                         {
                             AuditController.AuditLog("KitchenPrint", " Bluetooth print test Success ", manager);
-                            vm.SaveButtonEnability = true;
                         }
+                        vm.SaveButtonEnability = true;
                     }
                     catch (Exception ex)
                     {
@@ -154,8 +154,8 @@ namespace Lordalia.Portable.Pages
 
                 try
                 {
-                    // Save stays disabled while a USB test runs. It comes back on only after a
-                    // "success" reply or an exception.
+                    // Save stays disabled while a USB test runs and comes back on when it ends,
+                    // whatever the reply.
                     vm.SaveButtonEnability = false;
                     stringBuilder.Append(printerAlignment.AlignCentre(FlexiLocalDBController.tenantInfo.CompanyName, 40));
                     stringBuilder.Append(Environment.NewLine);
@@ -172,8 +172,8 @@ namespace Lordalia.Portable.Pages
                     if (message == "success")
                     {
                         AuditController.AuditLog("KitchenPrint", " Bluetooth print test Success ", manager);
-                        vm.SaveButtonEnability = true;
                     }
+                    vm.SaveButtonEnability = true;
                 }
                 catch (Exception ex)
                 {

@@ -168,6 +168,9 @@ namespace Lordalia.Portable.Pages
             catch (Exception ex)
             {
                 vm.RunSpinner = false;
+                pv.PopupAlertMethod("UnSuccess", "Verification Failed.Please Try Again ", "OK");
+                vm.ButtonVerifyBool = true;
+                vm.ButtonCancelBool = true;
             }
         }
         private async void Request_Clicked(object sender, EventArgs e)
@@ -223,6 +226,10 @@ namespace Lordalia.Portable.Pages
             catch (Exception ex)
             {
                 vm.RunSpinner = false;
+                pv.PopupAlertMethod("UnSuccess", "Request Failed.Please Try Again ", "OK");
+                vm.ButtonRequestBool = true;
+                vm.ButtonVerifyBool = false;
+                vm.ButtonCancelBool = true;
             }
         }
         public static string RandomInt(int length)

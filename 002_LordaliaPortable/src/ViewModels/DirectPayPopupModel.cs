@@ -225,8 +225,7 @@ namespace Lordalia.Portable.ViewModels
                 // same cart, void items and customer, whose TenderCommand completes the sale.
                 FlexiSalesPaymentModel VM = new FlexiSalesPaymentModel(strTotal.ToString(), lstSelectedItems, lstVoidItems, selecteCustomer);
                 // Looks up the cash payment mode by a case-insensitive name match; if none is
-                // named "cash", varPayData is null and the tender command fails inside its own
-                // catch.
+                // named "cash", varPayData is null and the tender command's catch reports it.
                 PaymentModeLocal varPayData = FlexiLocalDBController.PaymentModesList.Where(a => a.Name.ToLower() == "cash").FirstOrDefault();
                 // The inner model's balance is zeroed so its tender logic treats the bill as fully
                 // paid by the cash row added below.
@@ -279,7 +278,8 @@ namespace Lordalia.Portable.ViewModels
                      }
                      catch (Exception ex)
                      {
-
+                         pv.PopupAlertMethod("Failed", "Unable to tender due to " + ex.Message, "Return");
+                         TenderButtonEnable = true;
                      }
                  });
             }
